@@ -1,0 +1,5 @@
+using Agilent.BELDEREX.Analysis.Methods.ServiceInterface;
+
+namespace Agilent.BELDEREX.Analysis.Operation
+{
+}

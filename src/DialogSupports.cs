@@ -1,0 +1,6 @@
+using Agilent.BELDEREX.Nls;
+using Agilent.BELDEREX.Analysis.Methods.ServiceInterface;
+
+namespace Agilent.BELDEREX.Analysis.Operation
+{
+}

@@ -1,0 +1,18 @@
+namespace Agilent.BELDEREX.Analysis.Operation
+{
+    /// <summary>
+    /// Defines unit display style in the lists.
+    /// </summary>
+    public enum ListDisplayUnitDisplayStyle
+    {
+        /// <summary>
+        /// Unit string displayed in each cell of the table.
+        /// </summary>
+        OnCell,
+        
+        /// <summary>
+        /// Unit string displayed in header row.
+        /// </summary>
+        OnHeader,
+    }
+}

@@ -1,0 +1,9 @@
+namespace Agilent.BELDEREX.Analysis.Operation {
+    /// <summary>
+    /// Workbook save formats passed to the spreadsheet; only these two are defined.
+    /// </summary>
+    public enum XlFileFormat {
+        xlWorkbookNormal = -4143,
+        xlWorkbookDefault = 51
+    }
+}

@@ -1,0 +1,11 @@
+namespace Agilent.BELDEREX.Analysis.Operation {
+    /// <summary>
+    /// NextToAxis is zero; the other placements are negative spreadsheet constants.
+    /// </summary>
+    public enum XlTickLabelPosition {
+        xlTickLabelPositionNextToAxis = 0,
+        xlTickLabelPositionHigh = -4127,
+        xlTickLabelPositionLow = -4134,
+        xlTickLabelPositionNone = -4142
+    }
+}
