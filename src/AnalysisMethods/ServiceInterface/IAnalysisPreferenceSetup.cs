@@ -1,0 +1,10 @@
+namespace Agilent.BELDEREX.Analysis.Methods.ServiceInterface
+{
+	/// <summary>Which panes a data display shows.</summary>
+	public interface IAnalysisPreferenceSetup
+	{
+		bool GraphVisible { get; set; }
+		bool ListVisible { get; set; }
+		bool ScalarVisible { get; set; }
+	}
+}

@@ -1,0 +1,9 @@
+namespace Agilent.BELDEREX.Analysis.Methods.ServiceInterface
+{
+	/// <summary>The look of the preview window and of print previews.</summary>
+	public interface IPreviewPreferenceSuite
+	{
+		IGraphPreferenceSetup Graph { get; }
+		IGraphPreviewPreferenceSetup GraphPreview { get; }
+	}
+}
