@@ -1183,9 +1183,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 
 					switch( this.displayMode )
 					{
-						// Overwrote is handled the same as Overwrite; any other mode leaves reader
-						// null, which still replaces the stored reader.
-						case DataDisplayMode.Overwrote:
+						// Any other mode leaves reader null, which still replaces the stored reader.
 						case DataDisplayMode.Overwrite:
 							reader = OverwriteAnalysisSuite( suite );
 							break;

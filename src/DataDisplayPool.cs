@@ -45,7 +45,7 @@ public class DataDisplayPool : SingleAutoRefHolder {
         this.parentControl = parentControl;
 
         displayCoord = new DataDisplayCoordinator(this.preferences, parentControl,
-            desktop ? DataDisplayCoordinator.LayoutTarget.Desktop : DataDisplayCoordinator.LayoutTarget.Panel);
+            desktop ? DataDisplayCoordinator.LayoutTarget.Screen : DataDisplayCoordinator.LayoutTarget.ParentControl);
 
         baseDisplays = new ArrayList();
         displays = new ArrayList();

@@ -64,7 +64,7 @@ namespace Agilent.BELDEREX.Analysis.Operation {
 
 		// 登録可能なグラフ数.
 		private int maxSuites {
-			get { return BELDEREX.Analysis.Methods.Common.DataDisplay.MaxLayers; }
+			get { return DataDisplay.MaxLayers; }
 		}
 
 		private bool   optimizeRedrawEvents;

@@ -14,5 +14,15 @@ namespace Agilent.BELDEREX.Analysis.Operation
         /// Unit string displayed in header row.
         /// </summary>
         OnHeader,
+
+        /// <summary>
+        /// No unit string displayed.
+        /// </summary>
+        No,
+
+        // Other names the callers use for the styles above.
+        Physical = OnCell,
+        Value = OnCell,
+        Unit = OnHeader,
     }
 }

@@ -13,5 +13,16 @@ namespace Agilent.BELDEREX.Analysis.Operation
         /// Numbers shown in scientific notation.
         /// </summary>
         ScientificNotation,
+
+        // Other names the callers use for the same two formats.
+        Engineering = EngineeringFormat,
+        EngineeringSignificantDigit = EngineeringFormat,
+        Fixed = EngineeringFormat,
+        Normal = EngineeringFormat,
+        SiUnit = EngineeringFormat,
+        CurrentUnit = EngineeringFormat,
+        Scientific = ScientificNotation,
+        Exponential = ScientificNotation,
+        FloatingPoint = ScientificNotation,
     }
 }

@@ -5,6 +5,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
     using Agilent.BELDEREX.Analysis.Methods.ServiceInterface;
     using System.Drawing;
     using System.Drawing.Drawing2D;
+    using DashStyle = System.Drawing.Drawing2D.DashStyle;
     using Agilent.BELDEREX.DataModels;
     using Agilent.BELDEREX.GuiModels;
     using IWLIB = Agilent.BELDEREX.Nls.Analysis.Operation;

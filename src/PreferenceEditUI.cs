@@ -234,14 +234,14 @@ namespace Agilent.BELDEREX.Analysis.Operation
 this.changeToColorButton.BackColor  = proxy.ChangeToColor;
 
 
-		cursorEngRadioButton.Checked = (proxy.CursorFormat == Ap.NumberDisplayFormat.Engineering);
-		cursorSciRadioButton.Checked = (proxy.CursorFormat == Ap.NumberDisplayFormat.Scientific);
+		cursorEngRadioButton.Checked = (proxy.CursorFormat == NumberDisplayFormat.Engineering);
+		cursorSciRadioButton.Checked = (proxy.CursorFormat == NumberDisplayFormat.Scientific);
 		this.cursorDigitsField.Text = (proxy.CursorDigits.ToString());
-		markerEngRadioButton.Checked = (proxy.MarkerFormat == Ap.NumberDisplayFormat.Engineering);
-		markerSciRadioButton.Checked = (proxy.MarkerFormat == Ap.NumberDisplayFormat.Scientific);
+		markerEngRadioButton.Checked = (proxy.MarkerFormat == NumberDisplayFormat.Engineering);
+		markerSciRadioButton.Checked = (proxy.MarkerFormat == NumberDisplayFormat.Scientific);
 		this.markerDigitsField.Text = (proxy.MarkerDigits.ToString());
-		interceptEngRadioButton.Checked = (proxy.InterceptFormat == Ap.NumberDisplayFormat.Engineering);
-		interceptSciRadioButton.Checked = (proxy.InterceptFormat == Ap.NumberDisplayFormat.Scientific);
+		interceptEngRadioButton.Checked = (proxy.InterceptFormat == NumberDisplayFormat.Engineering);
+		interceptSciRadioButton.Checked = (proxy.InterceptFormat == NumberDisplayFormat.Scientific);
 		this.interceptDigitsField.Text = (proxy.InterceptDigits.ToString());
 		this.gridAutoRadioButton.Checked = (!proxy.GridNumberFixity);
 		this.gridFixedRadioButton.Checked = (proxy.GridNumberFixity);
@@ -1231,7 +1231,7 @@ this.changeToColorButton.BackColor  = proxy.ChangeToColor;
 	{
 		this.cursorDigitsField.Enabled = this.cursorEngRadioButton.Checked;
 		if (this.cursorEngRadioButton.Checked)
-		  this.proxy.CursorFormat =  Ap.NumberDisplayFormat.Engineering;
+		  this.proxy.CursorFormat =  NumberDisplayFormat.Engineering;
 		this.PreviewCurrentSetting();
 	}
 
@@ -1239,7 +1239,7 @@ this.changeToColorButton.BackColor  = proxy.ChangeToColor;
 	{
 		this.markerDigitsField.Enabled = this.markerEngRadioButton.Checked;
 		if (this.markerEngRadioButton.Checked)
-		  this.proxy.MarkerFormat =  Ap.NumberDisplayFormat.Engineering;
+		  this.proxy.MarkerFormat =  NumberDisplayFormat.Engineering;
 		this.PreviewCurrentSetting();
 	}
 
@@ -1247,7 +1247,7 @@ this.changeToColorButton.BackColor  = proxy.ChangeToColor;
 	{
 		this.interceptDigitsField.Enabled = this.interceptEngRadioButton.Checked;
 		if (this.interceptEngRadioButton.Checked)
-		  this.proxy.InterceptFormat =  Ap.NumberDisplayFormat.Engineering;
+		  this.proxy.InterceptFormat =  NumberDisplayFormat.Engineering;
 		this.PreviewCurrentSetting();
 	}
 
@@ -1258,21 +1258,21 @@ this.changeToColorButton.BackColor  = proxy.ChangeToColor;
 	private void cursorSciRadioButton_CheckedChanged(object sender, System.EventArgs e)
 	{
 		if (this.cursorSciRadioButton.Checked)
-		  this.proxy.CursorFormat =  Ap.NumberDisplayFormat.Scientific;
+		  this.proxy.CursorFormat =  NumberDisplayFormat.Scientific;
 		this.PreviewCurrentSetting();
 	}
 
 	private void markerSciRadioButton_CheckedChanged(object sender, System.EventArgs e)
 	{
 		if (this.markerSciRadioButton.Checked)
-		  this.proxy.MarkerFormat =  Ap.NumberDisplayFormat.Scientific;
+		  this.proxy.MarkerFormat =  NumberDisplayFormat.Scientific;
 		this.PreviewCurrentSetting();
 	}
 
 	private void interceptSciRadioButton_CheckedChanged(object sender, System.EventArgs e)
 	{
 		if (this.interceptSciRadioButton.Checked)
-		  this.proxy.InterceptFormat =  Ap.NumberDisplayFormat.Scientific;
+		  this.proxy.InterceptFormat =  NumberDisplayFormat.Scientific;
 		this.PreviewCurrentSetting();
 	}
 

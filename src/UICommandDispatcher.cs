@@ -290,12 +290,12 @@ namespace Agilent.BELDEREX.Analysis.Operation
         }
 
         /// <summary>
-        /// true selects the analog (graph) mode and false the numeric mode. The return value is the
+        /// true selects the overwrite mode and false the append mode. The return value is the
         /// commander's answer, which tells the caller whether the toggle took effect.
         /// </summary>
         private bool DoToggleDisplayMode(bool value)
         {
-            DataDisplayMode mode = (value) ? DataDisplayMode.Analog : DataDisplayMode.Numeric;
+            DataDisplayMode mode = (value) ? DataDisplayMode.Overwrite : DataDisplayMode.Append;
             return this.displayCommander.SetDisplayMode(mode);
         }
 

@@ -1,9 +1,10 @@
 namespace Agilent.BELDEREX.Analysis.Operation {
     /// <summary>
-    /// Workbook save formats passed to the spreadsheet; only these two are defined.
+    /// Workbook save formats passed to the spreadsheet; only these are defined.
     /// </summary>
     public enum XlFileFormat {
         xlWorkbookNormal = -4143,
-        xlWorkbookDefault = 51
+        xlWorkbookDefault = 51,
+        xlOpenXMLWorkbook = 51
     }
 }
