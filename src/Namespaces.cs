@@ -17,9 +17,3 @@ namespace Agilent.BELDEREX.Tool
 	/// <summary>The program's tools.</summary>
 	internal static class NamespaceDoc { }
 }
-
-namespace Agilent.BELDEREX.Instruments
-{
-	/// <summary>The instruments the program measures with.</summary>
-	internal static class NamespaceDoc { }
-}
