@@ -11,7 +11,7 @@ namespace Agilent.BELDEREX.Analysis.Methods.ServiceInterface
 		/// <summary>The index of the marker within all the data.</summary>
 		double AbsoluteIndex { get; set; }
 		/// <summary>The index of the marker within its curve.</summary>
-		float CurrentIndex { get; set; }
+		double CurrentIndex { get; set; }
 		/// <summary>The last index of the current curve.</summary>
 		float CurrentMaxIndex { get; }
 		/// <summary>The curve the marker is on.</summary>
