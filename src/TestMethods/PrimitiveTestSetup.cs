@@ -1,5 +1,4 @@
 using System;
-using System.Threading;
 using Agilent.BELDEREX.Analysis.Methods;
 using Agilent.BELDEREX.Analysis.Methods.ServiceInterface;
 using Agilent.BELDEREX.InterOpModels;
@@ -88,9 +87,10 @@ namespace Agilent.BELDEREX.Test.Methods
 		}
 
 		/// <summary>
-		/// Places the marker and lines of <see cref="AnalysisSuite"/> (nothing without one);
-		/// <paramref name="display"/> then signals the suite's AutoAnalysisCompleted, on which a
-		/// display showing it redraws them.
+		/// Places the marker and lines of <see cref="AnalysisSuite"/> (nothing without one) as the
+		/// auto-analysis says. With <paramref name="display"/> the suite then signals
+		/// AutoAnalysisCompleted, and a display showing it redraws them; the call waits (up to
+		/// <see cref="DisplayTimeout"/>) until it has, so make it off the display's thread.
 		/// </summary>
 		public void ApplyAutoAnalysis(bool display)
 		{
@@ -104,19 +104,27 @@ namespace Agilent.BELDEREX.Test.Methods
 			}
 		}
 
-		/// <summary>Applies <paramref name="setup"/> to <paramref name="suite"/>, and with <paramref name="display"/> signals that it has completed.</summary>
+		/// <summary>How long ApplyAutoAnalysis waits at most for a display to show the result.</summary>
+		public static readonly TimeSpan DisplayTimeout = TimeSpan.FromSeconds(10);
+
+		/// <summary>Applies <paramref name="setup"/> to <paramref name="suite"/>, and with <paramref name="display"/> has the suite signal that it has completed.</summary>
 		internal static void Analyse(IAutoAnalysisSetup setup, IAnalysisSuite suite, bool display)
 		{
 			lock (analysing)
 			{
 				AutoAnalysisEvaluator.Apply(setup, suite);
-			}
-			if (display)
-			{
-				EventWaitHandle completed = suite.AutoAnalysisCompleted as EventWaitHandle;
-				if (completed != null)
+				Analysis.Methods.AnalysisSuite own = suite as Analysis.Methods.AnalysisSuite;
+				if (display && own != null)
 				{
-					completed.Set();
+					own.CompleteAutoAnalysis(DisplayTimeout);
+				}
+				else
+				{
+					IGraphOperationSetup operation = suite.Setup.Vector.Graph.Operation;
+					using (new AutoRef(operation))
+					{
+						operation.ApplyGraphSetup();
+					}
 				}
 			}
 		}

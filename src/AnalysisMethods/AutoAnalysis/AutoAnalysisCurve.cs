@@ -7,7 +7,8 @@ namespace Agilent.BELDEREX.Analysis.Methods
 	/// <summary>
 	/// The rows of one curve of a result, as plain values (NaN where a value is not valid), with
 	/// the searches an auto-analysis makes on them. A position on the curve is a row index,
-	/// fractional between two rows.
+	/// fractional between two rows. Between two rows a value is interpolated as the graph plots
+	/// it: in the common logarithm for a column a logarithmic axis shows, else linearly.
 	/// </summary>
 	internal class AutoAnalysisCurve
 	{
@@ -16,20 +17,23 @@ namespace Agilent.BELDEREX.Analysis.Methods
 		private readonly IDatumDescriptorSet descriptors;
 		private readonly double[][] rows;
 		private readonly int start;
+		private readonly bool[] logColumns;
 
-		private AutoAnalysisCurve(IDatumDescriptorSet descriptors, double[][] rows, int start)
+		private AutoAnalysisCurve(IDatumDescriptorSet descriptors, double[][] rows, int start, bool[] logColumns)
 		{
 			this.descriptors = descriptors;
 			this.rows = rows;
 			this.start = start;
+			this.logColumns = logColumns;
 		}
 
 		/// <summary>
 		/// Curve <paramref name="curve"/> (1 = the first) of <paramref name="stream"/>, whose curves
 		/// have <paramref name="partitionSize"/> rows each (0 or less: one curve). Empty if the
-		/// data has no such curve.
+		/// data has no such curve. <paramref name="logColumns"/> tells the columns shown on a
+		/// logarithmic axis.
 		/// </summary>
-		internal static AutoAnalysisCurve Read(INamedDataStream stream, int partitionSize, int curve)
+		internal static AutoAnalysisCurve Read(INamedDataStream stream, int partitionSize, int curve, bool[] logColumns)
 		{
 			List<double[]> all = new List<double[]>();
 			IQualifiedDouble[][] page;
@@ -57,7 +61,7 @@ namespace Agilent.BELDEREX.Analysis.Methods
 				first = (int)Math.Min((long)(curve - 1) * partitionSize, all.Count);
 				count = Math.Min(partitionSize, all.Count - first);
 			}
-			return new AutoAnalysisCurve(stream.Descriptors, all.GetRange(first, count).ToArray(), first);
+			return new AutoAnalysisCurve(stream.Descriptors, all.GetRange(first, count).ToArray(), first, logColumns);
 		}
 
 		/// <summary>The number of rows of the curve.</summary>
@@ -115,7 +119,7 @@ namespace Agilent.BELDEREX.Analysis.Methods
 			return this.rows[row][column];
 		}
 
-		/// <summary>The value of a column at a position, linear between two rows.</summary>
+		/// <summary>The value of a column at a position, interpolated between two rows as it is plotted.</summary>
 		internal double ValueAt(int column, double position)
 		{
 			if (double.IsNaN(position) || position < 0 || position > this.rows.Length - 1)
@@ -129,7 +133,28 @@ namespace Agilent.BELDEREX.Analysis.Methods
 			{
 				return value;
 			}
-			return value + (this.rows[row + 1][column] - value) * fraction;
+			double next = this.rows[row + 1][column];
+			if (this.IsLogBetween(column, value, next))
+			{
+				return Math.Sign(value) * Math.Pow(10, Math.Log10(Math.Abs(value)) + (Math.Log10(Math.Abs(next)) - Math.Log10(Math.Abs(value))) * fraction);
+			}
+			return value + (next - value) * fraction;
+		}
+
+		/// <summary>The fraction of the way from <paramref name="value"/> to <paramref name="next"/> where the column has <paramref name="target"/>.</summary>
+		private double FractionOf(int column, double value, double next, double target)
+		{
+			if (this.IsLogBetween(column, value, next) && target * value > 0)
+			{
+				return (Math.Log10(Math.Abs(target)) - Math.Log10(Math.Abs(value))) / (Math.Log10(Math.Abs(next)) - Math.Log10(Math.Abs(value)));
+			}
+			return (target - value) / (next - value);
+		}
+
+		/// <summary>True if the column is plotted on a logarithmic axis and both values can be (same sign, not 0).</summary>
+		private bool IsLogBetween(int column, double value, double next)
+		{
+			return this.logColumns != null && column < this.logColumns.Length && this.logColumns[column] && value * next > 0;
 		}
 
 		/// <summary>
@@ -159,7 +184,7 @@ namespace Agilent.BELDEREX.Analysis.Methods
 				double next = this.rows[row][column];
 				if ((value - target) * (next - target) < 0)
 				{
-					return interpolate ? position + (row - position) * (target - value) / (next - value) : row;
+					return interpolate ? position + (row - position) * this.FractionOf(column, value, next, target) : row;
 				}
 				position = row;
 				value = next;

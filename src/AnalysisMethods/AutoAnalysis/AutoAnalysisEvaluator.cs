@@ -7,12 +7,14 @@ namespace Agilent.BELDEREX.Analysis.Methods
 {
 	/// <summary>
 	/// Works out an auto-analysis on the data of a result: the marker's place on the chosen curve
-	/// and the two points of each analysis line; <see cref="Apply(IGraphOperationSetup)"/> then
-	/// sets the graph's marker and lines to them.
+	/// and the place of each analysis line; <see cref="Apply(GraphOperationSetup)"/> then places
+	/// the graph's marker and lines there.
 	/// <para>
 	/// Gradients, tangents and regressions are taken in the scale of the axes - the common
 	/// logarithm of the values on a logarithmic axis - so that they are straight lines on the
-	/// graph; a gradient typed for a logarithmic Y axis is per decade.
+	/// graph, as the graph's lines are; a gradient typed for a logarithmic Y axis is per decade.
+	/// A tangent or regression line is placed fixed where it was worked out, on its own Y axis and
+	/// curve, which need not be those of the graph's active axis and marker.
 	/// </para>
 	/// </summary>
 	public class AutoAnalysisEvaluator
@@ -22,7 +24,7 @@ namespace Agilent.BELDEREX.Analysis.Methods
 		private readonly AutoAnalysisCurve curve;
 		private readonly int curveNumber;
 		private readonly double markerPosition;
-		private readonly double[][] linePoints = new double[2][];
+		private readonly LinePlace[] linePlaces = new LinePlace[2];
 
 		/// <summary>Works out <paramref name="setup"/> on the rows of <paramref name="stream"/>, plotted by <paramref name="graph"/>.</summary>
 		public AutoAnalysisEvaluator(IAutoAnalysisSetup setup, IGraphAnalysisSetup graph, INamedDataStream stream)
@@ -33,32 +35,33 @@ namespace Agilent.BELDEREX.Analysis.Methods
 			this.setup = setup;
 			this.graph = graph;
 			this.curveNumber = CurveNumberOf(setup);
-			this.curve = AutoAnalysisCurve.Read(stream, graph.PartitionSize, this.curveNumber);
+			this.curve = AutoAnalysisCurve.Read(stream, graph.PartitionSize, this.curveNumber, LogColumnsOf(graph, stream.Descriptors));
 			this.markerPosition = setup.Marker != null && setup.Marker.Enabled
 				? this.FindPosition(setup.Marker.Data)
 				: double.NaN;
-			this.linePoints[0] = this.PlaceLine(setup.Line1);
-			this.linePoints[1] = this.PlaceLine(setup.Line2);
+			this.linePlaces[0] = this.PlaceLine(setup.Line1);
+			this.linePlaces[1] = this.PlaceLine(setup.Line2);
 		}
 
-		/// <summary>Works out the setup on the data of <paramref name="suite"/> and sets its graph's marker and lines.</summary>
-		public static AutoAnalysisEvaluator Apply(IAutoAnalysisSetup setup, IAnalysisSuite suite)
+		/// <summary>
+		/// Works out the setup on the data of <paramref name="suite"/> and places its graph's
+		/// marker and lines; they take their places when the graph's operation setup is applied
+		/// next (ApplyGraphSetup).
+		/// </summary>
+		public static void Apply(IAutoAnalysisSetup setup, IAnalysisSuite suite)
 		{
 			if (suite == null) throw new ArgumentNullException("suite");
-			IAnalysisSetup analysis = suite.Setup;
-			IVectorAnalysisSetup vector = analysis.Vector;
-			IGraphAnalysisSetup graph = vector.Graph;
-			INamedDataStream stream = vector.GetStream();
+			IGraphAnalysisSetup graph = suite.Setup.Vector.Graph;
+			INamedDataStream stream = suite.Setup.Vector.GetStream();
 			using (new AutoRef(graph))
 			using (new AutoRef(stream))
 			{
-				AutoAnalysisEvaluator evaluator = new AutoAnalysisEvaluator(setup, graph, stream);
-				IGraphOperationSetup operation = graph.Operation;
-				using (new AutoRef(operation))
+				GraphOperationSetup operation = graph.Operation as GraphOperationSetup;
+				if (operation == null)
 				{
-					evaluator.Apply(operation);
+					throw new ArgumentException("The graph of the suite does not take an auto-analysis result.", "suite");
 				}
-				return evaluator;
+				new AutoAnalysisEvaluator(setup, graph, stream).Apply(operation);
 			}
 		}
 
@@ -75,62 +78,70 @@ namespace Agilent.BELDEREX.Analysis.Methods
 		}
 
 		/// <summary>
-		/// The two points (x1, y1, x2, y2, in values of the X axis and the line's Y axis) that
-		/// place line <paramref name="index"/> (0 or 1); null if the line is off or cannot be placed.
+		/// Places the marker and the lines on <paramref name="operation"/>: each item the setup
+		/// turns on and that was found goes where it was found; the others are turned off.
 		/// </summary>
-		public double[] GetLinePoints(int index)
+		public void Apply(GraphOperationSetup operation)
 		{
-			double[] points = this.linePoints[index];
-			return points != null ? (double[])points.Clone() : null;
-		}
-
-		/// <summary>
-		/// Sets the marker and the lines of <paramref name="operation"/>: each item the setup turns
-		/// on and that was found is shown where it was found; the others are turned off.
-		/// </summary>
-		public void Apply(IGraphOperationSetup operation)
-		{
-			IAnalysisMarker marker = operation.Marker;
-			using (new AutoRef(marker))
+			if (!double.IsNaN(this.markerPosition))
 			{
-				if (!double.IsNaN(this.markerPosition))
-				{
-					marker.Interpolation = this.setup.Interpolation;
-					marker.AbsoluteIndex = this.curve.Start + this.markerPosition;
-					marker.Enabled = true;
-				}
-				else
-				{
-					marker.Enabled = false;
-				}
+				operation.PlaceMarker(this.curve.Start + this.markerPosition, this.setup.Interpolation);
 			}
-			IAnalysisLine[] lines = operation.Lines;
+			else
+			{
+				operation.RemoveMarker();
+			}
 			IAutoAnalysisLine[] lineSetups = new IAutoAnalysisLine[] { this.setup.Line1, this.setup.Line2 };
-			for (int i = 0; i < lines.Length && i < lineSetups.Length; i++)
+			for (int i = 0; i < lineSetups.Length; i++)
 			{
-				using (new AutoRef(lines[i]))
+				LinePlace place = this.linePlaces[i];
+				if (place == null)
 				{
-					this.ApplyLine(lines[i], lineSetups[i], this.linePoints[i]);
+					operation.RemoveLine(i);
+					continue;
+				}
+				int yAxis = lineSetups[i].TargetYAxis;
+				switch (place.Type)
+				{
+					case LineType.Normal:
+						operation.PlaceLine(i, LineType.Normal, place.X1, place.Y1, place.X2, place.Y2, yAxis);
+						operation.FixLine(i, lineSetups[i].Fix);
+						break;
+					case LineType.Gradient:
+						operation.PlaceLine(i, LineType.Gradient, place.X1, place.Y1, place.Gradient, yAxis);
+						operation.FixLine(i, lineSetups[i].Fix);
+						break;
+					case LineType.Regression:
+						// The cursors mark the range, the line is the fit through its point.
+						operation.PlaceLine(i, LineType.Regression, place.X1, place.Y1, place.X2, place.Y2, yAxis);
+						operation.PlaceLine(i, LineType.Regression, place.X, place.Y, place.Gradient, yAxis);
+						break;
+					default:
+						operation.PlaceLine(i, place.Type, place.X, place.Y, place.Gradient, yAxis);
+						break;
 				}
 			}
 		}
 
-		private void ApplyLine(IAnalysisLine line, IAutoAnalysisLine lineSetup, double[] points)
+		/// <summary>For each column of the data, true if an axis of the graph shows it on a logarithmic scale.</summary>
+		private static bool[] LogColumnsOf(IGraphAnalysisSetup graph, IDatumDescriptorSet columns)
 		{
-			if (points == null)
+			bool[] log = new bool[columns.Count];
+			IAxisSetup[] axes = new IAxisSetup[graph.YAxes.Count + 1];
+			axes[0] = graph.XAxis;
+			for (int i = 0; i < graph.YAxes.Count; i++)
 			{
-				line.Enabled = false;
-				return;
+				axes[i + 1] = graph.YAxes[i];
 			}
-			IAxisSetup yAxis = this.graph.YAxes[lineSetup.TargetYAxis];
-			using (new AutoRef(yAxis))
+			foreach (IAxisSetup axis in axes)
 			{
-				line.Type = lineSetup.Type;
-				line.Enabled = true;
-				line.Cursor1.SetPoint(points[0], points[1], yAxis);
-				line.Cursor2.SetPoint(points[2], points[3], yAxis);
-				line.Fix = lineSetup.Fix;
+				int column = columns.IndexOf(axis.Descriptor);
+				if (column >= 0 && IsLog(axis))
+				{
+					log[column] = true;
+				}
 			}
+			return log;
 		}
 
 		/// <summary>The curve of the setup: its script if that is given and reads as a number, else its count; 1 at least.</summary>
@@ -171,8 +182,8 @@ namespace Agilent.BELDEREX.Analysis.Methods
 			return this.curve.Find(column, value, from, interpolate);
 		}
 
-		/// <summary>The two points of a line (x1, y1, x2, y2), or null if it is off or cannot be placed.</summary>
-		private double[] PlaceLine(IAutoAnalysisLine line)
+		/// <summary>The place of a line, or null if it is off or cannot be placed.</summary>
+		private LinePlace PlaceLine(IAutoAnalysisLine line)
 		{
 			if (line == null || !line.Enabled || line.TargetYAxis < 0 || line.TargetYAxis >= this.graph.YAxes.Count)
 			{
@@ -183,20 +194,38 @@ namespace Agilent.BELDEREX.Analysis.Methods
 			using (new AutoRef(xAxis))
 			using (new AutoRef(yAxis))
 			{
-				LineGeometry geometry = new LineGeometry(this, xAxis, yAxis);
-				double[] points = geometry.Place(line);
-				if (points == null)
+				LinePlace place = new LineGeometry(this, xAxis, yAxis).Place(line);
+				return place != null && place.IsFinite() ? place : null;
+			}
+		}
+
+		/// <summary>
+		/// Where a line goes: its points (X1, Y1) and (X2, Y2) as found, and for a line of a
+		/// gradient the point (X, Y) it passes through and its gradient in the scale of the axes.
+		/// Values are those of the X axis and the line's Y axis.
+		/// </summary>
+		private class LinePlace
+		{
+			internal LineType Type;
+			internal double X1, Y1, X2, Y2;
+			internal double X, Y, Gradient;
+
+			internal bool IsFinite()
+			{
+				double[] used;
+				switch (this.Type)
 				{
-					return null;
+					case LineType.Normal:
+						used = new double[] { this.X1, this.Y1, this.X2, this.Y2 };
+						break;
+					case LineType.Regression:
+						used = new double[] { this.X1, this.Y1, this.X2, this.Y2, this.X, this.Y, this.Gradient };
+						break;
+					default:
+						used = new double[] { this.X, this.Y, this.Gradient };
+						break;
 				}
-				foreach (double value in points)
-				{
-					if (double.IsNaN(value) || double.IsInfinity(value))
-					{
-						return null;
-					}
-				}
-				return points;
+				return Array.TrueForAll(used, v => !double.IsNaN(v) && !double.IsInfinity(v));
 			}
 		}
 
@@ -220,54 +249,36 @@ namespace Agilent.BELDEREX.Analysis.Methods
 				this.yColumn = this.curve.ColumnOf(yAxis.Descriptor);
 			}
 
-			internal double[] Place(IAutoAnalysisLine line)
+			internal LinePlace Place(IAutoAnalysisLine line)
 			{
-				double x1, y1, position1;
-				if (!this.FindPoint(line.Point1, out x1, out y1, out position1))
+				LinePlace place = new LinePlace();
+				place.Type = line.Type;
+				double position1, position2;
+				if (!this.FindPoint(line.Point1, out place.X1, out place.Y1, out position1))
 				{
 					return null;
 				}
+				place.X = place.X1;
+				place.Y = place.Y1;
 				switch (line.Type)
 				{
 					case LineType.Normal:
-					{
-						double x2, y2, position2;
-						if (!this.FindPoint(line.Point2, out x2, out y2, out position2))
-						{
-							return null;
-						}
-						return new double[] { x1, y1, x2, y2 };
-					}
+						return this.FindPoint(line.Point2, out place.X2, out place.Y2, out position2) ? place : null;
 					case LineType.Gradient:
-					{
-						double gradient;
-						if (!AutoAnalysisExpression.TryEvaluate(line.GradientExpr, null, out gradient))
-						{
-							return null;
-						}
-						return this.Through(x1, y1, gradient);
-					}
+						return AutoAnalysisExpression.TryEvaluate(line.GradientExpr, null, out place.Gradient) ? place : null;
 					case LineType.Tangent:
-					{
 						// A tangent touches the data: a point given by X and Y is taken where the
 						// curve reaches its X.
 						if (double.IsNaN(position1))
 						{
-							position1 = this.curve.Find(this.xColumn, x1, 0, true);
-							x1 = this.curve.ValueAt(this.xColumn, position1);
-							y1 = this.curve.ValueAt(this.yColumn, position1);
+							position1 = this.curve.Find(this.xColumn, place.X1, 0, true);
+							place.X = this.curve.ValueAt(this.xColumn, position1);
+							place.Y = this.curve.ValueAt(this.yColumn, position1);
 						}
-						return this.Through(x1, y1, this.TangentAt(position1));
-					}
+						place.Gradient = this.TangentAt(position1);
+						return place;
 					case LineType.Regression:
-					{
-						double x2, y2, position2;
-						if (!this.FindPoint(line.Point2, out x2, out y2, out position2))
-						{
-							return null;
-						}
-						return this.Regression(x1, position1, x2, position2);
-					}
+						return this.FindPoint(line.Point2, out place.X2, out place.Y2, out position2) && this.Regression(place) ? place : null;
 					default:
 						return null;
 				}
@@ -304,21 +315,11 @@ namespace Agilent.BELDEREX.Analysis.Methods
 				return !double.IsNaN(x) && !double.IsNaN(y);
 			}
 
-			/// <summary>The line through (x1, y1) of the given gradient in the scale of the axes, as two points.</summary>
-			private double[] Through(double x1, double y1, double gradient)
-			{
-				double sx1 = ToScale(this.xAxis, x1);
-				double sy1 = ToScale(this.yAxis, y1);
-				double sx2 = sx1 + this.ScaleSpanOfX();
-				double sy2 = sy1 + gradient * (sx2 - sx1);
-				return new double[] { x1, y1, FromScale(this.xAxis, sx2, x1), FromScale(this.yAxis, sy2, y1) };
-			}
-
 			/// <summary>The gradient of the curve at a position, in the scale of the axes.</summary>
 			private double TangentAt(double position)
 			{
 				int last = this.curve.Count - 1;
-				if (double.IsNaN(position) || last < 1)
+				if (double.IsNaN(position) || last < 1 || this.xColumn < 0 || this.yColumn < 0)
 				{
 					return double.NaN;
 				}
@@ -342,31 +343,26 @@ namespace Agilent.BELDEREX.Analysis.Methods
 			}
 
 			/// <summary>
-			/// The least-squares line of the data between two points, as its values at their X:
-			/// the rows between their positions if both lie on the curve, else the rows whose X
-			/// lies between theirs.
+			/// The least-squares line, in the scale of the axes, of the rows of the curve whose X
+			/// lies between the X of the two points (as the graph takes a regression between its
+			/// cursors): its point at the first X and its gradient. False for fewer than two rows.
 			/// </summary>
-			private double[] Regression(double x1, double position1, double x2, double position2)
+			private bool Regression(LinePlace place)
 			{
 				if (this.xColumn < 0 || this.yColumn < 0)
 				{
-					return null;
+					return false;
 				}
-				bool byPosition = !double.IsNaN(position1) && !double.IsNaN(position2);
-				double low = byPosition ? Math.Min(position1, position2) : Math.Min(x1, x2);
-				double high = byPosition ? Math.Max(position1, position2) : Math.Max(x1, x2);
+				double low = Math.Min(place.X1, place.X2);
+				double high = Math.Max(place.X1, place.X2);
 				int n = 0;
-				double sumX = 0, sumY = 0, sumXX = 0, sumXY = 0;
+				double sumX = 0, sumY = 0, sumXX = 0, sumXY = 0, reference = double.NaN;
 				for (int row = 0; row < this.curve.Count; row++)
 				{
-					double key = byPosition ? row : this.curve.ValueAt(this.xColumn, row);
-					if (!(key >= low && key <= high))
-					{
-						continue;
-					}
+					double x = this.curve.ValueAt(this.xColumn, row);
 					double sx = this.ScaleX(row);
 					double sy = this.ScaleY(row);
-					if (double.IsNaN(sx) || double.IsNaN(sy) || double.IsInfinity(sx) || double.IsInfinity(sy))
+					if (!(x >= low && x <= high) || !IsFinite(sx) || !IsFinite(sy))
 					{
 						continue;
 					}
@@ -375,22 +371,21 @@ namespace Agilent.BELDEREX.Analysis.Methods
 					sumY += sy;
 					sumXX += sx * sx;
 					sumXY += sx * sy;
+					if (double.IsNaN(reference))
+					{
+						reference = this.curve.ValueAt(this.yColumn, row);
+					}
 				}
 				double denominator = n * sumXX - sumX * sumX;
-				if (n < 2 || denominator == 0)
+				if (n < 2 || !(denominator > 0))
 				{
-					return null;
+					return false;
 				}
-				double gradient = (n * sumXY - sumX * sumY) / denominator;
-				double intercept = (sumY - gradient * sumX) / n;
-				double sx1 = ToScale(this.xAxis, x1);
-				double sx2 = ToScale(this.xAxis, x2);
-				double reference = this.curve.ValueAt(this.yColumn, (int)Math.Floor(low));
-				return new double[]
-				{
-					x1, FromScale(this.yAxis, intercept + gradient * sx1, reference),
-					x2, FromScale(this.yAxis, intercept + gradient * sx2, reference),
-				};
+				place.Gradient = (n * sumXY - sumX * sumY) / denominator;
+				double intercept = (sumY - place.Gradient * sumX) / n;
+				place.X = place.X1;
+				place.Y = FromScale(this.yAxis, intercept + place.Gradient * ToScale(this.xAxis, place.X1), reference);
+				return true;
 			}
 
 			private double ScaleX(int row)
@@ -402,25 +397,11 @@ namespace Agilent.BELDEREX.Analysis.Methods
 			{
 				return ToScale(this.yAxis, this.curve.ValueAt(this.yColumn, row));
 			}
+		}
 
-			/// <summary>The width of the curve's X values in the scale of the X axis; 1 if it has none.</summary>
-			private double ScaleSpanOfX()
-			{
-				double min = double.PositiveInfinity, max = double.NegativeInfinity;
-				if (this.xColumn >= 0)
-				{
-					for (int row = 0; row < this.curve.Count; row++)
-					{
-						double sx = this.ScaleX(row);
-						if (!double.IsNaN(sx) && !double.IsInfinity(sx))
-						{
-							min = Math.Min(min, sx);
-							max = Math.Max(max, sx);
-						}
-					}
-				}
-				return max > min ? max - min : 1;
-			}
+		private static bool IsFinite(double value)
+		{
+			return !double.IsNaN(value) && !double.IsInfinity(value);
 		}
 
 		/// <summary>The unit symbol of the datum an axis shows.</summary>

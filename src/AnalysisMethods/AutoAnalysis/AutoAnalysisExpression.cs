@@ -179,7 +179,9 @@ namespace Agilent.BELDEREX.Analysis.Methods
 					if (index >= 0)
 					{
 						this.position++;
-						value *= Math.Pow(10, 3 * (index - unitIndex));
+						// Dividing by an exact power of ten keeps 1u at the double nearest 1e-6.
+						int exponent = 3 * (index - unitIndex);
+						value = exponent < 0 ? value / Math.Pow(10, -exponent) : value * Math.Pow(10, exponent);
 						this.TryUnit();
 					}
 				}

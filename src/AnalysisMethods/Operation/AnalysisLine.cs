@@ -233,10 +233,20 @@ namespace Agilent.BELDEREX.Analysis.Methods
 			this.Enabled = true;
 		}
 
+		/// <summary>A Tangent or Regression line is fixed through the point, as Fix would keep it.</summary>
 		internal void PlaceByGradient(LineType type, double x, double y, double gradient, int yIndex)
 		{
 			this.SetType(type, false);
-			this.cursor1.Place(x, y, yIndex);
+			if (type == LineType.Tangent || type == LineType.Regression)
+			{
+				this.frozenX = x;
+				this.frozenY = y;
+				this.fix = true;
+			}
+			else
+			{
+				this.cursor1.Place(x, y, yIndex);
+			}
 			this.gradient = gradient;
 			this.gradientAxis = yIndex;
 			this.Enabled = true;

@@ -133,12 +133,22 @@ namespace Agilent.BELDEREX.Analysis.Methods
 			this.Enqueue(() => line.PlaceThroughPoints(type, x1, y1, x2, y2, yAxisIndex));
 		}
 
-		/// <summary>Turns a line on through a point with a gradient, both on the X axis and Y axis <paramref name="yAxisIndex"/>; of type Gradient or Func.</summary>
+		/// <summary>
+		/// Turns a line on through a point with a gradient, both on the X axis and Y axis
+		/// <paramref name="yAxisIndex"/>; of type Gradient or Func, or a Tangent or Regression line
+		/// the auto-analysis has worked out, which is fixed there.
+		/// </summary>
 		public void PlaceLine(int lineIndex, LineType type, double x, double y, double gradient, int yAxisIndex)
 		{
-			if (type != LineType.Gradient && type != LineType.Func) throw new ArgumentException("A line of a gradient is Gradient or Func.", "type");
+			if (type != LineType.Gradient && type != LineType.Func && type != LineType.Tangent && type != LineType.Regression) throw new ArgumentException("A line of a gradient is Gradient, Func, Tangent or Regression.", "type");
 			AnalysisLine line = this.LineAt(lineIndex);
 			this.Enqueue(() => line.PlaceByGradient(type, x, y, gradient, yAxisIndex));
+		}
+
+		/// <summary>Turns the marker off.</summary>
+		public void RemoveMarker()
+		{
+			this.Enqueue(() => this.marker.Enabled = false);
 		}
 
 		/// <summary>Turns a line on as the tangent at the marker (place the marker first).</summary>
