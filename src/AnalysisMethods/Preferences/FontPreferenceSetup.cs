@@ -1,4 +1,5 @@
 using System;
+using System.Xml;
 using Agilent.BELDEREX.Analysis.Methods.ServiceInterface;
 
 namespace Agilent.BELDEREX.Analysis.Methods
@@ -62,6 +63,30 @@ namespace Agilent.BELDEREX.Analysis.Methods
 		public object Clone()
 		{
 			return this.MemberwiseClone();
+		}
+
+		/// <summary>Takes the name and sizes of <paramref name="source"/>.</summary>
+		internal void SetValues(IFontPreferenceSetup source)
+		{
+			this.FontName = source.FontName;
+			this.RelativeSize = source.RelativeSize;
+			this.Size = source.Size;
+		}
+
+		/// <summary>Writes the name and sizes as attributes of <paramref name="element"/>.</summary>
+		internal void WriteXml(XmlElement element)
+		{
+			PreferenceXml.Write(element, "FontName", this.fontName);
+			PreferenceXml.Write(element, "RelativeSize", this.relativeSize.ToString());
+			PreferenceXml.Write(element, "Size", this.size);
+		}
+
+		/// <summary>Reads what WriteXml wrote; an attribute that is missing leaves its value as it is.</summary>
+		internal void ReadXml(XmlElement element)
+		{
+			this.FontName = PreferenceXml.Read(element, "FontName", this.fontName);
+			this.RelativeSize = RelativeTextSize.FromSizeName(PreferenceXml.Read(element, "RelativeSize", this.relativeSize.ToString()));
+			this.Size = PreferenceXml.Read(element, "Size", this.size);
 		}
 	}
 }

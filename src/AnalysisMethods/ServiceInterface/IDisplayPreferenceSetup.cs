@@ -1,10 +1,11 @@
 using System.Collections.Generic;
 using System.Drawing;
+using Agilent.BELDEREX.InterOpModels;
 
 namespace Agilent.BELDEREX.Analysis.Methods.ServiceInterface
 {
 	/// <summary>The size and place of the data display window and its tool strips.</summary>
-	public interface IDisplayPreferenceSetup
+	public interface IDisplayPreferenceSetup : IAutoReferable
 	{
 		/// <summary>The window size; NaN when not set.</summary>
 		SizeF Size { get; set; }

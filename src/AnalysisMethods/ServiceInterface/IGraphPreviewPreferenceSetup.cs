@@ -10,8 +10,8 @@ namespace Agilent.BELDEREX.Analysis.Methods.ServiceInterface
 		string XAxisTitle { get; set; }
 		IStringCollection YAxesTitle { get; }
 		IDashStyleCollection YPlotDashStyles { get; }
-		IDescriptor Line1DashStyle { get; set; }
-		IDescriptor Line2DashStyle { get; set; }
+		DashStyle Line1DashStyle { get; set; }
+		DashStyle Line2DashStyle { get; set; }
 		void SetValues(IGraphPreviewPreferenceSetup source);
 		void Reset();
 	}
