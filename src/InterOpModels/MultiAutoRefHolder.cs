@@ -47,8 +47,11 @@ namespace Agilent.BELDEREX.InterOpModels
 			}
 		}
 
-		/// <summary>Releases everything held and holds the given objects instead (null or none: nothing).</summary>
-		public void RenewAutoRefs(params IAutoReferable[] targets)
+		/// <summary>
+		/// Releases everything held and holds the given objects instead (null or none: nothing).
+		/// Every object given must be referable; null items are ignored.
+		/// </summary>
+		public void RenewAutoRefs(params object[] targets)
 		{
 			lock (this.refs)
 			{
@@ -56,9 +59,9 @@ namespace Agilent.BELDEREX.InterOpModels
 				this.refs.Clear();
 				if (targets != null)
 				{
-					foreach (IAutoReferable target in targets)
+					foreach (object target in targets)
 					{
-						this.AddAutoRef(target);
+						this.AddAutoRef((IAutoReferable)target);
 					}
 				}
 				foreach (IAutoReferable target in old)

@@ -1,11 +1,12 @@
 using System;
 using System.Xml;
 using Agilent.BELDEREX.Analysis.Methods.ServiceInterface;
+using Agilent.BELDEREX.InterOpModels;
 
 namespace Agilent.BELDEREX.Analysis.Methods
 {
 	/// <summary>Which panes a data display shows: by factory default the graph, the list and the scalars.</summary>
-	public class AnalysisPreferenceSetup : IAnalysisPreferenceSetup, ICloneable
+	public class AnalysisPreferenceSetup : AutoReferable, IAnalysisPreferenceSetup, ICloneable
 	{
 		private bool graphVisible;
 		private bool listVisible;

@@ -1,7 +1,9 @@
+using Agilent.BELDEREX.InterOpModels;
+
 namespace Agilent.BELDEREX.Analysis.Methods.ServiceInterface
 {
 	/// <summary>Which panes a data display shows.</summary>
-	public interface IAnalysisPreferenceSetup
+	public interface IAnalysisPreferenceSetup : IAutoReferable
 	{
 		bool GraphVisible { get; set; }
 		bool ListVisible { get; set; }
