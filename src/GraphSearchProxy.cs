@@ -153,6 +153,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
                 this.markerData =
                 null;
                 this.cursorX =
+                null;
                 this.cursorY =
                 null;
             }
