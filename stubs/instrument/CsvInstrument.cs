@@ -56,6 +56,37 @@ namespace Agilent.BELDEREX.Instruments
 		}
 
 		/// <summary>
+		/// The secondary sweep of the measurement, as the instrument reports it with its setup: the
+		/// column that keeps one value along each curve and changes from curve to curve, with its
+		/// value for each curve. Var2Values is null when there is no such column.
+		/// </summary>
+		public SetupInfo GetSetupInfo()
+		{
+			SetupInfo info = new SetupInfo();
+			if (this.curves.Count < 2) return info;
+			for (int c = 0; c < this.descriptors.Count; c++)
+			{
+				double[] values = new double[this.curves.Count];
+				bool constant = true;
+				for (int i = 0; i < this.curves.Count && constant; i++)
+				{
+					values[i] = this.curves[i][0][c].Value;
+					foreach (IQualifiedDouble[] row in this.curves[i])
+					{
+						constant &= row[c].Value == values[i];
+					}
+				}
+				if (constant && values[0] != values[values.Length - 1])
+				{
+					info.Var2Name = this.descriptors[c].Name;
+					info.Var2Values = values;
+					break;
+				}
+			}
+			return info;
+		}
+
+		/// <summary>
 		/// Delivers the rows to <paramref name="stream"/> on a worker thread, <paramref name="rowsPerStep"/>
 		/// at a time with <paramref name="interval"/> between, and seals it at the end.
 		/// </summary>
