@@ -14,6 +14,9 @@ namespace Agilent.BELDEREX.Test.Methods
 	/// </summary>
 	public class PrimitiveTestSetup : AutoReferable, IPrimitiveTestSetup
 	{
+		/// <summary>How long ApplyAutoAnalysis waits at most for a display to show the result.</summary>
+		public static readonly TimeSpan DisplayTimeout = TimeSpan.FromSeconds(10);
+
 		// One analysis at a time: the Apply button of the setup window runs it on a worker thread
 		// while the end of a measurement may run it too.
 		private static readonly object analysing = new object();
@@ -103,9 +106,6 @@ namespace Agilent.BELDEREX.Test.Methods
 				}
 			}
 		}
-
-		/// <summary>How long ApplyAutoAnalysis waits at most for a display to show the result.</summary>
-		public static readonly TimeSpan DisplayTimeout = TimeSpan.FromSeconds(10);
 
 		/// <summary>Applies <paramref name="setup"/> to <paramref name="suite"/>, and with <paramref name="display"/> has the suite signal that it has completed.</summary>
 		internal static void Analyse(IAutoAnalysisSetup setup, IAnalysisSuite suite, bool display)
