@@ -22,7 +22,6 @@ namespace Agilent.BELDEREX.Analysis.Methods
 		private readonly IAutoAnalysisSetup setup;
 		private readonly IGraphAnalysisSetup graph;
 		private readonly AutoAnalysisCurve curve;
-		private readonly int curveNumber;
 		private readonly double markerPosition;
 		private readonly LinePlace[] linePlaces = new LinePlace[2];
 
@@ -34,8 +33,7 @@ namespace Agilent.BELDEREX.Analysis.Methods
 			if (stream == null) throw new ArgumentNullException("stream");
 			this.setup = setup;
 			this.graph = graph;
-			this.curveNumber = CurveNumberOf(setup);
-			this.curve = AutoAnalysisCurve.Read(stream, graph.PartitionSize, this.curveNumber, LogColumnsOf(graph, stream.Descriptors));
+			this.curve = AutoAnalysisCurve.Read(stream, graph.PartitionSize, CurveNumberOf(setup), LogColumnsOf(graph, stream.Descriptors));
 			this.markerPosition = setup.Marker != null && setup.Marker.Enabled
 				? this.FindPosition(setup.Marker.Data)
 				: double.NaN;
@@ -63,18 +61,6 @@ namespace Agilent.BELDEREX.Analysis.Methods
 				}
 				new AutoAnalysisEvaluator(setup, graph, stream).Apply(operation);
 			}
-		}
-
-		/// <summary>The curve the analysis works on; 1 = the first.</summary>
-		public int CurveNumber
-		{
-			get { return this.curveNumber; }
-		}
-
-		/// <summary>The marker's position within its curve (a row index, fractional between rows); NaN if it is off or not found.</summary>
-		public double MarkerPosition
-		{
-			get { return this.markerPosition; }
 		}
 
 		/// <summary>
