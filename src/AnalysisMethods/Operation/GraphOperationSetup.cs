@@ -8,8 +8,9 @@ namespace Agilent.BELDEREX.Analysis.Methods
 	/// <summary>
 	/// The marker, the cursor and the two analysis lines of a graph, and which cursor and line
 	/// are active. The auto-analysis of a measurement places its result here by PlaceMarker,
-	/// PlaceLine, PlaceTangent, FixLine and RemoveLine; ApplyGraphSetup then applies it, and
-	/// brings the points placed by value to their values on the axes as they are now.
+	/// RemoveMarker, PlaceLine, PlaceTangent, FixLine and RemoveLine; ApplyGraphSetup then
+	/// applies it, and brings the points placed by value to their values on the axes as they are
+	/// now.
 	/// </summary>
 	public class GraphOperationSetup : AutoReferable, IGraphOperationSetup
 	{
