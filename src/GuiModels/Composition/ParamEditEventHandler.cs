@@ -1,0 +1,4 @@
+namespace Agilent.BELDEREX.GuiModels.Composition
+{
+	public delegate void ParamEditEventHandler(object sender, ParamEditEventArgs e);
+}
