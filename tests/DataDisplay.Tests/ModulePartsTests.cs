@@ -1,6 +1,15 @@
+using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Agilent.BELDEREX.Analysis.Methods;
 using Agilent.BELDEREX.Analysis.Methods.ServiceInterface;
 using Agilent.BELDEREX.DataModels;
+using Agilent.BELDEREX.GuiModels;
 using Xunit;
 
 namespace Agilent.BELDEREX.Analysis.Operation.Tests
@@ -16,8 +25,8 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
         [Fact]
         public void ListRowsHoldTheIndexThenTheShownColumnsTakenByName()
         {
-            var sink = new[] { Datum("Vg", "V"), Datum("Id", "A"), Datum("Ig", "A") };
-            var setup = new ListSetup(new[] { Datum("Id", "A"), Datum("Vg", "V"), Datum("Vd", "V") }, sink);
+            var setup = new ListAnalysisSetup(new DatumDescriptorSet(new IDatumDescriptor[] { Datum("Vg", "V"), Datum("Id", "A"), Datum("Ig", "A") }));
+            setup.SetValues(new[] { Datum("Id", "A"), Datum("Vg", "V"), Datum("Vd", "V") });
             var written = new List<string[]>();
             ChainedListDataView view = ViewWriting(setup, written);
             view.NumberFormat = NumberDisplayFormat.Engineering;
@@ -36,8 +45,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
         [Fact]
         public void ListCellsFollowTheNumberFormatTheUnitAndTheStatusSettings()
         {
-            var sink = new[] { Datum("Id", "A") };
-            var setup = new ListSetup(sink, sink);
+            var setup = new ListAnalysisSetup(new DatumDescriptorSet(new IDatumDescriptor[] { Datum("Id", "A") }));
             var written = new List<string[]>();
             ChainedListDataView view = ViewWriting(setup, written);
             var valid = new QualifiedDouble(0.0015, 2, 0.0, new ValidValidityQualifier());
@@ -55,7 +63,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
             Assert.Equal("1.5E-3", written[2][1]);
         }
 
-        static ChainedListDataView ViewWriting(ListSetup setup, List<string[]> written)
+        static ChainedListDataView ViewWriting(ListAnalysisSetup setup, List<string[]> written)
         {
             var display = new DelegatingListDisplay();
             display.SetSequentialValueWriteMethod((d, values) => written.AddRange(values));
@@ -69,27 +77,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 
         static IQualifiedDouble[] Row(params double[] values)
         {
-            return System.Array.ConvertAll(values, v => (IQualifiedDouble)new QualifiedDouble(v, 3, 0.0, new ValidValidityQualifier()));
-        }
-
-        /// <summary>The list setup of a result: which columns the data has and which are shown.</summary>
-        class ListSetup : IListAnalysisSetup
-        {
-            readonly IDatumDescriptor[] shown;
-            readonly DatumDescriptorSet sink;
-
-            public ListSetup(IDatumDescriptor[] shown, IDatumDescriptor[] sink)
-            {
-                this.shown = shown;
-                this.sink = new DatumDescriptorSet(sink);
-            }
-
-            public IDatumDescriptor[] Descriptors { get { return shown; } }
-            public IDatumDescriptorSet SinkDescriptors { get { return sink; } }
-            public bool IsEquivalentDescriptors(IListAnalysisSetup other) { return other == this; }
-            public void SetValues(DatumDescriptor[] descriptors) { }
-            public void AddRef() { }
-            public void Release() { }
+            return Array.ConvertAll(values, v => (IQualifiedDouble)new QualifiedDouble(v, 3, 0.0, new ValidValidityQualifier()));
         }
 
         #endregion
@@ -99,19 +87,184 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
         [Fact]
         public void ScalarDisplayShowsTheNamedValuesOfTheLastAppendedDisplayOnly()
         {
-            var display = new SingleAnalysisScalarDisplay(new ScalarEntryPanel());
+            SingleAnalysisScalarDisplay display = new ScalarOutputUI().Display;
             IScalarDisplay first = display.AppendDisplay();
             first.SetDatumNames(new[] { "Vth", "gm" });
             first.SetValues(new[] { "0.5V", "1mS" }, new[] { true, false });
 
             Assert.Equal(new[,] { { "Vth", "0.5V" }, { "gm", "1mS" } }, display.GetEntryValues());
-            Assert.Equal("Vth\t0.5V\r\ngm\t1mS\r\n".Replace("\r\n", System.Environment.NewLine), display.CreateXsv("\t"));
+            Assert.Equal("Vth\t0.5V\r\ngm\t1mS\r\n".Replace("\r\n", Environment.NewLine), display.CreateXsv("\t"));
 
             IScalarDisplay second = display.AppendDisplay();
             second.SetDatumNames(new[] { "Ron" });
             first.SetValues(new[] { "9V" }, new[] { true });
 
             Assert.Equal(new[,] { { "Ron", "" } }, display.GetEntryValues());
+        }
+
+        #endregion
+
+        #region bottom axis texts
+
+        [Fact]
+        public void BottomAxisTextsLieUnderThePlotAtTheXTicksWithTheAxisNameAndUnit()
+        {
+            var x = new AxisSetup(Datum("Vg", "V"), ScaleTypeSet.Linear, 0, 2);
+            var y = new AxisSetup(Datum("Id", "A"), ScaleTypeSet.Linear, 0, 0.01);
+            var graph = new GraphAnalysisSetup("graph", new NamedDataStream("data", new DatumDescriptorSet(new IDatumDescriptor[] { Datum("Vg", "V"), Datum("Id", "A") })), x, new[] { y });
+            var preferences = new GraphPreferenceSetup();
+            preferences.TextColor = Color.Navy;
+            GraphPreferenceSnapshot snapshot = preferences.Snapshot();
+            var texts = new AxesTexts();
+            var formatter = new BottomAxisTextFormatter();
+            formatter.SetAnalysisSetup(graph, snapshot);
+            formatter.ApplyPreferences(snapshot);
+            formatter.SetRenders(texts);
+
+            texts.Preset(formatter);
+            texts.Preset(formatter);
+
+            double[] xTicks = TickProviderSet.Create(x, snapshot.Scale, snapshot.GridNumberFixity).GetTicks();
+            x.Normalizer.NormalizeOn(xTicks);
+            RenderableMultiText.TextEntry[] entries = texts.Entries;
+            RenderableMultiText.TextEntry title = Array.Find(entries, e => e.Text == "Vg");
+            RenderableMultiText.TextEntry unit = Array.Find(entries, e => e.Text == "(V)");
+            RenderableMultiText.TextEntry[] ticks = Array.FindAll(entries, e => e != title && e != unit);
+            // A second preset replaces the texts of the first.
+            Assert.Equal(entries.Length, ticks.Length + 2);
+            Assert.True(ticks.Length > 2);
+            Assert.All(ticks, t => Assert.Contains(xTicks, v => Math.Abs(v - t.Location.X) < 1e-6));
+            Assert.All(ticks, t => Assert.True(t.Location.Y < 0 && t.Location.Y > title.Location.Y));
+            Assert.All(entries, e => Assert.Equal(Color.Navy, e.Color));
+            Assert.True(title.Location.X < unit.Location.X);
+            Assert.Equal(0f, title.Angle);
+        }
+
+        [Fact]
+        public void BottomAxisTitleInThePreviewIsThePreviewXAxisTitle()
+        {
+            var x = new AxisSetup(Datum("Vg", "V"), ScaleTypeSet.Linear, 0, 2);
+            var graph = new GraphAnalysisSetup("graph", new NamedDataStream("data", new DatumDescriptorSet(new IDatumDescriptor[] { Datum("Vg", "V") })), x, new AxisSetup[0]);
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
+            try
+            {
+                AnalysisPreferenceSuite suite = AnalysisPreferenceSuite.Load(file);
+                suite.GraphPreview.XAxisTitle = "Gate voltage";
+                suite.Graph.TextColor = Color.DarkGreen;
+                var texts = new AxesTexts();
+                var formatter = new BottomAxisTextFormatter();
+                formatter.SetAnalysisSetup(graph, new GraphPreferenceSetup().Snapshot());
+                var preview = (BottomAxisTextFormatter)formatter.Clone();
+                preview.SetPreviewPreferences(suite);
+                preview.SetRenders(texts);
+                preview.ApplyPreviewPreferences();
+
+                texts.PresetPreview(preview);
+
+                RenderableMultiText.TextEntry title = Array.Find(texts.Entries, e => e.Text == "Gate voltage");
+                Assert.NotNull(title);
+                Assert.Equal(Color.DarkGreen, title.Color);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        /// <summary>
+        /// The axes text render of a graph drawn 400 by 300 pixels, as the rendering stack gives
+        /// it its transform; it hands out the entries the formatters put into it.
+        /// </summary>
+        class AxesTexts : RenderableMultiText
+        {
+            public AxesTexts()
+                : base(RenderingArea.InsideGraph)
+            {
+                transform = new Transform();
+                transform.Scale(400, -300);
+                transform.Translate(60, 350, MatrixOrder.Append);
+            }
+
+            public RenderableMultiText.TextEntry[] Entries
+            {
+                get
+                {
+                    var entries = (ArrayList)typeof(RenderableMultiText).GetField("entries", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this);
+                    return (RenderableMultiText.TextEntry[])entries.ToArray(typeof(RenderableMultiText.TextEntry));
+                }
+            }
+
+            public void Preset(AxisTextFormatter formatter)
+            {
+                using (var bitmap = new Bitmap(500, 420))
+                using (Graphics g = Graphics.FromImage(bitmap))
+                {
+                    formatter.PresetRendering(g, Transform);
+                }
+            }
+
+            public void PresetPreview(AxisTextFormatter formatter)
+            {
+                using (var bitmap = new Bitmap(500, 420))
+                using (Graphics g = Graphics.FromImage(bitmap))
+                {
+                    formatter.PresetPreviewRendering(g, Transform);
+                }
+            }
+        }
+
+        #endregion
+
+        #region gradient dialog
+
+        [Fact]
+        public void GradientDialogWritesTheTypedGradientBackAndRefusesOtherTexts()
+        {
+            var proxy = new GradientValueProxy();
+            proxy.Gradient = 2;
+            var messenger = new RecordingMessenger();
+            using (var dialog = new GradientValueDialog())
+            {
+                dialog.SetProxy(proxy);
+                dialog.SetMessenger(messenger);
+                dialog.Show();
+                TextBoxNumericField field = Find<TextBoxNumericField>(dialog);
+                Button ok = Find<Button>(dialog);
+                Assert.Equal("2", field.Text);
+
+                Type(dialog, field, ok, "-1.5m");
+                Assert.Equal(-0.0015, proxy.Gradient, 12);
+
+                Type(dialog, field, ok, "steep");
+                Assert.Equal(-0.0015, proxy.Gradient, 12);
+                Assert.Single(messenger.Notified);
+            }
+        }
+
+        static void Type(Form form, Control field, Control other, string text)
+        {
+            form.ActiveControl = field;
+            field.Text = text;
+            form.ActiveControl = other;
+        }
+
+        static T Find<T>(Control parent) where T : Control
+        {
+            foreach (Control child in parent.Controls)
+            {
+                if (child is T) return (T)child;
+            }
+            return null;
+        }
+
+        class RecordingMessenger : IMessenger
+        {
+            public readonly List<Exception> Notified = new List<Exception>();
+
+            public void Notify(Exception exception)
+            {
+                Notified.Add(exception);
+            }
         }
 
         #endregion
