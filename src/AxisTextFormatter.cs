@@ -399,13 +399,16 @@ namespace Agilent.BELDEREX.Analysis.Operation
 
 		/// <summary>
 		/// Replaces the entries in the render. The old entries are always removed; new ones are
-		/// built only for an enabled graph with this axis, a render and preferences.
+		/// built only for an enabled graph with this axis, a render and preferences. The ticks
+		/// take their scale preferences from the normal display's snapshot in the preview too, so
+		/// that snapshot is needed either way.
 		/// </summary>
 		private void Preset(Graphics g, Transform transform)
 		{
 			RenderableMultiText.TextEntry[] created = new RenderableMultiText.TextEntry[0];
 			if (this.renders != null && g != null && transform != null
-				&& GetSnapshot() != null && IsSetupEnabled() && IsAxisEnabled())
+				&& this.prefSnapshot != null && GetSnapshot() != null
+				&& IsSetupEnabled() && IsAxisEnabled())
 			{
 				created = CreateEntries(g, transform);
 			}
