@@ -1261,6 +1261,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 			this.KeyPreview = true;
 			this.Menu = this.mainMenu;
 			this.Name = "DataDisplayForm";
+			this.ShowInTaskbar = true;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
 			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Form_Closing);
 			this.toolStripContainer.ResumeLayout(false);

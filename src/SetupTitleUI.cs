@@ -51,7 +51,8 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		}
 
 		/// <summary>
-		/// A toggle button: each click flips PinButtonPushed before the Click handlers run.
+		/// A toggle button, hidden until a window with several results shows it: each click flips
+		/// PinButtonPushed before the Click handlers run.
 		/// </summary>
 		public CheckBox PinButton
 		{
@@ -131,6 +132,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 			this.pinButton.TabStop = false;
 			this.pinButton.Text = "Pin";
 			this.pinButton.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+			this.pinButton.Visible = false;
 			this.toolTip.SetToolTip(this.pinButton, "Pin: keep this result when new results arrive");
 			//
 			// closeButton
