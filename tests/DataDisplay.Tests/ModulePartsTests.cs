@@ -63,6 +63,41 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
             Assert.Equal("1.5E-3", written[2][1]);
         }
 
+        [Fact]
+        public void ListHeadersNameTheShownColumnsWithTheUnitOnlyWhenTheUnitStyleIsOnHeader()
+        {
+            var setup = new ListAnalysisSetup(new DatumDescriptorSet(new IDatumDescriptor[] { Datum("Vg", "V"), Datum("Id", "A"), Datum("n", "") }));
+            // A shown column named without a unit takes the unit of its data column.
+            setup.SetValues(new[] { new DatumDescriptor("Id", PhysicalUnit.None), Datum("n", "") });
+            using (var listView = new ListView())
+            using (var coordinator = new ListAnalysisCoordinator())
+            {
+                coordinator.Displays = new ChainedListDisplay(listView);
+                var proxy = new ListPreferenceEditProxy();
+                proxy.UnitDisplayStyle = ListDisplayUnitDisplayStyle.OnHeader;
+                coordinator.SetListPreference(proxy);
+                coordinator.OverwriteAnalysisSetup(setup);
+
+                Assert.Equal(new[] { "Index", "Id (A)", "n" }, Headers(listView));
+
+                proxy.UnitDisplayStyle = ListDisplayUnitDisplayStyle.OnCell;
+                coordinator.SetListPreference(proxy);
+                coordinator.ApplyPreferences();
+
+                Assert.Equal(new[] { "Index", "Id", "n" }, Headers(listView));
+            }
+        }
+
+        static string[] Headers(ListView listView)
+        {
+            var headers = new List<string>();
+            foreach (ColumnHeader column in listView.Columns)
+            {
+                headers.Add(column.Text);
+            }
+            return headers.ToArray();
+        }
+
         static ChainedListDataView ViewWriting(ListAnalysisSetup setup, List<string[]> written)
         {
             var display = new DelegatingListDisplay();
