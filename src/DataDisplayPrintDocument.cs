@@ -127,6 +127,9 @@ namespace Agilent.BELDEREX.Analysis.Operation
 				catch (InvalidPrinterException)
 				{
 				}
+				catch (NotImplementedException)
+				{
+				}  // Mono has no measurement graphics of a printer; the default margins stay
 			}
 			finally
 			{

@@ -873,7 +873,8 @@ namespace Agilent.BELDEREX.Analysis.Operation
         public string GetPlotStyle(int yAxisIndex)
         {
             this.ValidateArgument(yAxisIndex);
-            return this.plotInfo[yAxisIndex].PlotStyle.ToString();
+            // A style has several names; the one among the candidates is shown.
+            return Array.Find(this.plotStyleCandidates, name => Enum.Parse(typeof(PlotStyle), name).Equals(this.plotInfo[yAxisIndex].PlotStyle));
         }
 
         /// <summary>

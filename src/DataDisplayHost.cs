@@ -1,0 +1,241 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+
+using Agilent.BELDEREX.Analysis.Methods;
+using Agilent.BELDEREX.Analysis.Methods.ServiceInterface;
+using Agilent.BELDEREX.DataModels;
+using Agilent.BELDEREX.GuiModels;
+using Agilent.BELDEREX.Instruments;
+using Agilent.BELDEREX.Test.Methods;
+
+namespace Agilent.BELDEREX.Analysis.Operation
+{
+	/// <summary>
+	/// The host window of the data displays, as the measuring application around them: a main form
+	/// with a child panel that the display pool lays its windows out on, a menu for the pool's own
+	/// commands, and the measurement of data files into the pool's base display, one after the
+	/// other.
+	/// </summary>
+	public class DataDisplayHost : Form
+	{
+		/// <summary>
+		/// How many rows the instrument delivers at a time, and how long it takes for them.
+		/// </summary>
+		private const int rowsPerStep = 5;
+		private static readonly TimeSpan stepInterval = TimeSpan.FromMilliseconds(40);
+
+		private readonly IAnalysisPreferenceSuite preferences;
+		private readonly IMessenger messenger;
+		private readonly Panel anchor;
+		private readonly AnalysisSuiteControl suiteControl;
+		private DataDisplayPool pool;
+		private DataDisplay display;
+		private Thread measuring;
+
+		public DataDisplayHost(IAnalysisPreferenceSuite preferences, IMessenger messenger)
+		{
+			this.preferences = preferences;
+			this.messenger = messenger;
+			this.suiteControl = new AnalysisSuiteControl();
+			this.Text = "Data Display";
+			this.ClientSize = new Size(480, 120);
+			this.anchor = new Panel();
+			this.anchor.Dock = DockStyle.Fill;
+			this.Controls.Add(this.anchor);
+			this.Menu = new MainMenu(new MenuItem[] {
+				new MenuItem("&File", new MenuItem[] {
+					new MenuItem("&Open...", delegate { OpenFiles(); }),
+					new MenuItem("E&xit", delegate { Close(); }) }),
+				new MenuItem("&Window", new MenuItem[] {
+					new MenuItem("&Window Manager...", delegate { Pool.ConfigureWindow(); }),
+					new MenuItem("&Show/Hide Data Displays", delegate { Pool.ToggleBaseDisplaysVisibility(); }) }),
+				new MenuItem("&Setup", new MenuItem[] {
+					new MenuItem("&Default Display Preferences...", delegate { Pool.ConfigureDisplay(); }) }) });
+		}
+
+		/// <summary>
+		/// The pool of data displays, made on first use: it needs the host's child panel to have
+		/// been laid out on the screen.
+		/// </summary>
+		public DataDisplayPool Pool
+		{
+			get
+			{
+				if (this.pool == null)
+				{
+					this.pool = new DataDisplayPool(this.preferences, this.anchor, false);
+					this.pool.SetMessenger(this.messenger);
+					this.pool.UpdateRequested += new AnalysisSuiteEventHandler(Pool_UpdateRequested);
+					this.pool.RemoveRequested += new AnalysisSuiteEventHandler(Pool_RemoveRequested);
+				}
+				return this.pool;
+			}
+		}
+
+		/// <summary>
+		/// The display the measurements go to: a base display of the pool, or a new display for
+		/// each measurement when the suite control allocates displays dynamically.
+		/// </summary>
+		private DataDisplay GetDisplay()
+		{
+			if (this.display == null || this.suiteControl.DynamicAllocation)
+			{
+				this.display = this.suiteControl.DynamicAllocation ? Pool.GetDisplay() : Pool.GetBaseDisplay();
+				this.display.OwnerForm = this;
+				this.display.Unvisualized += new EventHandler(Display_Unvisualized);
+			}
+			return this.display;
+		}
+
+		/// <summary>
+		/// Measures the data files one after the other on a worker thread; a file that cannot be
+		/// read is reported and skipped.
+		/// </summary>
+		public void Measure(string[] files)
+		{
+			if (files == null || files.Length == 0) return;
+			if (this.measuring != null && this.measuring.IsAlive)
+			{
+				this.messenger.Notify(new InvalidOperationException("A measurement is running; open the files when it has ended."));
+				return;
+			}
+			if (files.Length > 1)
+			{
+				// Several results are shown as layers of one display.
+				GetDisplay().DisplayMode = DataDisplayMode.Append;
+			}
+			this.measuring = new Thread(delegate() { MeasureAll(files); });
+			this.measuring.IsBackground = true;
+			this.measuring.Name = "Measurement";
+			this.measuring.Start();
+		}
+
+		/// <summary>
+		/// The test of one data file: its instrument, its stream, and the test setup and suite
+		/// the display shows.
+		/// </summary>
+		public class Measurement
+		{
+			public CsvInstrument Instrument;
+			public NamedDataStream Stream;
+			public AnalysisSuite Suite;
+			public PrimitiveTestSetup TestSetup;
+		}
+
+		/// <summary>
+		/// Creates the measured result of <paramref name="instrument"/>: a stream of its columns, the
+		/// default analysis setup over it (the first column on X, the next ones up to eight on
+		/// Y1..Y8, every column listed), the suite and its test setup.
+		/// </summary>
+		public static Measurement CreateMeasurement(CsvInstrument instrument, IAnalysisPreferenceSuite preferences)
+		{
+			Measurement m = new Measurement();
+			m.Instrument = instrument;
+			m.Stream = new NamedDataStream(instrument.Name, instrument.Descriptors);
+			GraphAnalysisSetup graph = GraphAnalysisSetup.CreateDefault(instrument.Name, m.Stream);
+			graph.SetRecord(new string[] { instrument.Name }, 1, DateTime.Now);
+			VectorAnalysisSetup vector = new VectorAnalysisSetup(m.Stream, graph, new ListAnalysisSetup(m.Stream.Descriptors), preferences.GraphPreference);
+			AnalysisSetup setup = new AnalysisSetup(instrument.Name, instrument.Name, string.Empty, vector, new ScalarAnalysisSetup(graph));
+			m.Suite = new AnalysisSuite(setup, Guid.NewGuid());
+			m.TestSetup = new PrimitiveTestSetup(instrument.Name, new AutoAnalysisSetup(instrument.CurveCount > 1), m.Suite);
+			return m;
+		}
+
+		/// <summary>
+		/// Shows the measured result in the display and starts reading it while it is measured.
+		/// </summary>
+		public Measurement Show(CsvInstrument instrument)
+		{
+			Measurement m = CreateMeasurement(instrument, this.preferences);
+			DataDisplay target = GetDisplay();
+			target.Coordinator.Vector.Graph.AddAnalysisSuiteAndTestSetup(m.Suite, m.TestSetup);
+			SetupInfo info = instrument.GetSetupInfo();
+			target.Coordinator.SetSetupInfo(m.Suite, ref info);
+			target.Update(new IAnalysisSuite[] { m.Suite });
+			target.Start();
+			return m;
+		}
+
+		private void MeasureAll(string[] files)
+		{
+			foreach (string file in files)
+			{
+				CsvInstrument instrument;
+				try
+				{
+					instrument = new CsvInstrument(file);
+				}
+				catch (Exception exception)
+				{
+					if (!(exception is IOException || exception is FormatException || exception is UnauthorizedAccessException || exception is ArgumentException)) throw;
+					Invoke(new MethodInvoker(delegate { this.messenger.Notify(exception); }));
+					continue;
+				}
+				if (IsDisposed) return;
+				Measurement m = (Measurement)Invoke(new Func<Measurement>(delegate { return Show(instrument); }));
+				instrument.Measure(m.Stream, rowsPerStep, stepInterval).Join();
+				// The auto-analysis of the test runs once the display has read the whole result.
+				while (this.display != null && this.display.Busy) Thread.Sleep(20);
+				m.TestSetup.ApplyAutoAnalysis(true);
+			}
+		}
+
+		private void OpenFiles()
+		{
+			using (OpenFileDialog dialog = new OpenFileDialog())
+			{
+				dialog.Filter = "Data files (*.csv)|*.csv|All files (*.*)|*.*";
+				dialog.Multiselect = true;
+				if (dialog.ShowDialog(this) == DialogResult.OK)
+				{
+					Measure(dialog.FileNames);
+				}
+			}
+		}
+
+		/// <summary>
+		/// The user asks to store the edited result: its annotations and pointers become the
+		/// stored ones.
+		/// </summary>
+		private void Pool_UpdateRequested(object sender, AnalysisSuiteEventArgs e)
+		{
+			e.Suite.Setup.Vector.Graph.Annotations.Preserve();
+			e.Suite.Setup.Vector.Graph.Pointers.Preserve();
+		}
+
+		/// <summary>
+		/// The user asks to remove a result from the display: a result that is still being
+		/// measured stays.
+		/// </summary>
+		private void Pool_RemoveRequested(object sender, AnalysisSuiteEventArgs e)
+		{
+			e.Cancel = e.Suite.Setup.Vector.GetStream().Sealed == false;
+		}
+
+		/// <summary>
+		/// Closing the data display window (its last layer) ends the program.
+		/// </summary>
+		private void Display_Unvisualized(object sender, EventArgs e)
+		{
+			if (sender == this.display)
+			{
+				this.display = null;
+				BeginInvoke(new MethodInvoker(Close));
+			}
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && this.pool != null)
+			{
+				this.pool.Dispose();
+				this.pool = null;
+			}
+			base.Dispose(disposing);
+		}
+	}
+}
