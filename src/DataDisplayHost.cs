@@ -35,6 +35,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		private DataDisplayPool pool;
 		private DataDisplay display;
 		private Thread measuring;
+		private readonly List<Measurement> measurements = new List<Measurement>();
 
 		public DataDisplayHost(IAnalysisPreferenceSuite preferences, IMessenger messenger)
 		{
@@ -74,6 +75,24 @@ namespace Agilent.BELDEREX.Analysis.Operation
 				}
 				return this.pool;
 			}
+		}
+
+		/// <summary>The display the last measurement went to; null before the first one.</summary>
+		public DataDisplay Display
+		{
+			get { return this.display; }
+		}
+
+		/// <summary>True while data files are being measured.</summary>
+		public bool Measuring
+		{
+			get { return this.measuring != null && this.measuring.IsAlive; }
+		}
+
+		/// <summary>The results measured so far, oldest first.</summary>
+		public Measurement[] Measurements
+		{
+			get { lock (this.measurements) return this.measurements.ToArray(); }
 		}
 
 		/// <summary>
@@ -157,6 +176,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 			target.Coordinator.SetSetupInfo(m.Suite, ref info);
 			target.Update(new IAnalysisSuite[] { m.Suite });
 			target.Start();
+			lock (this.measurements) this.measurements.Add(m);
 			return m;
 		}
 
