@@ -763,6 +763,20 @@ namespace Agilent.BELDEREX.Analysis.Operation
 			this.MinimumSize = new Size(minimumBodySize.Width + frame.Width, minimumBodySize.Height + GetToolBoxHeight() + frame.Height);
 		}
 
+		/// <summary>
+		/// The tool windows of the annotations and the pointers open at the top right corner of
+		/// the graph, once the window is on the screen.
+		/// </summary>
+		protected override void OnShown(EventArgs e)
+		{
+			base.OnShown(e);
+			if (this.coordinator != null)
+			{
+				this.coordinator.Vector.Graph.Annotations.InitializeToolDialogPosition();
+				this.coordinator.Vector.Graph.Pointers.InitializeToolDialogPosition();
+			}
+		}
+
 		protected override void OnActivated(EventArgs e)
 		{
 			base.OnActivated(e);

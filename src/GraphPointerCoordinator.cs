@@ -689,6 +689,9 @@ namespace Agilent.BELDEREX.Analysis.Operation
 				pointing.MoveIndex(offsetIndex);
 				move(pointing, renderer);
 			}
+			// The move only asks for a redraw; a knob or the wheel brings no mouse event over the
+			// canvas that would draw it.
+			refresh();
 		}
 
 		private void ShowToolDialog()

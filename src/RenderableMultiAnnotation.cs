@@ -379,7 +379,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
                     // The selection outline fills the band between the selection rectangle (grown
                     // by 10 on each side) and the frame rectangle (grown by 2), so it surrounds
                     // the frame without covering it.
-                    ControlPaint.DrawSelectionFrame(g , true , Rectangle.Round(FitRectToSelectionOnDevice(textBoundsOnDevice)) , Rectangle.Round(FitRectToFrameOnDevice(textBoundsOnDevice)) , canvasBackColor);
+                    SelectionFrame.Draw(g , true , Rectangle.Round(FitRectToSelectionOnDevice(textBoundsOnDevice)) , Rectangle.Round(FitRectToFrameOnDevice(textBoundsOnDevice)) , canvasBackColor);
                 }
             }
 

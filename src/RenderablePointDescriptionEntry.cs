@@ -61,7 +61,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
                 {
                     // The frame surrounds the text box with a 10-unit margin. It uses the same
                     // inflation that Bounds uses while selected, so hit testing covers the frame.
-                    ControlPaint.DrawSelectionFrame(g, true, Rectangle.Round(this.FitRectToSelectionOnDevice(this.textBoundsOnDevice)), Rectangle.Round(this.textBoundsOnDevice), canvasBackColor);
+                    SelectionFrame.Draw(g, true, Rectangle.Round(this.FitRectToSelectionOnDevice(this.textBoundsOnDevice)), Rectangle.Round(this.textBoundsOnDevice), canvasBackColor);
                 }
             }
         }

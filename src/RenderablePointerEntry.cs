@@ -65,7 +65,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
                 {
                     // The frame uses the un-highlighted box, so it does not grow when Highlight is
                     // set.
-                    ControlPaint.DrawSelectionFrame(g, true, Rectangle.Round(this.FitRectToSelectionOnDevice(this.boundsOnDevice)), Rectangle.Round(this.boundsOnDevice), canvasBackColor);
+                    SelectionFrame.Draw(g, true, Rectangle.Round(this.FitRectToSelectionOnDevice(this.boundsOnDevice)), Rectangle.Round(this.boundsOnDevice), canvasBackColor);
                 }
             }
         }

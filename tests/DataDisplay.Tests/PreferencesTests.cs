@@ -229,6 +229,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
         {
             GraphPreferenceSetup graph = new GraphPreferenceSetup();
             IFontPreferenceSetup font = graph.Text.Legend;
+            font.RelativeSize = RelativeTextSize.Empty;
 
             Assert.Throws<FontSizeOutOfRangeException>(() => font.Size = font.MaxSize + 1);
             Assert.Throws<FontSizeOutOfRangeException>(() => font.Size = font.MinSize - 1);

@@ -6,7 +6,8 @@ namespace Agilent.BELDEREX.Analysis.Methods
 {
 	/// <summary>
 	/// A font preference: its name, and either a size relative to the graph or, when the relative
-	/// size is Empty, a point size within MinSize..MaxSize.
+	/// size is Empty, a point size within MinSize..MaxSize. While a relative size applies, the
+	/// point size is only kept (an annotation's size menu passes 0 until a point size is picked).
 	/// </summary>
 	[Serializable]
 	public class FontPreferenceSetup : IFontPreferenceSetup, ICloneable
@@ -42,7 +43,7 @@ namespace Agilent.BELDEREX.Analysis.Methods
 			get { return this.size; }
 			set
 			{
-				if (value < this.MinSize || value > this.MaxSize)
+				if (RelativeTextSize.Empty.Equals(this.relativeSize) && (value < this.MinSize || value > this.MaxSize))
 				{
 					throw new FontSizeOutOfRangeException(this.MinSize, this.MaxSize);
 				}
