@@ -117,9 +117,10 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				program.Choose("Edit", "Annotation", "Show Annotations");
 				Assert.All(AnnotationEntries(program), e => Assert.True(e.Visible));
 
+				// The three lie one over the other, the last added on top.
 				Click(program, AnnotationPoint(program, 2), MouseButtons.Left);
 				AnswerMessageBox(DialogResult.Yes, () => program.Choose("Edit", "Annotation", "Delete"));
-				Assert.Equal(new[] { "one", "two" }, Annotations(program).Select(a => a.Text).OrderByDescending(t => t.Length).ToArray());
+				Assert.Equal(new[] { "one", "two" }, Annotations(program).Select(a => a.Text).OrderBy(t => t).ToArray());
 
 				AnswerMessageBox(DialogResult.No, () => program.Choose("Edit", "Annotation", "Delete All"));
 				Assert.Equal(2, Annotations(program).Length);
@@ -205,6 +206,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				Wheel(program, -120);
 				Assert.Equal(new[] { 1.0, 3.0 }, new[] { p1.Index, p2.Index });
 				Assert.False(ProgramFixture.Field<bool>(ProgramFixture.Field<RenderingStack>(program.Graph, "stack"), "drawRequest"));
+				// The window is not active (no window manager here), so the tool dialog's knob takes the turn.
 				FrontPanelKnob.Turn(1);
 				ProgramFixture.WaitUntil(() => p1.Index == 2.0, 2000);
 				Assert.Equal(new[] { 2.0, 4.0 }, new[] { p1.Index, p2.Index });
@@ -246,6 +248,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 			using (ProgramFixture program = ProgramFixture.Start(ProgramFixture.LineAndSquare))
 			{
 				program.Press(Keys.M);
+				// No window manager activates the window here; it is activated as the system would.
 				typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(program.Form, new object[] { EventArgs.Empty });
 				FrontPanelKnob.Turn(3);
 				Assert.True(ProgramFixture.WaitUntil(() => program.Graph.Marker.AbsoluteIndex == 3, 2000));
@@ -464,7 +467,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				x.Button(true);
 				x.Button(false);
 			}
-			ProgramFixture.WaitUntil(() => false, 300);
+			ProgramFixture.Pump(300);
 		}
 
 		private static void WithShift(Action action)
