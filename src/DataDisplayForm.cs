@@ -746,6 +746,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		/// </summary>
 		protected virtual void Form_Closing(object sender, CancelEventArgs e)
 		{
+			SaveLayout();
 			FormClosingEventArgs args = e as FormClosingEventArgs;
 			if (args != null && args.CloseReason != CloseReason.UserClosing && args.CloseReason != CloseReason.None)
 			{
@@ -756,11 +757,31 @@ namespace Agilent.BELDEREX.Analysis.Operation
 			this.unvisualized(this, EventArgs.Empty);
 		}
 
+		/// <summary>
+		/// The window takes the size and tool strip layout kept in the default preference (or its
+		/// default layout while none is kept) before it is first shown.
+		/// </summary>
 		protected override void OnLoad(EventArgs e)
 		{
+			if (this.coordinator != null)
+			{
+				this.coordinator.Vector.Graph.LoadToolStripInfo(this);
+			}
 			base.OnLoad(e);
 			Size frame = this.Size - this.ClientSize;
 			this.MinimumSize = new Size(minimumBodySize.Width + frame.Width, minimumBodySize.Height + GetToolBoxHeight() + frame.Height);
+		}
+
+		/// <summary>
+		/// Keeps the size and tool strip layout of the shown window in the default preference (its
+		/// place goes there through ResizeEnd, which the pool follows).
+		/// </summary>
+		private void SaveLayout()
+		{
+			if (this.coordinator != null)
+			{
+				this.coordinator.Vector.Graph.SaveToolStripInfo(this);
+			}
 		}
 
 		protected override void OnActivated(EventArgs e)
@@ -1241,6 +1262,11 @@ namespace Agilent.BELDEREX.Analysis.Operation
 			this.toolStripContainer.Name = "toolStripContainer";
 			this.toolStripContainer.Size = new System.Drawing.Size(804, 566);
 			this.toolStripContainer.TabIndex = 1;
+			// The panels are named after their side: the tool strip layout is kept per named panel.
+			this.toolStripContainer.TopToolStripPanel.Name = "Top";
+			this.toolStripContainer.BottomToolStripPanel.Name = "Bottom";
+			this.toolStripContainer.LeftToolStripPanel.Name = "Left";
+			this.toolStripContainer.RightToolStripPanel.Name = "Right";
 			//
 			// toolBar
 			//

@@ -77,6 +77,15 @@ namespace Agilent.BELDEREX.Analysis.Operation
 			}
 		}
 
+		/// <summary>
+		/// How the measurements are handed to displays: with DynamicAllocation each one gets a
+		/// display of its own, else they share the pool's base display.
+		/// </summary>
+		public AnalysisSuiteControl SuiteControl
+		{
+			get { return this.suiteControl; }
+		}
+
 		/// <summary>The display the last measurement went to; null before the first one.</summary>
 		public DataDisplay Display
 		{
@@ -245,6 +254,23 @@ namespace Agilent.BELDEREX.Analysis.Operation
 			{
 				this.display = null;
 				BeginInvoke(new MethodInvoker(Close));
+			}
+		}
+
+		/// <summary>
+		/// The shown data display windows keep their layout in the preferences as the program
+		/// ends: Mono does not close the windows a closing form owns, so their own closing, which
+		/// keeps it, does not run.
+		/// </summary>
+		protected override void OnFormClosing(FormClosingEventArgs e)
+		{
+			base.OnFormClosing(e);
+			if (e.Cancel || this.pool == null) return;
+			List<DataDisplay> shown = new List<DataDisplay>(this.pool.BaseDisplays);
+			shown.AddRange(this.pool.Displays);
+			foreach (DataDisplay d in shown)
+			{
+				if (d.Coordinator != null) d.Coordinator.Vector.Graph.SaveToolStripInfo(d.Form);
 			}
 		}
 
