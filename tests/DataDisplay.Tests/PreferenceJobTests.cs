@@ -236,7 +236,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				((IStatementChangeReporter)form.Tag).StatementChanged += delegate { reported++; };
 				CheckBox enable = Descendants(form).OfType<CheckBox>().Single(c => c.Text == "Enable Data Display");
 
-				Assert.True(enable.Checked && form.Visible);
+				Assert.True(enable.Checked && Shown(enable, form));
 				enable.Checked = false;
 				Assert.True(plugin.Nop);
 				Assert.Equal(1, reported);
@@ -256,7 +256,9 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				OperationControlPlugin plugin;
 				Form form = ShowReadmeExample(program.Host, out plugin);
 				DataDisplay first = program.Display;
-				Descendants(form).OfType<CheckBox>().Single(c => c.Text == "Allocate Data Display for each test").Checked = true;
+				CheckBox allocate = Descendants(form).OfType<CheckBox>().Single(c => c.Text == "Allocate Data Display for each test");
+				Assert.True(!allocate.Checked && Shown(allocate, form));
+				allocate.Checked = true;
 
 				Assert.True(program.Host.SuiteControl.DynamicAllocation);
 				program.Measure(Path.Combine(program.Folder, "result1.csv"));
@@ -278,8 +280,9 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 			DataDisplayAllocationCoordinator allocating = new DataDisplayAllocationCoordinator(host.SuiteControl, allocation);
 
 			Form form = new Form();
-			pane.Gui.Dock = allocation.Dock = DockStyle.Top;
-			form.Controls.AddRange(new Control[] { allocation, pane.Gui });
+			allocation.Dock = DockStyle.Top;
+			pane.Gui.Dock = DockStyle.Fill;
+			form.Controls.AddRange(new Control[] { pane.Gui, allocation });
 			form.FormClosed += delegate { allocating.Dispose(); pane.Dispose(); };
 			form.Show(host);
 
@@ -300,6 +303,12 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 		private static TextBoxNumericField[] Limits(DisplaySetupDialog dialog)
 		{
 			return Descendants(dialog.GraphPane.YAxis_Editors[0].Control).OfType<TextBoxNumericField>().ToArray();
+		}
+
+		/// <summary>Whether the control is visible in the client area of the form.</summary>
+		private static bool Shown(Control control, Form form)
+		{
+			return control.Visible && ScreenBounds(form).Contains(ScreenBounds(control));
 		}
 
 		private static Rectangle ScreenBounds(Control control)
