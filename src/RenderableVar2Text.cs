@@ -128,8 +128,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
         {
             // Everything after the last digit is treated as the unit suffix and kept unchanged,
             // while trailing zeros are stripped from the numeric part. For example, "1.500V" gives
-            // "1.5V" and "2.000mA" gives "2mA". Text with no digit gives only the empty string,
-            // because the suffix is never set.
+            // "1.5V" and "2.000mA" gives "2mA". Text without a decimal fraction is kept as it is.
             string buffer = "";
             string tempUnitString = "";
             string formatedText = "";
@@ -142,8 +141,12 @@ namespace Agilent.BELDEREX.Analysis.Operation
                     break;
                 }
             }
-            // Zeros are stripped whether or not a decimal point is present. For example, "100"
-            // gives "1", because the scan stops only at a non-zero digit or a point.
+            // Only the zeros of a decimal fraction are stripped: an integer such as "100" or an
+            // exponent such as "1E0" keeps its digits.
+            if (buffer.IndexOf('.') < 0 || buffer.IndexOfAny(new char[] { 'E', 'e' }) >= 0)
+            {
+                return text;
+            }
             for (int j = buffer.Length - 1; j >= 0; j--)
             {
                 if (buffer[j] == '0')

@@ -1152,7 +1152,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
         {
             if (this.graph != null && this.graph.Enabled && 0 < this.graph.YAxesCount)
             {
-                this.graph.Var2LabelsStatus = state;
+                this.graph.SetVar2LabelStatusInPreference(state);
             }
         }
 
