@@ -214,8 +214,11 @@ namespace Agilent.BELDEREX.Analysis.Operation
 							entriesBounds.Add( NormalizeBounds(rect, localMatrix, g) );
 							
 							brush.Color = entry.Color;
+							// libgdiplus lays the text out at its unnarrowed width, so the text
+							// gets the room its narrowed glyphs would need; the anchor stays.
+							RectangleF layout = GetRenderRect(width / widthExpansion, height, (StringFormat)entry.Format);
 							try {
-								g.DrawString(entry.Text, font, brush, rect, (StringFormat)entry.Format);
+								g.DrawString(entry.Text, font, brush, layout, (StringFormat)entry.Format);
 							} catch {}
 						} finally {
 							if(localMatrix != null) localMatrix.Dispose();

@@ -96,8 +96,9 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
             Assert.Equal(10.5, Min(graph.XAxis), 9);
             Assert.Equal(-0.5, Max(graph.XAxis), 9);
             Assert.Equal(100, Max(graph.YAxes[0]));
-            Assert.Equal(Math.Pow(10, -3.1), Min(graph.YAxes[1]), 9);
-            Assert.Equal(Math.Pow(10, -0.9), Max(graph.YAxes[1]), 9);
+            // 10^-3.1 and 10^-0.9, rounded outward to three significant digits.
+            Assert.Equal(7.94e-4, Min(graph.YAxes[1]), 12);
+            Assert.Equal(0.126, Max(graph.YAxes[1]), 12);
             Assert.False(graph.OptimizeScales(x, new[] { DataBandSet.Empty, y }));
         }
 
@@ -144,8 +145,8 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
             Assert.True(graph.SwitchVerticalAxisScale(false));
 
             Assert.True(graph.YAxes[0].ScaleType.IsLog());
-            Assert.Equal(Math.Pow(10, -2.1), Min(graph.YAxes[0]), 9);
-            Assert.Equal(Math.Pow(10, 0.1), Max(graph.YAxes[0]), 9);
+            Assert.Equal(7.94e-3, Min(graph.YAxes[0]), 12);
+            Assert.Equal(1.26, Max(graph.YAxes[0]), 12);
         }
 
         [Fact]

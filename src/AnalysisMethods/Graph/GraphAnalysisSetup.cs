@@ -24,6 +24,12 @@ namespace Agilent.BELDEREX.Analysis.Methods
 		private const double Margin = 0.05;
 		/// <summary>The decades a linear range through 0 gets below its larger end when it turns logarithmic.</summary>
 		private const int DefaultLogDecades = 3;
+		/// <summary>
+		/// The ends of a range the display computes (fitted or zoomed) keep the digits of its span
+		/// down to this many decades below its leading digit on a linear axis, and this many
+		/// significant digits on a logarithmic axis: the scale shows them in full.
+		/// </summary>
+		private const int ComputedRangeDigits = 3;
 
 		private readonly object sync = new object();
 		private readonly string name;
@@ -278,11 +284,45 @@ namespace Agilent.BELDEREX.Analysis.Methods
 			}
 		}
 
-		/// <summary>The axis takes the values at the normalized positions low and high as its range.</summary>
+		/// <summary>The axis takes the values at the normalized positions low and high as its range, rounded as ComputedRangeDigits says.</summary>
 		private static bool SetRangeByNormal(AxisSetup axis, double low, double high)
 		{
 			AxisNormalizer normalizer = axis.ScaleNormalizer;
-			return axis.SetRange(normalizer.Denormalize(low), normalizer.Denormalize(high));
+			double min = normalizer.Denormalize(low), max = normalizer.Denormalize(high);
+			RoundRange(axis.ScaleType, ref min, ref max, false);
+			return axis.SetRange(min, max);
+		}
+
+		/// <summary>
+		/// Rounds the ends of a computed range as ComputedRangeDigits says: to the nearest value,
+		/// or a logarithmic range <paramref name="outward"/> (min below max), so that it keeps
+		/// what it held. A range that is not finite or is empty stays as it is.
+		/// </summary>
+		private static void RoundRange(ScaleDescriptorBase scale, ref double min, ref double max, bool outward)
+		{
+			if (!AxisSetup.IsFinite(min) || !AxisSetup.IsFinite(max) || min == max) return;
+			if (scale.IsLog())
+			{
+				min = RoundTo(min, DecimalConverter.ExponentOf(min) - ComputedRangeDigits + 1, outward ? -1 : 0);
+				max = RoundTo(max, DecimalConverter.ExponentOf(max) - ComputedRangeDigits + 1, outward ? 1 : 0);
+			}
+			else
+			{
+				int exponent = DecimalConverter.ExponentOf(max - min) - ComputedRangeDigits + 1;
+				min = RoundTo(min, exponent, 0);
+				max = RoundTo(max, exponent, 0);
+			}
+		}
+
+		/// <summary>The value rounded to a multiple of 10^exponent: down (direction &lt; 0), up (&gt; 0) or to the nearest.</summary>
+		private static double RoundTo(double value, int exponent, int direction)
+		{
+			// Dividing by an exact power of ten (not multiplying by its inverse) keeps the result
+			// the double nearest to the decimal value.
+			double scale = Math.Pow(10, Math.Abs(exponent));
+			double steps = exponent < 0 ? value * scale : value / scale;
+			steps = direction < 0 ? Math.Floor(steps) : direction > 0 ? Math.Ceiling(steps) : Math.Round(steps, MidpointRounding.AwayFromZero);
+			return exponent < 0 ? steps / scale : steps * scale;
 		}
 
 		public bool CanUndoScaling
@@ -434,8 +474,9 @@ namespace Agilent.BELDEREX.Analysis.Methods
 
 		/// <summary>
 		/// Fits the range of the axis to the band with a margin on each side, keeping its
-		/// direction. A logarithmic axis fits the band's values of its polarity by decades; false
-		/// if the band has none, or if the range stays as it was.
+		/// direction, and rounds its ends as ComputedRangeDigits says (the margin is wider than
+		/// the rounding). A logarithmic axis fits the band's values of its polarity by decades;
+		/// false if the band has none, or if the range stays as it was.
 		/// </summary>
 		private static bool Fit(AxisSetup axis, DataBandSet band)
 		{
@@ -471,6 +512,7 @@ namespace Agilent.BELDEREX.Analysis.Methods
 				high = band.Max;
 				Widen(ref low, ref high, low == 0 ? 1 : Math.Abs(low) * 0.1);
 			}
+			RoundRange(scale, ref low, ref high, true);
 			return min > max ? axis.SetRange(high, low) : axis.SetRange(low, high);
 		}
 
