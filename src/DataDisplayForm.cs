@@ -131,6 +131,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		private MenuItem menuItem_GraphActiveLine2;
 		private MenuItem menuItem_GraphLineType;
 		private MenuItem menuItem_GraphAdjustGradient;
+		private MenuItem menuItem_GraphAxes;
 		private MenuItem menuItem_Window;
 
 		private static void Fallback(object sender, EventArgs e) {}
@@ -943,6 +944,30 @@ namespace Agilent.BELDEREX.Analysis.Operation
 			this.menuItem_GraphAdjustGradient.Checked = this.dispatcher.IsAdjustGradientMode();
 		}
 
+		/// <summary>
+		/// The axis items check the scale type and sign of the X axis and the active Y axis.
+		/// </summary>
+		private void menuItem_GraphAxes_Popup(object sender, EventArgs e)
+		{
+			GraphAnalysisCoordinator graph = (this.coordinator != null) ? this.coordinator.Vector.Graph : null;
+			bool shown = graph != null && graph.Enabled && graph.YAxesCount > 0;
+			IGraphAnalysisSetup setup = shown ? graph.AnalysisSetup : null;
+			foreach (MenuItem item in this.menuItem_GraphAxes.MenuItems)
+			{
+				item.Enabled = shown;
+			}
+			Menu.MenuItemCollection items = this.menuItem_GraphAxes.MenuItems;
+			items[2].Checked = shown && setup.XAxis.ScaleType.IsLog();
+			items[3].Checked = shown && setup.ActiveYAxis.ScaleType.IsLog();
+			items[4].Checked = shown && setup.GetHorizontalPolarityByRange() == AxisPolarity.Negative;
+			items[5].Checked = shown && setup.GetVerticalPolarityByRange() == AxisPolarity.Negative;
+		}
+
+		private static AxisPolarity Opposite(AxisPolarity polarity)
+		{
+			return (polarity == AxisPolarity.Negative) ? AxisPolarity.Positive : AxisPolarity.Negative;
+		}
+
 		private void menuItem_Window_Popup(object sender, EventArgs e)
 		{
 			foreach (MenuItem item in this.menuItem_Window.MenuItems)
@@ -1408,6 +1433,15 @@ namespace Agilent.BELDEREX.Analysis.Operation
 				this.menuItem_GraphLineType.MenuItems.Add(typeItem);
 			}
 			this.menuItem_GraphAdjustGradient = NewToggleItem("&Adjust Gradient", d.LineAdjustGradient);
+			// The axis direction, scale type and sign; the vertical ones follow Zoom All Y Axes.
+			this.menuItem_GraphAxes = NewMenu("Axis Settings",
+				NewItem("Reverse X Axis", delegate(object sender, EventArgs e) { this.coordinator.ReverseHorizontalAxisRange(); }),
+				NewItem("Reverse Y Axis", delegate(object sender, EventArgs e) { this.coordinator.ReverseVerticalAxisRange(); }),
+				NewItem("Log Scale X Axis", delegate(object sender, EventArgs e) { this.coordinator.SwitchHorizontalAxisScale(); }),
+				NewItem("Log Scale Y Axis", delegate(object sender, EventArgs e) { this.coordinator.SwitchVerticalAxisScale(); }),
+				NewItem("Negative X Axis", delegate(object sender, EventArgs e) { this.coordinator.SwitchHorizontalAxisPolarity(Opposite(this.coordinator.GetHorizontalPolarityByRange())); }),
+				NewItem("Negative Y Axis", delegate(object sender, EventArgs e) { this.coordinator.SwitchVerticalAxisPolarity(Opposite(this.coordinator.GetVerticalPolarityByRange())); }));
+			this.menuItem_GraphAxes.Popup += new EventHandler(this.menuItem_GraphAxes_Popup);
 
 			this.menuItem_Graph = NewMenu("&Graph",
 				NewItem("Zoom &In", d.ZoomIn),
@@ -1424,6 +1458,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 				NewItem("Cancel Scale on All Layers", d.CancelScaleAll),
 				this.menuItem_GraphRuntimeAutoScale,
 				activeYAxis,
+				this.menuItem_GraphAxes,
 				NewSeparator(),
 				NewMenu("&Marker",
 					this.menuItem_GraphMarker,
