@@ -10,7 +10,8 @@ namespace Agilent.BELDEREX.Analysis.Methods
 	/// The scalar parameters of a result: the analysis values of its graph. It offers the
 	/// marker's value on each axis ("Marker &lt;datum&gt;") and, for each line, the gradient and the
 	/// Y and X intercepts on the first Y axis ("Line1 Gradient", ...). It shows the parameters
-	/// SetValues chose (none at first), with the values CollectData took last.
+	/// SetValues chose (none at first), each with the value of the graph CollectData bound it to
+	/// last: the marker moving or a line changing shows in the next display of the values.
 	/// </summary>
 	public class ScalarAnalysisSetup : AutoReferable, IScalarAnalysisSetup
 	{
@@ -54,26 +55,17 @@ namespace Agilent.BELDEREX.Analysis.Methods
 		{
 			if (descriptors == null) throw new ArgumentNullException("descriptors");
 			this.descriptors = (IDatumDescriptor[])descriptors.Clone();
-			this.parameters = Array.ConvertAll(this.descriptors, d => new ScalarParameter(d, GraphAnalysisSetup.InvalidValue()));
+			this.parameters = Array.ConvertAll(this.descriptors, d => new ScalarParameter(d, GraphAnalysisSetup.InvalidValue));
 		}
 
-		/// <summary>Takes the current value of each parameter shown; one the graph no longer offers is invalid.</summary>
+		/// <summary>Binds each parameter shown to the value of the graph it names; one the graph no longer offers is invalid.</summary>
 		public void CollectData()
 		{
 			List<KeyValuePair<DatumDescriptor, Func<IQualifiedDouble>>> offers = this.Offer();
 			this.parameters = Array.ConvertAll(this.descriptors, d =>
 			{
 				KeyValuePair<DatumDescriptor, Func<IQualifiedDouble>> offer = offers.Find(o => o.Key.Name == d.Name);
-				IQualifiedDouble value;
-				try
-				{
-					value = offer.Value != null ? offer.Value() : GraphAnalysisSetup.InvalidValue();
-				}
-				catch (EmptyDataException)
-				{
-					value = GraphAnalysisSetup.InvalidValue();
-				}
-				return new ScalarParameter(d, value);
+				return new ScalarParameter(d, offer.Value ?? GraphAnalysisSetup.InvalidValue);
 			});
 		}
 

@@ -1,15 +1,16 @@
+using System;
 using Agilent.BELDEREX.Analysis.Methods.ServiceInterface;
 using Agilent.BELDEREX.DataModels;
 
 namespace Agilent.BELDEREX.Analysis.Methods
 {
-	/// <summary>One scalar parameter shown, with the value CollectData took last.</summary>
+	/// <summary>One scalar parameter shown, with the value of the graph CollectData bound it to last.</summary>
 	internal sealed class ScalarParameter : IScalarParameter
 	{
 		private readonly IDatumDescriptor descriptor;
-		private readonly IQualifiedDouble value;
+		private readonly Func<IQualifiedDouble> value;
 
-		public ScalarParameter(IDatumDescriptor descriptor, IQualifiedDouble value)
+		public ScalarParameter(IDatumDescriptor descriptor, Func<IQualifiedDouble> value)
 		{
 			this.descriptor = descriptor;
 			this.value = value;
@@ -20,9 +21,17 @@ namespace Agilent.BELDEREX.Analysis.Methods
 			get { return this.descriptor; }
 		}
 
+		/// <summary>The value now; invalid while the graph has no data.</summary>
 		public IQualifiedDouble GetData()
 		{
-			return this.value;
+			try
+			{
+				return this.value();
+			}
+			catch (EmptyDataException)
+			{
+				return GraphAnalysisSetup.InvalidValue();
+			}
 		}
 	}
 }
