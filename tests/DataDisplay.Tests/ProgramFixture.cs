@@ -8,6 +8,10 @@ using System.Windows.Forms;
 
 using Agilent.BELDEREX.Analysis.Methods;
 
+// Mono's Windows Forms has one connection to the display and fontconfig is not thread-safe: two
+// tests showing windows on threads of their own at once lock up or abort the test host.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Agilent.BELDEREX.Analysis.Operation.Tests
 {
 	/// <summary>
