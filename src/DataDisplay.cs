@@ -860,8 +860,16 @@ namespace Agilent.BELDEREX.Analysis.Operation
 					this.reader.Abort();
 					// Join waits for the reader thread to stop; on the initial placeholder thread
 					// that was never started, Join throws ThreadStateException, which is
-					// swallowed.
-					this.seekThread.Join();
+					// swallowed. The reader's last steps run on the window's thread (Invoke), so
+					// that thread handles its messages while it waits, as a .NET STA wait does
+					// (Mono's Join does not).
+					if( this.form != null && !this.form.InvokeRequired )
+					{
+						while( !this.seekThread.Join( 10 ) )
+							Application.DoEvents();
+					}
+					else
+						this.seekThread.Join();
 				}
 			}
 			catch( ThreadStateException )

@@ -32,6 +32,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		private readonly IMessenger messenger;
 		private readonly Panel anchor;
 		private readonly AnalysisSuiteControl suiteControl;
+		private readonly DataDisplayAllocationCoordinator allocation;
 		private DataDisplayPool pool;
 		private DataDisplay display;
 		private Thread measuring;
@@ -43,16 +44,25 @@ namespace Agilent.BELDEREX.Analysis.Operation
 			this.messenger = messenger;
 			this.suiteControl = new AnalysisSuiteControl();
 			this.Text = "Data Display";
-			this.ClientSize = new Size(480, 120);
+			// The data displays are laid out (placed, tiled, stacked) on the host's panel, so the
+			// host takes the screen's working area, as the measuring application's main window.
+			this.StartPosition = FormStartPosition.Manual;
+			this.Bounds = Screen.PrimaryScreen.WorkingArea;
 			this.anchor = new Panel();
 			this.anchor.Dock = DockStyle.Fill;
 			this.Controls.Add(this.anchor);
+			// The user's choice between one display for every result and a display for each.
+			DataDisplayAllocationUI allocationUI = new DataDisplayAllocationUI();
+			allocationUI.Dock = DockStyle.Top;
+			this.Controls.Add(allocationUI);
+			this.allocation = new DataDisplayAllocationCoordinator(this.suiteControl, allocationUI);
 			this.Menu = new MainMenu(new MenuItem[] {
 				new MenuItem("&File", new MenuItem[] {
 					new MenuItem("&Open...", delegate { OpenFiles(); }),
 					new MenuItem("E&xit", delegate { Close(); }) }),
 				new MenuItem("&Window", new MenuItem[] {
 					new MenuItem("&Window Manager...", delegate { Pool.ConfigureWindow(); }),
+					new MenuItem("&Close Data Displays...", delegate { CloseDisplays(); }),
 					new MenuItem("&Show/Hide Data Displays", delegate { Pool.ToggleBaseDisplaysVisibility(); }) }),
 				new MenuItem("&Setup", new MenuItem[] {
 					new MenuItem("&Default Display Preferences...", delegate { Pool.ConfigureDisplay(); }) }) });
@@ -122,7 +132,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 				this.messenger.Notify(new InvalidOperationException("A measurement is running; open the files when it has ended."));
 				return;
 			}
-			if (files.Length > 1)
+			if (files.Length > 1 && !this.suiteControl.DynamicAllocation)
 			{
 				// Several results are shown as layers of one display.
 				GetDisplay().DisplayMode = DataDisplayMode.Append;
@@ -196,11 +206,57 @@ namespace Agilent.BELDEREX.Analysis.Operation
 					continue;
 				}
 				if (IsDisposed) return;
-				Measurement m = (Measurement)Invoke(new Func<Measurement>(delegate { return Show(instrument); }));
+				Measurement m = (Measurement)Invoke(new Func<Measurement>(delegate { return ShowOrNotify(instrument); }));
+				if (m == null) return;
 				instrument.Measure(m.Stream, rowsPerStep, stepInterval).Join();
 				// The auto-analysis of the test runs once the display has read the whole result.
 				while (this.display != null && this.display.Busy) Thread.Sleep(20);
 				m.TestSetup.ApplyAutoAnalysis(true);
+			}
+		}
+
+		/// <summary>
+		/// Shows the measured result as Show does; when the pool can make no more displays, the
+		/// user is told and null returned.
+		/// </summary>
+		private Measurement ShowOrNotify(CsvInstrument instrument)
+		{
+			try
+			{
+				return Show(instrument);
+			}
+			catch (TooManyDataDisplayException exception)
+			{
+				this.messenger.Notify(exception);
+				return null;
+			}
+			catch (TooManyBaseDataDisplayException exception)
+			{
+				this.messenger.Notify(exception);
+				return null;
+			}
+		}
+
+		/// <summary>
+		/// Lets the user choose which of the shown data displays to close, and closes them as the
+		/// user's close would.
+		/// </summary>
+		private void CloseDisplays()
+		{
+			List<DataDisplay> shown = new List<DataDisplay>();
+			foreach (DataDisplay candidate in Pool.BaseDisplays)
+			{
+				if (candidate.Visible) shown.Add(candidate);
+			}
+			foreach (DataDisplay candidate in Pool.Displays)
+			{
+				if (candidate.Visible) shown.Add(candidate);
+			}
+			ClosingDisplaySelector selector = new ClosingDisplaySelector(shown.ToArray());
+			selector.Invoke();
+			foreach (DataDisplay closing in selector.ClosingDisplays)
+			{
+				closing.Form.Close();
 			}
 		}
 
@@ -237,15 +293,24 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		}
 
 		/// <summary>
-		/// Closing the data display window (its last layer) ends the program.
+		/// Closing the last data display window ends the program (the pool has already taken the
+		/// closed one away).
 		/// </summary>
 		private void Display_Unvisualized(object sender, EventArgs e)
 		{
 			if (sender == this.display)
 			{
 				this.display = null;
-				BeginInvoke(new MethodInvoker(Close));
 			}
+			foreach (DataDisplay shown in Pool.Displays)
+			{
+				if (shown.Visible) return;
+			}
+			foreach (DataDisplay shown in Pool.BaseDisplays)
+			{
+				if (shown.Visible) return;
+			}
+			BeginInvoke(new MethodInvoker(Close));
 		}
 
 		protected override void Dispose(bool disposing)
@@ -254,6 +319,10 @@ namespace Agilent.BELDEREX.Analysis.Operation
 			{
 				this.pool.Dispose();
 				this.pool = null;
+			}
+			if (disposing)
+			{
+				this.allocation.Dispose();
 			}
 			base.Dispose(disposing);
 		}

@@ -2946,7 +2946,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
             if (suite == null) return;
 
             this.CurrentAnalysisSuite = suite;
-            if (!var2LabelsStatus.Equals(preferenceSetup.Var2LabelStatus))
+            if (!Equals(var2LabelsStatus, preferenceSetup.Var2LabelStatus))
             {
                 var2LabelsStatus = preferenceSetup.Var2LabelStatus;
             }
@@ -2976,7 +2976,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
         /// </summary>
         public void UpdateVar2TextNoParam(IGraphPreferenceSetup preference)
         {
-            if (preferenceSetup != null && !var2LabelsStatus.Equals(preferenceSetup.Var2LabelStatus))
+            if (preferenceSetup != null && !Equals(var2LabelsStatus, preferenceSetup.Var2LabelStatus))
             {
                 var2LabelsStatus = preferenceSetup.Var2LabelStatus;
             }
