@@ -293,7 +293,184 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 			}
 		}
 
+		/// <summary>
+		/// O1: the calling program's Update shows several results at once as layers of a
+		/// display, the first one in front, read from their sealed streams.
+		/// </summary>
+		[Fact]
+		public void UpdateShowsResultsAsLayersTheFirstInFront()
+		{
+			using (ProgramFixture program = ProgramFixture.Start(A, C))
+			{
+				DataDisplay display = program.Host.Pool.GetDisplay();
+				display.DisplayMode = DataDisplayMode.Append;
+				display.Update(program.Host.Measurements.Select(m => (IAnalysisSuite)m.Suite).ToArray());
+				ProgramFixture.Pump(50);
+
+				Assert.True(display.Form.Visible);
+				Assert.Same(program.Host.Measurements[0].Suite, display.AnalysisSuite);
+				Assert.Equal(new[] { "result1", "result2" }, ProgramFixture.Field<TabControl>(display.Form, "tabControl").TabPages.Cast<TabPage>().Select(p => p.Text));
+				Assert.Equal(6, ListRows(display));
+			}
+		}
+
+		/// <summary>
+		/// O2: while the instrument measures, the display shows the rows read so far and its tabs
+		/// are locked; Abort stops the reading, Start reads the whole result again; a recalled
+		/// result that the display was told not to read at once is read by Replay.
+		/// </summary>
+		[Fact]
+		public void LiveDataStartAbortAndReplay()
+		{
+			using (ProgramFixture program = ProgramFixture.Start(A))
+			{
+				int rowsAtAbort = 0;
+				bool lockedWhileReading = false, busyAfterAbort = true;
+				WhileReading(program, () =>
+				{
+					lockedWhileReading = !program.Form.TabOperatable;
+					program.Display.Abort();
+					busyAfterAbort = program.Display.Busy;
+					rowsAtAbort = ListRows(program.Display);
+				});
+				Assert.True(lockedWhileReading);
+				Assert.False(busyAfterAbort);
+				Assert.InRange(rowsAtAbort, 1, 399);
+				Assert.True(program.Form.TabOperatable);
+
+				Assert.True(ProgramFixture.WaitUntil(() => program.Measurement.Stream.Sealed, 20000));
+				program.Display.Start();
+				Assert.True(ProgramFixture.WaitUntil(() => !program.Display.Busy, 10000));
+				Assert.Equal(400, ListRows(program.Display));
+
+				DataDisplay recall = program.Host.Pool.GetDisplay();
+				typeof(AnalysisCoordinator).GetField("_suppressDuplicateReaderCalls", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(recall.Coordinator, 1);
+				recall.Update(new IAnalysisSuite[] { program.Host.Measurements[0].Suite });
+				Assert.Equal(0, ListRows(recall));
+				recall.Replay();
+				Assert.Equal(3, ListRows(recall));
+			}
+		}
+
+		/// <summary>
+		/// O3: a preview display of the pool renders its results below every screen, out of
+		/// sight; closed, it leaves the pool.
+		/// </summary>
+		[Fact]
+		public void APreviewIsRenderedOutOfSight()
+		{
+			using (ProgramFixture program = ProgramFixture.Start(A))
+			{
+				DataDisplayPool pool = program.Host.Pool;
+				DataDisplay preview = pool.CreatePreviewDisplay();
+				pool.AddPreviewDisplay();
+				preview.UpdatePreview(new IAnalysisSuite[] { program.Measurement.Suite });
+
+				Assert.True(preview.Form.Visible);
+				Assert.True(preview.Form.Top >= Screen.AllScreens.Sum(screen => screen.Bounds.Height));
+				Assert.Same(program.Measurement.Suite, preview.AnalysisSuite);
+				Assert.Equal(3, ListRows(preview));
+
+				preview.Form.Close();
+				ProgramFixture.Pump(50);
+				Assert.DoesNotContain(preview, pool.Displays);
+				Assert.True(program.Form.Visible);
+			}
+		}
+
+		/// <summary>
+		/// O5: the window and title strip name the result, and the secondary sweep of the setup
+		/// info labels its curves; a title changed while measuring is shown once the reading ends.
+		/// </summary>
+		[Fact]
+		public void SetupInfoAndTitleAreShown()
+		{
+			using (ProgramFixture program = ProgramFixture.Start(ProgramFixture.LineAndSquare))
+			{
+				Assert.Equal("result1 - Data Display", program.Form.Text);
+				Assert.Equal("result1", program.Form.Coordinator.UI.TitleUI.Text);
+				TextRenderSet texts = program.Graph.Canvas.Renders.Texts;
+				Assert.Equal("result1", texts.SetupNameText);
+				Assert.Equal(2, ProgramFixture.Field<System.Collections.IList>(texts, "var2Texts").Count);
+
+				WhileReading(program, () => ((Methods.AnalysisSetup)program.Measurement.Suite.Setup).Title = "renamed");
+				Assert.True(ProgramFixture.WaitUntil(() => program.Form.Coordinator.UI.TitleUI.Text == "renamed", 10000));
+			}
+		}
+
+		/// <summary>
+		/// The program's end: the user's close of the result window (even while it reads) hides
+		/// it, the pool disposes it, the host closes, and the auto-export thread ends.
+		/// </summary>
+		[Fact]
+		public void ClosingTheResultWindowEndsTheProgram()
+		{
+			using (ProgramFixture program = ProgramFixture.Start(A))
+			{
+				System.Threading.Thread export = null;
+				Form form = program.Form;
+				WhileReading(program, () =>
+				{
+					export = ProgramFixture.Field<System.Threading.Thread>(program.Display.Coordinator, "exportThread");
+					form.Close();
+				});
+				Assert.True(ProgramFixture.WaitUntil(() => program.Host.IsDisposed, 10000));
+				Assert.True(form.IsDisposed);
+				Assert.True(export.Join(5000));
+			}
+		}
+
+		/// <summary>
+		/// The program's end: closing the host window disposes the pool's displays and ends
+		/// their auto-export threads.
+		/// </summary>
+		[Fact]
+		public void ClosingTheHostEndsTheDisplays()
+		{
+			using (ProgramFixture program = ProgramFixture.Start(A))
+			{
+				System.Threading.Thread export = ProgramFixture.Field<System.Threading.Thread>(program.Display.Coordinator, "exportThread");
+				Assert.True(export.IsAlive);
+				Form form = program.Form;
+
+				program.Host.Close();
+				ProgramFixture.Pump(50);
+				Assert.True(form.IsDisposed);
+				Assert.True(export.Join(5000));
+			}
+		}
+
 		#region helpers
+
+		/// <summary>
+		/// Measures 400 rows and runs the action on the window thread while the display reads
+		/// them (the test's waits do not return while the reader keeps the thread busy).
+		/// </summary>
+		private static void WhileReading(ProgramFixture program, Action act)
+		{
+			bool done = false;
+			Timer timer = new Timer();
+			timer.Interval = 20;
+			timer.Tick += delegate
+			{
+				if (program.Display != null && program.Display.Busy && ListRows(program.Display) > 20)
+				{
+					timer.Stop();
+					timer.Dispose();
+					act();
+					done = true;
+				}
+			};
+			timer.Start();
+			string rows = "X[V],Y[A]\n" + string.Concat(Enumerable.Range(0, 400).Select(i => i + "," + (i % 7) + "\n"));
+			program.Host.Measure(new[] { Write(program, "live", rows) });
+			Assert.True(ProgramFixture.WaitUntil(() => done, 20000));
+		}
+
+		private static int ListRows(DataDisplay display)
+		{
+			return ProgramFixture.Field<ListView>(display.Coordinator.UI.ListUI.Display, "listView").Items.Count;
+		}
 
 		/// <summary>Sets the layer limit for a test and restores it after.</summary>
 		private sealed class MaxLayers : IDisposable
