@@ -22,7 +22,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 
 		/// <summary>
 		/// W1: one tab per result, newest first; past the limit the oldest unpinned result goes;
-		/// clicking a tab shows its result, except while data is read.
+		/// clicking a tab shows its result, except while data is read; long titles are cut.
 		/// </summary>
 		[Fact]
 		public void EachResultHasATabAndTheOldestGoesPastTheLimit()
@@ -45,6 +45,18 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				ProgramFixture.Pump(50);
 				Assert.Equal(1, tabs.SelectedIndex);
 				Assert.Equal("result2", program.Display.AnalysisSuite.Setup.Title);
+
+				// A title too long for its tab is cut and ends in dots.
+				using (Graphics graphics = tabs.CreateGraphics())
+				using (StringFormat format = new StringFormat())
+				{
+					string title = " " + string.Concat(Enumerable.Repeat("long title ", 10));
+					string shown = (string)typeof(DataDisplayTabbedForm).GetMethod("GetAdjustedAbbreviation", BindingFlags.NonPublic | BindingFlags.Instance)
+						.Invoke(program.Form, new object[] { graphics, tabs.Font, format, title });
+					Assert.StartsWith(" long title", shown);
+					Assert.EndsWith("...", shown);
+					Assert.InRange(graphics.MeasureString(shown, tabs.Font).Width, 20, tabs.ItemSize.Width);
+				}
 			}
 		}
 
@@ -400,7 +412,8 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 
 		/// <summary>
 		/// The program's end: the user's close of the result window (even while it reads) hides
-		/// it, the pool disposes it, the host closes, and the auto-export thread ends.
+		/// it, the pool disposes it, the host closes, and the auto-export and title threads end
+		/// quietly.
 		/// </summary>
 		[Fact]
 		public void ClosingTheResultWindowEndsTheProgram()
@@ -417,6 +430,14 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				Assert.True(ProgramFixture.WaitUntil(() => program.Host.IsDisposed, 10000));
 				Assert.True(form.IsDisposed);
 				Assert.True(export.Join(5000));
+
+				// The title refresh, retried a second after the reading, finds no window.
+				List<object> unhandled = new List<object>();
+				UnhandledExceptionEventHandler record = (sender, e) => unhandled.Add(e.ExceptionObject);
+				AppDomain.CurrentDomain.UnhandledException += record;
+				ProgramFixture.Pump(1500);
+				AppDomain.CurrentDomain.UnhandledException -= record;
+				Assert.Empty(unhandled);
 			}
 		}
 
