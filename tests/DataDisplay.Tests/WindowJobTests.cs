@@ -361,6 +361,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				Assert.Equal(0, ListRows(recall));
 				recall.Replay();
 				Assert.Equal(3, ListRows(recall));
+				Assert.True(ProgramFixture.WaitUntil(() => !program.Host.Measuring, 10000));
 			}
 		}
 
@@ -407,6 +408,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 
 				WhileReading(program, () => ((Methods.AnalysisSetup)program.Measurement.Suite.Setup).Title = "renamed");
 				Assert.True(ProgramFixture.WaitUntil(() => program.Form.Coordinator.UI.TitleUI.Text == "renamed", 10000));
+				Assert.True(ProgramFixture.WaitUntil(() => !program.Host.Measuring, 10000));
 			}
 		}
 
@@ -431,11 +433,14 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				Assert.True(form.IsDisposed);
 				Assert.True(export.Join(5000));
 
-				// The title refresh, retried a second after the reading, finds no window.
+				// The title refresh, retried a second after the reading, finds no window; the
+				// measurement ends without one.
 				List<object> unhandled = new List<object>();
 				UnhandledExceptionEventHandler record = (sender, e) => unhandled.Add(e.ExceptionObject);
 				AppDomain.CurrentDomain.UnhandledException += record;
 				ProgramFixture.Pump(1500);
+				Assert.True(ProgramFixture.WaitUntil(() => !program.Host.Measuring, 10000));
+				ProgramFixture.Pump(500);
 				AppDomain.CurrentDomain.UnhandledException -= record;
 				Assert.Empty(unhandled);
 			}
