@@ -231,7 +231,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 			this.autoAnalysisSetupUI.Font = new Font("Tahoma", 9.75f, FontStyle.Regular, GraphicsUnit.Point, 0);
 			this.autoAnalysisSetupUI.Location = new Point(0, 0);
 			this.autoAnalysisSetupUI.Name = "autoAnalysisSetupUI";
-			this.autoAnalysisSetupUI.Size = new Size(656, 482);
+			this.autoAnalysisSetupUI.Size = new Size(656, 496);
 			this.autoAnalysisSetupUI.TabIndex = 1;
 			this.applyButton.Location = new Point(496, 11);
 			this.applyButton.Name = "applyButton";

@@ -875,13 +875,14 @@ namespace Agilent.BELDEREX.Analysis.Operation
 				try
 				{
 					this.listView.Items[index].Selected = true;
-					this.listView.EnsureVisible(index);
-					this.lastEnsureVisible = DateTime.Now;
 				}
 				finally
 				{
 					this.endUpdateProxy();
 				}
+				// Scrolled after the update ends: Mono's ListView ignores EnsureVisible while updating.
+				this.listView.EnsureVisible(index);
+				this.lastEnsureVisible = DateTime.Now;
 				this.listView.SelectedIndexChanged +=
 					new EventHandler(ListView_SelectedIndexChanged);
 			}

@@ -175,6 +175,9 @@ namespace Agilent.BELDEREX.Analysis.Operation
 			SetupInfo info = instrument.GetSetupInfo();
 			target.Coordinator.SetSetupInfo(m.Suite, ref info);
 			target.Update(new IAnalysisSuite[] { m.Suite });
+			// The newest result is the focused layer: its test setup is the one the auto-analysis
+			// window edits.
+			target.Coordinator.Vector.Graph.SetCurrentSetup(m.Suite);
 			target.Start();
 			lock (this.measurements) this.measurements.Add(m);
 			return m;

@@ -641,11 +641,13 @@ namespace Agilent.BELDEREX.Analysis.Operation
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
             // Arrow keys are normally used for focus navigation and never reach OnKeyDown; they
-            // are raised here as KeyDown and then still passed on.
+            // are raised here as KeyDown and taken, so the focus stays on the canvas (Mono's
+            // containers would otherwise move it to the next control).
             Keys keyCode = keyData & Keys.KeyCode;
             if (keyCode.Equals(Keys.Up) || keyCode.Equals(Keys.Down) || keyCode.Equals(Keys.Left) || keyCode.Equals(Keys.Right))
             {
                 this.OnKeyDown(new KeyEventArgs(keyData));
+                return true;
             }
             return base.ProcessCmdKey(ref msg, keyData);
         }
