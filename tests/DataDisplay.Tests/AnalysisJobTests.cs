@@ -64,6 +64,13 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				Point inside = Pixel(canvas.Renders.Marker.Markers[0]);
 				Mouse(canvas, "OnMouseWheel", MouseButtons.None, inside, 240);
 				Assert.Equal(2, marker.AbsoluteIndex);
+				// The knob steps the marker of the active window (there is no window manager to activate it here).
+				typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(program.Form, new object[] { EventArgs.Empty });
+				FrontPanelKnob.Turn(-1);
+				ProgramFixture.Pump(20);
+				Assert.Equal(1, marker.AbsoluteIndex);
+				FrontPanelKnob.Turn(1);
+				ProgramFixture.Pump(20);
 				Mouse(canvas, "OnMouseDown", MouseButtons.Middle, inside);
 				Mouse(canvas, "OnMouseUp", MouseButtons.Middle, inside);
 				Assert.Equal(7, marker.AbsoluteIndex);
