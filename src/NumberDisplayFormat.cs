@@ -21,8 +21,8 @@ namespace Agilent.BELDEREX.Analysis.Operation
         Normal = EngineeringFormat,
         SiUnit = EngineeringFormat,
         CurrentUnit = EngineeringFormat,
+        FloatingPoint = EngineeringFormat,
         Scientific = ScientificNotation,
         Exponential = ScientificNotation,
-        FloatingPoint = ScientificNotation,
     }
 }

@@ -19,9 +19,21 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		/// </summary>
 		public const string PreferenceFileName = "DataDisplayPreferences.xml";
 
+		/// <summary>
+		/// The font configuration beside the program, with the stand-in for the dialogs' font.
+		/// </summary>
+		private const string FontConfigurationFileName = "fonts.conf";
+
 		[STAThread]
 		public static int Main(string[] args)
 		{
+			// Before the first font is made: where fontconfig draws the fonts (Mono), the dialogs'
+			// font gets its stand-in, unless a configuration of its own is set.
+			string fontConfiguration = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, FontConfigurationFileName);
+			if (Environment.GetEnvironmentVariable("FONTCONFIG_FILE") == null && File.Exists(fontConfiguration))
+			{
+				Environment.SetEnvironmentVariable("FONTCONFIG_FILE", fontConfiguration);
+			}
 			Application.EnableVisualStyles();
 			IMessenger messenger = new DefaultMessenger();
 			AnalysisPreferenceSuite preferences = AnalysisPreferenceSuite.Load(

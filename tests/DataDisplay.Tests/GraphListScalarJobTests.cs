@@ -264,7 +264,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 			using (ProgramFixture program = ProgramFixture.Start(IdVg))
 			{
 				TextRenderSet texts = program.Display.Coordinator.UI.GraphCanvas.Renders.Texts;
-				Assert.Equal(new[] { "Vd = 1E-1 V", "Vd = 5E-1 V", "Vd = 1E0 V" }, texts.Var2Texts.Select(t => t.Text));
+				Assert.Equal(new[] { "Vd = 100mV", "Vd = 500mV", "Vd = 1V" }, texts.Var2Texts.Select(t => t.Text));
 
 				program.Press(Keys.W);
 				Assert.True(program.Graph.Legend.Visible);
