@@ -359,7 +359,10 @@ namespace Agilent.BELDEREX.Analysis.Operation
 			{
 				if (this.Visible && this.WindowState != FormWindowState.Minimized)
 				{
-					this.Update();
+					// A dialog just closed over the window leaves its picture on the screen until the
+					// window and its controls have painted again.
+					this.Refresh();
+					Application.DoEvents();
 					graphics.CopyFromScreen(this.bodyUI.PointToScreen(Point.Empty), Point.Empty, image.Size);
 				}
 				else

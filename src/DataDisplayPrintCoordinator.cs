@@ -101,10 +101,10 @@ namespace Agilent.BELDEREX.Analysis.Operation
 
                 try
                 {
-                    // The original margins are cloned so cancelling the dialog undoes the metric
-                    // conversion applied below.
+                    // The original margins are cloned so cancelling the dialog restores them. The
+                    // dialog itself converts the margins to and from millimetres in metric regions.
                     backupMargins = (Margins)dialog.PageSettings.Margins.Clone();
-                    dialog.PageSettings.Margins = InchToMetric(dialog.PageSettings.Margins);
+                    dialog.EnableMetric = true;
 
                     if (dialog.ShowDialog() == DialogResult.Cancel)
                     {
@@ -117,20 +117,6 @@ namespace Agilent.BELDEREX.Analysis.Operation
                 }
 
             }
-        }
-
-        /// <summary>
-        /// Converts only in metric regions, from hundredths of an inch to tenths of a millimetre
-        /// for the dialog's metric display. For example, 100 (one inch) becomes about 254.
-        /// </summary>
-        private Margins InchToMetric(Margins margins)
-        {
-            if (!System.Globalization.RegionInfo.CurrentRegion.IsMetric)
-            {
-                return margins;
-            }
-
-            return PrinterUnitConvert.Convert(margins, PrinterUnit.Display, PrinterUnit.TenthsOfAMillimeter);
         }
 
         internal void Print(DataDisplayForm form)

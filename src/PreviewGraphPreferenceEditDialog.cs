@@ -74,8 +74,8 @@ namespace Agilent.BELDEREX.Analysis.Operation
             // PreviewGraphPreferenceEditDialog
             // 
             this.AutoScaleBaseSize = new System.Drawing.Size(6, 16);
-            this.ClientSize = new System.Drawing.Size(469, 516);
             this.MaximumSize = new System.Drawing.Size(0, 0);
+            this.ClientSize = new System.Drawing.Size(469, 516);
             this.Name = "PreviewGraphPreferenceEditDialog";
             this.Text = "Color and Thickness";
             this.ResumeLayout(false);
