@@ -238,11 +238,12 @@ namespace Agilent.BELDEREX.Analysis.Operation
         /// <summary>
         /// Runs on every close. Unless OK set suspendClosingProcess, colours go back to their
         /// initial data first, and then Applying is raised so subscribers pick up the restored
-        /// state.
+        /// state. The OK result is checked too, because Mono closes a modal form as soon as the
+        /// OK button sets it, before the button's Click handler runs.
         /// </summary>
         private void PreferenceEditDialog_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (!this.suspendClosingProcess)
+            if (!this.suspendClosingProcess && this.DialogResult != DialogResult.OK)
             {
                 this.preferenceEditUI.ReturnColorsToInitialData();
                 this.OnApplying();
@@ -260,9 +261,12 @@ namespace Agilent.BELDEREX.Analysis.Operation
 
         public DefaultPreferenceEditDialog()
         {
-            // Runs after the base constructor, so these values override the base layout and the
-            // base MaximumSize stays the smaller, earlier size.
+            // Runs after the base constructor, so these values override the base layout. The
+            // base caps the form at its smaller size, which would cut off the moved buttons, so
+            // the cap is lifted first and then set to this layout's size.
+            this.MaximumSize = System.Drawing.Size.Empty;
             InitializeComponent();
+            this.MaximumSize = this.Size;
         }
 
         protected override void Dispose(bool disposing)

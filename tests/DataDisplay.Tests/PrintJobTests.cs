@@ -181,8 +181,9 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 		}
 
 		/// <summary>
-		/// R6: the title and the Y1 dash style set in the preview settings dialog are stored in the
-		/// preview preferences when applied, and the preview shows the title.
+		/// R6: the title and the Y1 dash style set in the preview settings dialog, and the Y1
+		/// thickness set in its colour and thickness dialog, are stored in the preview preferences
+		/// when applied, and the preview shows the title.
 		/// </summary>
 		[Fact]
 		public void PreviewSettingsAreAppliedToThePreview()
@@ -190,6 +191,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 			using (ProgramFixture program = ProgramFixture.Start(ProgramFixture.LineAndSquare))
 			{
 				DashStyle dash = program.Preferences.GraphPreview.YPlotDashStyles[0];
+				float thickness = program.Preferences.Graph.Plot.Y[0].Thickness;
 				string previewTitle = null;
 
 				using (DialogScript script = new DialogScript()
@@ -198,7 +200,14 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 						((TextFieldCoordinator)ProgramFixture.Field<TextBoxStringField>(settings, "titleField").Coordinator).Commit("Summary", false);
 						ComboBoxField style = ProgramFixture.Field<ComboBoxField>(settings, "y1StyleField");
 						style.SelectedIndex = (style.SelectedIndex + 1) % style.Items.Length;
+						Click(settings, "colorButton");
 						Click(settings, "applyButton");
+					})
+					.Then(delegate(PreviewGraphPreferenceEditDialog colors)
+					{
+						ComboBoxField thick = ProgramFixture.Field<ComboBoxField>(colors.PreferenceEditUI, "y1ThickField");
+						thick.SelectedIndex = thick.Items.Length - 1;
+						Click(colors, "okButton");
 					})
 					.Then(delegate(DataDisplayPreviewForm preview)
 					{
@@ -214,6 +223,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				Assert.Equal("Summary", previewTitle);
 				Assert.Equal("Summary", program.Preferences.GraphPreview.Title);
 				Assert.NotEqual(dash, program.Preferences.GraphPreview.YPlotDashStyles[0]);
+				Assert.NotEqual(thickness, program.Preferences.Graph.Plot.Y[0].Thickness);
 			}
 		}
 

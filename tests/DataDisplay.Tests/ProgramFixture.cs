@@ -8,6 +8,10 @@ using System.Windows.Forms;
 
 using Agilent.BELDEREX.Analysis.Methods;
 
+// The tests drive windows of one program: Mono's drawing (libgdiplus, pango) must not run on two
+// test threads at once.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Agilent.BELDEREX.Analysis.Operation.Tests
 {
 	/// <summary>
