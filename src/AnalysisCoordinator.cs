@@ -1263,9 +1263,15 @@ namespace Agilent.BELDEREX.Analysis.Operation
 															// update is marshalled back to the UI thread.
 															if (ui.InvokeRequired)
 															{
-																ui.Invoke(new MethodInvoker(
-																	delegate()
-																	{ UpdateTitle(destSuite, destUI, destVector); }));
+																// The display may have closed while this thread slept;
+																// then no title is left to update.
+																try
+																{
+																	ui.Invoke(new MethodInvoker(
+																		delegate()
+																		{ UpdateTitle(destSuite, destUI, destVector); }));
+																}
+																catch (InvalidOperationException) { }
 															}
 															else
 															{

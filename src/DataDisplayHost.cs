@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -9,6 +11,7 @@ using Agilent.BELDEREX.Analysis.Methods;
 using Agilent.BELDEREX.Analysis.Methods.ServiceInterface;
 using Agilent.BELDEREX.DataModels;
 using Agilent.BELDEREX.GuiModels;
+using Agilent.BELDEREX.GuiModels.Applications;
 using Agilent.BELDEREX.Instruments;
 using Agilent.BELDEREX.Test.Methods;
 
@@ -36,6 +39,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		private DataDisplay display;
 		private Thread measuring;
 		private readonly List<Measurement> measurements = new List<Measurement>();
+		private readonly ExportOptions exportOptions = new ExportOptions();
 
 		public DataDisplayHost(IAnalysisPreferenceSuite preferences, IMessenger messenger)
 		{
@@ -55,7 +59,8 @@ namespace Agilent.BELDEREX.Analysis.Operation
 					new MenuItem("&Window Manager...", delegate { Pool.ConfigureWindow(); }),
 					new MenuItem("&Show/Hide Data Displays", delegate { Pool.ToggleBaseDisplaysVisibility(); }) }),
 				new MenuItem("&Setup", new MenuItem[] {
-					new MenuItem("&Default Display Preferences...", delegate { Pool.ConfigureDisplay(); }) }) });
+					new MenuItem("&Default Display Preferences...", delegate { Pool.ConfigureDisplay(); }),
+					new MenuItem("&Export Options...", delegate { EditExportOptions(); }) }) });
 		}
 
 		/// <summary>
@@ -89,6 +94,15 @@ namespace Agilent.BELDEREX.Analysis.Operation
 			get { return this.measuring != null && this.measuring.IsAlive; }
 		}
 
+		/// <summary>
+		/// What the exports to the spreadsheet write, and what the automatic export after each
+		/// measurement saves.
+		/// </summary>
+		public ExportOptions Export
+		{
+			get { return this.exportOptions; }
+		}
+
 		/// <summary>The results measured so far, oldest first.</summary>
 		public Measurement[] Measurements
 		{
@@ -106,6 +120,9 @@ namespace Agilent.BELDEREX.Analysis.Operation
 				this.display = this.suiteControl.DynamicAllocation ? Pool.GetDisplay() : Pool.GetBaseDisplay();
 				this.display.OwnerForm = this;
 				this.display.Unvisualized += new EventHandler(Display_Unvisualized);
+				GraphAnalysisCoordinator graph = this.display.Coordinator.Vector.Graph;
+				graph.SetRecordingSetupToExportManager = SetUpExportManager;
+				graph.Export = AddMeasurementSetup;
 			}
 			return this.display;
 		}
@@ -148,15 +165,16 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		/// <summary>
 		/// Creates the measured result of <paramref name="instrument"/>: a stream of its columns, the
 		/// default analysis setup over it (the first column on X, the next ones up to eight on
-		/// Y1..Y8, every column listed), the suite and its test setup.
+		/// Y1..Y8, every column listed), the suite and its test setup. <paramref name="number"/> counts
+		/// the measurements from 1; the exports number their sheets and files by it.
 		/// </summary>
-		public static Measurement CreateMeasurement(CsvInstrument instrument, IAnalysisPreferenceSuite preferences)
+		public static Measurement CreateMeasurement(CsvInstrument instrument, IAnalysisPreferenceSuite preferences, int number = 1)
 		{
 			Measurement m = new Measurement();
 			m.Instrument = instrument;
 			m.Stream = new NamedDataStream(instrument.Name, instrument.Descriptors);
 			GraphAnalysisSetup graph = GraphAnalysisSetup.CreateDefault(instrument.Name, m.Stream);
-			graph.SetRecord(new string[] { instrument.Name }, 1, DateTime.Now);
+			graph.SetRecord(new string[] { instrument.Name }, number, DateTime.Now);
 			VectorAnalysisSetup vector = new VectorAnalysisSetup(m.Stream, graph, new ListAnalysisSetup(m.Stream.Descriptors), preferences.GraphPreference);
 			AnalysisSetup setup = new AnalysisSetup(instrument.Name, instrument.Name, string.Empty, vector, new ScalarAnalysisSetup(graph));
 			m.Suite = new AnalysisSuite(setup, Guid.NewGuid());
@@ -169,13 +187,17 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		/// </summary>
 		public Measurement Show(CsvInstrument instrument)
 		{
-			Measurement m = CreateMeasurement(instrument, this.preferences);
+			int number;
+			lock (this.measurements) number = this.measurements.Count + 1;
+			Measurement m = CreateMeasurement(instrument, this.preferences, number);
 			DataDisplay target = GetDisplay();
 			target.Coordinator.Vector.Graph.AddAnalysisSuiteAndTestSetup(m.Suite, m.TestSetup);
 			SetupInfo info = instrument.GetSetupInfo();
 			target.Coordinator.SetSetupInfo(m.Suite, ref info);
 			target.Update(new IAnalysisSuite[] { m.Suite });
 			target.Start();
+			// Set once the reading has started, so that the export waits for this measurement's end.
+			SetAutoExport(target.Coordinator);
 			lock (this.measurements) this.measurements.Add(m);
 			return m;
 		}
@@ -201,6 +223,221 @@ namespace Agilent.BELDEREX.Analysis.Operation
 				// The auto-analysis of the test runs once the display has read the whole result.
 				while (this.display != null && this.display.Busy) Thread.Sleep(20);
 				m.TestSetup.ApplyAutoAnalysis(true);
+			}
+		}
+
+		/// <summary>
+		/// The options of the exports: which sheets the export from the display's menu writes
+		/// (Manual), which ones the export after each measurement writes (Auto) and where it saves
+		/// the workbook and the graph's image. The name parts make the sheet names, as the
+		/// spreadsheet export forms them, and the names of the saved files: a prefix, then the
+		/// device ID, the setup name, the measurement number and the date and time of the record.
+		/// </summary>
+		public class ExportOptions
+		{
+			public ExportOptions()
+			{
+				this.ManualListSheet = true;
+				this.ManualGraphSheet = true;
+				this.ManualSetupSheet = true;
+				this.SaveFolder = FileOp.Hints.UserDataDirectory.FullPath;
+				this.SaveFormat = ".xlsx";
+				this.ImageFolder = FileOp.Hints.UserDataDirectory.FullPath;
+				this.ImageFormat = ".png";
+			}
+
+			[Category("Manual Export"), Description("The export writes the list sheet.")]
+			public bool ManualListSheet { get; set; }
+
+			[Category("Manual Export"), Description("The export adds a chart of the list (needs the list sheet).")]
+			public bool ManualGraphSheet { get; set; }
+
+			[Category("Manual Export"), Description("The export writes the measurement setup sheet.")]
+			public bool ManualSetupSheet { get; set; }
+
+			[Category("Automatic Export"), Description("Each measurement writes its list sheet.")]
+			public bool AutoListSheet { get; set; }
+
+			[Category("Automatic Export"), Description("Each measurement adds a chart of its list (needs the list sheet).")]
+			public bool AutoGraphSheet { get; set; }
+
+			[Category("Automatic Export"), Description("Each measurement writes its setup sheet.")]
+			public bool AutoSetupSheet { get; set; }
+
+			[Category("Automatic Export"), Description("The measurements write their sheets into the same workbook until it is saved.")]
+			public bool SameBook { get; set; }
+
+			[Category("Automatic Export"), Description("The workbook is saved after each measurement, and closed.")]
+			public bool SaveWorkbook { get; set; }
+
+			[Category("Automatic Export"), Description("The folder the workbooks are saved in.")]
+			public string SaveFolder { get; set; }
+
+			[Category("Automatic Export"), Description("The file format of the saved workbooks: .xlsx or .xls.")]
+			public string SaveFormat { get; set; }
+
+			[Category("Automatic Image Save"), Description("The graph's image is saved after each measurement.")]
+			public bool SaveImage { get; set; }
+
+			[Category("Automatic Image Save"), Description("The folder the images are saved in.")]
+			public string ImageFolder { get; set; }
+
+			[Category("Automatic Image Save"), Description("The image format: .bmp, .emf, .gif or .png.")]
+			public string ImageFormat { get; set; }
+
+			[Category("Names"), Description("Names hold the device ID.")]
+			public bool NameDeviceId { get; set; }
+
+			[Category("Names"), Description("Names hold the setup name.")]
+			public bool NameSetupName { get; set; }
+
+			[Category("Names"), Description("Names hold the date of the record.")]
+			public bool NameDate { get; set; }
+
+			[Category("Names"), Description("Names hold the time of the record.")]
+			public bool NameTime { get; set; }
+
+			/// <summary>
+			/// The name of a saved file: <paramref name="prefix"/>, the name parts chosen, the
+			/// measurement number in parentheses, and <paramref name="extension"/>; characters a file
+			/// name cannot hold are dropped.
+			/// </summary>
+			public string GetFileName(string prefix, string deviceId, string setupName, int number, DateTime recordTime, string extension)
+			{
+				string name = prefix;
+				if (this.NameDeviceId && !string.IsNullOrEmpty(deviceId)) name += "_" + deviceId;
+				if (this.NameSetupName && !string.IsNullOrEmpty(setupName)) name += "_" + setupName;
+				name += "(" + number + ")";
+				if (recordTime == default(DateTime)) recordTime = DateTime.Now;
+				if (this.NameDate) name += "_" + recordTime.ToString("yyyyMMdd");
+				if (this.NameTime) name += "_" + recordTime.ToString("HHmmss");
+				foreach (char c in Path.GetInvalidFileNameChars())
+				{
+					name = name.Replace(c.ToString(), string.Empty);
+				}
+				return name + extension;
+			}
+		}
+
+		/// <summary>
+		/// Sets the export of the next measurement going: the export to the spreadsheet and the
+		/// image save that run after it when the options ask for them. The coordinator's export
+		/// thread waits until this has been done for the test.
+		/// </summary>
+		private void SetAutoExport(AnalysisCoordinator coordinator)
+		{
+			ExportOptions options = this.exportOptions;
+			coordinator.SetAutoExportDelegatesForClassicTest(
+				options.AutoListSheet || options.AutoSetupSheet ? new AnalysisCoordinator.AutoExcelExportMethod(ExportAutomatically) : null,
+				options.SaveImage ? new AnalysisCoordinator.AutoSaveImageMethod(SaveImageAutomatically) : null,
+				null);
+			coordinator.SetAutoExportDelegatesForApplicationTest(null, null, null);
+		}
+
+		/// <summary>
+		/// The sheets the exports write and how the spreadsheet export names them.
+		/// </summary>
+		private void SetUpExportManager(ExportManager manager)
+		{
+			ExportOptions options = this.exportOptions;
+			manager.ManualListExportEnabled = options.ManualListSheet;
+			manager.ManualGraphExportEnabled = options.ManualGraphSheet;
+			manager.ManualCustomizedListExportEnabled = options.ManualSetupSheet;
+			manager.AutoListExportEnabled = options.AutoListSheet;
+			manager.AutoGraphExportEnabled = options.AutoGraphSheet;
+			manager.AutoCustomizedListExportEnabled = options.AutoSetupSheet;
+			manager.SameBookEnabled = options.SameBook;
+			manager.FileNameDeviceId = options.NameDeviceId;
+			manager.FileNameSetupName = options.NameSetupName;
+			manager.FileNameDate = options.NameDate;
+			manager.FileNameTime = options.NameTime;
+		}
+
+		/// <summary>
+		/// The setup sheet of an export: the measurement's test, its columns, its curves and the
+		/// secondary sweep, one tab-separated line each.
+		/// </summary>
+		private ExcelExportManager.ExcelExportParameters AddMeasurementSetup(IAnalysisSuite suite, ExcelExportManager.ExcelExportParameters parameters)
+		{
+			Measurement m = Array.Find(Measurements, delegate(Measurement item) { return item.Suite.Equals(suite); });
+			if (m == null) return parameters;
+			List<string> lines = new List<string>();
+			lines.Add("Test\t" + m.TestSetup.Profile.Name);
+			string columns = "Columns";
+			for (int i = 0; i < m.Instrument.Descriptors.Count; i++)
+			{
+				IDescriptor column = (IDescriptor)m.Instrument.Descriptors[i];
+				string unit = column.Unit.ToString();
+				columns += "\t" + column.Name + (unit.Length == 0 ? string.Empty : " [" + unit + "]");
+			}
+			lines.Add(columns);
+			lines.Add("Curves\t" + m.Instrument.CurveCount);
+			SetupInfo info = m.Instrument.GetSetupInfo();
+			if (info.Var2Values != null)
+			{
+				lines.Add(info.Var2Name + "\t" + string.Join("\t", Array.ConvertAll(info.Var2Values, delegate(double v) { return v.ToString("R", System.Globalization.CultureInfo.InvariantCulture); })));
+			}
+			parameters.TsvTexts = lines.ToArray();
+			return parameters;
+		}
+
+		/// <summary>
+		/// The export after a measurement, on the coordinator's export thread: the workbook is saved
+		/// under the name parts when the options ask for it.
+		/// </summary>
+		private void ExportAutomatically(ExcelExportManager manager, ExcelExportManager.ExcelExportParameters parameters, IAnalysisSuite suite, GraphAnalysisCoordinator graph)
+		{
+			ExportOptions options = this.exportOptions;
+			manager.SaveAsEnabled = options.SaveWorkbook;
+			manager.SaveFormat = options.SaveFormat;
+			manager.SaveFullPath = Path.Combine(options.SaveFolder,
+				options.GetFileName("Book", parameters.DeviceTag, parameters.SetupName, parameters.Count, parameters.RecordTime, options.SaveFormat));
+			manager.ExportToExcelPerMeasuring(parameters);
+		}
+
+		/// <summary>
+		/// The image save after a measurement, on the coordinator's export thread: the graph is
+		/// drawn into the file on the display's own thread. The file keeps its name.
+		/// </summary>
+		private void SaveImageAutomatically(GraphAnalysisCoordinator graph, IAnalysisSuite suite, out Action fileNameGetter, bool delayedExcelExport)
+		{
+			fileNameGetter = null;
+			ExportOptions options = this.exportOptions;
+			IAnalysisSetup setup = suite.Setup;
+			string file = Path.Combine(options.ImageFolder,
+				options.GetFileName("Graph", setup.DeviceID, setup.Name, setup.Vector.Graph.IterationCount, setup.Vector.Graph.RecordTime, options.ImageFormat));
+			try
+			{
+				graph.Canvas.Invoke(new MethodInvoker(delegate { graph.Canvas.SaveImagefile(file); }));
+			}
+			catch (Exception exception)
+			{
+				if (!(exception is IOException || exception is UnauthorizedAccessException || exception is ExternalException
+					|| exception is ArgumentException || exception is InvalidOperationException)) throw;
+				BeginInvoke(new MethodInvoker(delegate { this.messenger.Notify(exception); }));
+			}
+		}
+
+		/// <summary>
+		/// Lets the user change the export options.
+		/// </summary>
+		private void EditExportOptions()
+		{
+			using (Form dialog = new Form())
+			{
+				PropertyGrid grid = new PropertyGrid();
+				grid.Dock = DockStyle.Fill;
+				grid.SelectedObject = this.exportOptions;
+				Button close = new Button();
+				close.Text = "Close";
+				close.Dock = DockStyle.Bottom;
+				close.DialogResult = DialogResult.OK;
+				dialog.Text = "Export Options";
+				dialog.ClientSize = new Size(420, 520);
+				dialog.Controls.Add(grid);
+				dialog.Controls.Add(close);
+				dialog.AcceptButton = close;
+				dialog.ShowDialog(this);
 			}
 		}
 

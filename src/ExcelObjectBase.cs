@@ -13,6 +13,8 @@ namespace Agilent.BELDEREX.Analysis.Operation
         /// </summary>
         protected object obj;
 
+        private bool disposed;
+
         protected ExcelObjectBase(object wrapObject)
         {
             this.obj = wrapObject;
@@ -29,10 +31,15 @@ namespace Agilent.BELDEREX.Analysis.Operation
             GC.SuppressFinalize(this);
         }
 
+        /// <summary>
+        /// Releases the wrapper the first time only: a sheet is disposed by the export that holds
+        /// it and again with the collection that lists it.
+        /// </summary>
         protected virtual void Dispose(bool disposing)
         {
-            if (disposing)
+            if (disposing && !this.disposed)
             {
+                this.disposed = true;
                 DisposeManagedResource();
             }
         }

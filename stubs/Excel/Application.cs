@@ -1,22 +1,31 @@
 // Stand-in for the spreadsheet application: the object the program gets by the ProgId
 // "Excel.Application" (Microsoft.VisualBasic's Interaction.CreateObject finds this class by its
 // ProgId attribute under Mono). It holds its workbooks in memory; nothing is shown.
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 namespace Stubs.Spreadsheet
 {
 	/// <summary>
 	/// The application: its open workbooks and the window settings the program switches while it
-	/// exports. Created by CreateObject through the public parameterless constructor.
+	/// exports. Created by CreateObject through the public parameterless constructor. An instance
+	/// keeps running, with the workbooks the program left open in it, until it quits, as the
+	/// application does when the program releases it: <see cref="Running"/> lists them.
 	/// </summary>
 	[ProgId("Excel.Application")]
 	public class Application
 	{
+		private static readonly List<Application> running = new List<Application>();
+
 		private readonly Workbooks workbooks;
 
 		public Application()
 		{
 			this.workbooks = new Workbooks(this);
+			lock (running)
+			{
+				running.Add(this);
+			}
 			this.Interactive = true;
 			this.ScreenUpdating = true;
 			this.StatusBar = string.Empty;
@@ -47,11 +56,29 @@ namespace Stubs.Spreadsheet
 		}
 
 		/// <summary>
-		/// Closes every workbook without saving.
+		/// The instances started and not quit, oldest first.
+		/// </summary>
+		public static Application[] Running
+		{
+			get
+			{
+				lock (running)
+				{
+					return running.ToArray();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Closes every workbook without saving, and ends the instance.
 		/// </summary>
 		public void Quit()
 		{
 			this.workbooks.CloseAll();
+			lock (running)
+			{
+				running.Remove(this);
+			}
 		}
 	}
 }

@@ -1,4 +1,5 @@
 // Stand-in for the spreadsheet application: its collection of open workbooks.
+using System;
 using System.Collections.Generic;
 
 namespace Stubs.Spreadsheet
@@ -21,6 +22,22 @@ namespace Stubs.Spreadsheet
 		public int Count
 		{
 			get { return this.books.Count; }
+		}
+
+		/// <summary>
+		/// The open workbook at a position from 1.
+		/// </summary>
+		public Workbook this[object index]
+		{
+			get
+			{
+				int position = Convert.ToInt32(index);
+				if (position < 1 || position > this.books.Count)
+				{
+					throw new ArgumentOutOfRangeException("index");
+				}
+				return this.books[position - 1];
+			}
 		}
 
 		public Workbook Add()

@@ -5,7 +5,8 @@
  *
  * - GetKeyboardState reports the real state of the Shift, Ctrl and Alt keys from the X server.
  * - SendInput releases a mouse button through the X server (XTest), as the program uses it.
- * - The clipboard entries keep the last handle per format between OpenClipboard and CloseClipboard.
+ * - The clipboard entries keep the last handle per format between OpenClipboard and CloseClipboard;
+ *   GetClipboardData reads it back while the clipboard is open, as a program pasting would.
  * - GetDeviceCaps answers for the printer's page: an A4 sheet at 300 dpi with a quarter inch
  *   unprintable border.
  * - SendMessage, CopyEnhMetaFile, DeleteEnhMetaFile and DeleteObject accept their handles: the
@@ -139,6 +140,12 @@ void *SetClipboardData(unsigned int format, void *handle)
 	if (!clipboard_open || format >= CLIPBOARD_FORMATS) return NULL;
 	clipboard[format] = handle;
 	return handle;
+}
+
+void *GetClipboardData(unsigned int format)
+{
+	if (!clipboard_open || format >= CLIPBOARD_FORMATS) return NULL;
+	return clipboard[format];
 }
 
 int CloseClipboard(void)
