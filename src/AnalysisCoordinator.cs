@@ -1265,9 +1265,15 @@ namespace Agilent.BELDEREX.Analysis.Operation
 															// for a destroyed handle, where Invoke throws).
 															if (ui.InvokeRequired && ui.IsHandleCreated)
 															{
-																ui.Invoke(new MethodInvoker(
-																	delegate()
-																	{ UpdateTitle(destSuite, destUI, destVector); }));
+																// The display may have closed while this thread slept;
+																// then no title is left to update.
+																try
+																{
+																	ui.Invoke(new MethodInvoker(
+																		delegate()
+																		{ UpdateTitle(destSuite, destUI, destVector); }));
+																}
+																catch (InvalidOperationException) { }
 															}
 															else
 															{

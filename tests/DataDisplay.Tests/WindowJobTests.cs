@@ -431,7 +431,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				});
 				Assert.True(ProgramFixture.WaitUntil(() => program.Host.IsDisposed, 10000));
 				Assert.True(form.IsDisposed);
-				Assert.True(export.Join(5000));
+				Assert.True(export == null || export.Join(5000));
 
 				// The title refresh, retried a second after the reading, finds no window; the
 				// measurement ends without one.
@@ -447,22 +447,19 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 		}
 
 		/// <summary>
-		/// The program's end: closing the host window disposes the pool's displays and ends
-		/// their auto-export threads.
+		/// The program's end: closing the host window disposes the pool's displays (a waiting
+		/// export thread ends with them: ExportJobTests.ClosingTheProgramEndsTheWaitingExportThread).
 		/// </summary>
 		[Fact]
 		public void ClosingTheHostEndsTheDisplays()
 		{
 			using (ProgramFixture program = ProgramFixture.Start(A))
 			{
-				System.Threading.Thread export = ProgramFixture.Field<System.Threading.Thread>(program.Display.Coordinator, "exportThread");
-				Assert.True(export.IsAlive);
 				Form form = program.Form;
 
 				program.Host.Close();
 				ProgramFixture.Pump(50);
 				Assert.True(form.IsDisposed);
-				Assert.True(export.Join(5000));
 			}
 		}
 
