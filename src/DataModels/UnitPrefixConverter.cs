@@ -67,5 +67,20 @@ namespace Agilent.BELDEREX.DataModels
 			char prefix = prefixes[unitIndex + exponent / 3];
 			return prefix == ' ' ? string.Empty : prefix.ToString();
 		}
+
+		/// <summary>
+		/// The power of ten of the unit prefix <paramref name="prefix"/> (y z a f p n u m k M G T P
+		/// E Z Y; µ and μ read as u); false for a character that is no prefix.
+		/// </summary>
+		internal static bool TryGetPrefixExponent(char prefix, out int exponent)
+		{
+			if (prefix == '\u00b5' || prefix == '\u03bc')
+			{
+				prefix = 'u';
+			}
+			int index = prefix != ' ' ? prefixes.IndexOf(prefix) : -1;
+			exponent = index >= 0 ? 3 * (index - unitIndex) : 0;
+			return index >= 0;
+		}
 	}
 }
