@@ -11,7 +11,5 @@ namespace Agilent.BELDEREX.GuiModels.Applications
 		IDescriptorProxy ScaleTypeProxy { get; }
 		INumericProxy MinProxy { get; }
 		INumericProxy MaxProxy { get; }
-		/// <summary>Whether the axis follows the data while it is measured.</summary>
-		bool RunTimeAutoScale { get; set; }
 	}
 }

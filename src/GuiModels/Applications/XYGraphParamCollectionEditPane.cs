@@ -25,7 +25,6 @@ namespace Agilent.BELDEREX.GuiModels.Applications
 			this.paramEnabledCheckBox.CheckedChanged += this.ParamEnabledCheckBox_CheckedChanged;
 			this.autoScalingCheckBox.Text = "Run-time auto scaling";
 			this.autoScalingCheckBox.Bounds = new Rectangle(104, 2, 180, 20);
-			this.autoScalingCheckBox.CheckedChanged += this.AutoScalingCheckBox_CheckedChanged;
 			switches.Controls.Add(this.paramEnabledCheckBox);
 			switches.Controls.Add(this.autoScalingCheckBox);
 			this.AddToHeader(switches);
@@ -55,7 +54,7 @@ namespace Agilent.BELDEREX.GuiModels.Applications
 			set { this.paramEnabledCheckBox.Checked = value; }
 		}
 
-		/// <summary>Whether every axis follows the data while it is measured.</summary>
+		/// <summary>Whether the run-time auto scaling check box is checked; it changes no axis (the display setup dialog hides it).</summary>
 		public bool AutoScaling
 		{
 			get { return this.autoScalingCheckBox.Checked; }
@@ -98,23 +97,6 @@ namespace Agilent.BELDEREX.GuiModels.Applications
 			if (handler != null)
 			{
 				handler(this, EventArgs.Empty);
-			}
-		}
-
-		/// <summary>The user's choice goes to every axis shown.</summary>
-		private void AutoScalingCheckBox_CheckedChanged(object sender, EventArgs e)
-		{
-			bool autoScaling = this.autoScalingCheckBox.Checked;
-			if (this.xAxisEditor.Proxy != null)
-			{
-				this.xAxisEditor.Proxy.RunTimeAutoScale = autoScaling;
-			}
-			foreach (XYGraphParamEditor editor in this.yAxisEditors)
-			{
-				if (editor.Proxy != null)
-				{
-					editor.Proxy.RunTimeAutoScale = autoScaling;
-				}
 			}
 		}
 	}
