@@ -26,11 +26,7 @@ namespace Agilent.BELDEREX.GuiModels.Applications
 
 		protected override IParamEditorUI SelectedEditor
 		{
-			get
-			{
-				int[] selected = this.editors.SelectedIndices;
-				return selected.Length > 0 ? this.editors[selected[0]] : null;
-			}
+			get { return this.editors.SelectedEditor; }
 		}
 	}
 }

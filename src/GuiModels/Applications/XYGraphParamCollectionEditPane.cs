@@ -78,11 +78,7 @@ namespace Agilent.BELDEREX.GuiModels.Applications
 
 		protected override IParamEditorUI SelectedEditor
 		{
-			get
-			{
-				int[] selected = this.yAxisEditors.SelectedIndices;
-				return selected.Length > 0 ? this.yAxisEditors[selected[0]] : null;
-			}
+			get { return this.yAxisEditors.SelectedEditor; }
 		}
 
 		private void ParamEnabledCheckBox_CheckedChanged(object sender, EventArgs e)
