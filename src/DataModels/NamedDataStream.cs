@@ -70,13 +70,11 @@ namespace Agilent.BELDEREX.DataModels
 			}
 		}
 
+		/// <summary>Ends the current curve, if it has rows; the caller holds the lock.</summary>
 		private void EndCurve()
 		{
-			lock (this.sync)
-			{
-				int last = this.curveEnds.Count > 0 ? this.curveEnds[this.curveEnds.Count - 1] : 0;
-				if (this.rows.Count > last) this.curveEnds.Add(this.rows.Count);
-			}
+			int last = this.curveEnds.Count > 0 ? this.curveEnds[this.curveEnds.Count - 1] : 0;
+			if (this.rows.Count > last) this.curveEnds.Add(this.rows.Count);
 		}
 
 		/// <summary>Ends the measurement: ends its last curve; no row can be added after.</summary>
@@ -108,7 +106,9 @@ namespace Agilent.BELDEREX.DataModels
 				if (curveEnd > 0 && curveEnd < end) end = curveEnd;
 				IQualifiedDouble[][] block = this.rows.GetRange(this.readCursor, end - this.readCursor).ToArray();
 				this.readCursor = end;
-				this.partitioning = this.curveEnds.Contains(end);
+				// Find gives 0 when no curve ends after the cursor (curve ends are positive); when one
+				// does, the block stops at its end.
+				this.partitioning = curveEnd > 0;
 				return block;
 			}
 		}
