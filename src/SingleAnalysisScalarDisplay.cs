@@ -5,7 +5,6 @@ namespace Agilent.BELDEREX.Analysis.Operation
 	using System.Drawing;
 	using System.IO;
 	using System.Text;
-	using System.Windows.Forms;
 
 	/// <summary>
 	/// Represents a delegating display that shows the scalar values of one analysis at a time, as
@@ -17,12 +16,10 @@ namespace Agilent.BELDEREX.Analysis.Operation
 	/// it and empties the panel, so the rows always belong to a single analysis.
 	/// </para>
 	/// </remarks>
-	public class SingleAnalysisScalarDisplay : Control, ILayeredScalarDisplay
+	public class SingleAnalysisScalarDisplay : ILayeredScalarDisplay, IDisposable
 	{
 		#region Delegates
 
-		private delegate void EntriesSetMethod(DelegatingScalarDisplay display, string[] names);
-		private delegate void EntryValuesSetMethod(DelegatingScalarDisplay display, string[] values, bool[] validities);
 		private delegate string[,] EntryValuesGetMethod();
 
 		#endregion
@@ -78,10 +75,19 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		#region Disposal
 
 		/// <summary>
+		/// Disposes the instance.
+		/// </summary>
+		public void Dispose()
+		{
+			this.Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+
+		/// <summary>
 		/// Detaches the display. The rows are left to the panel, which disposes its children.
 		/// </summary>
 		/// <param name="disposing">True if Dispose method is called directly.</param>
-		protected override void Dispose(bool disposing)
+		protected virtual void Dispose(bool disposing)
 		{
 			if (!this.disposed)
 			{
@@ -92,7 +98,6 @@ namespace Agilent.BELDEREX.Analysis.Operation
 				}
 				this.disposed = true;
 			}
-			base.Dispose(disposing);
 		}
 
 		#endregion
@@ -102,7 +107,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		/// <summary>
 		/// Gets a value indicating whether one of the rows has the input focus.
 		/// </summary>
-		public override bool Focused
+		public bool Focused
 		{
 			get
 			{
@@ -113,7 +118,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 						return true;
 					}
 				}
-				return base.Focused;
+				return false;
 			}
 		}
 
@@ -146,8 +151,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		/// <returns>Allocated display object</returns>
 		public IScalarDisplay AppendDisplay()
 		{
-			this.DetachDisplay();
-			this.ClearEntries();
+			this.ClearDisplay();
 
 			DelegatingScalarDisplay newDisplay = new DelegatingScalarDisplay();
 			newDisplay.SetDatumNamesMethod(this.SetDatumNames);
@@ -168,8 +172,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 				return;
 			}
 
-			this.DetachDisplay();
-			this.ClearEntries();
+			this.ClearDisplay();
 		}
 
 		/// <summary>
@@ -223,7 +226,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		{
 			if (this.panel.InvokeRequired)
 			{
-				this.panel.BeginInvoke(new EntriesSetMethod(this.SetEntries), sender, names);
+				this.panel.BeginInvoke(new DatumNamesSetMethod(this.SetEntries), sender, names);
 			}
 			else
 			{
@@ -235,7 +238,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		{
 			if (this.panel.InvokeRequired)
 			{
-				this.panel.BeginInvoke(new EntryValuesSetMethod(this.SetEntryValues), sender, values, validities);
+				this.panel.BeginInvoke(new ValuesSetMethod(this.SetEntryValues), sender, values, validities);
 			}
 			else
 			{
