@@ -10,7 +10,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
     /// Wraps the spreadsheet application, found by its ProgId "Excel.Application" and driven
     /// through late binding, as the other wrappers drive its workbooks, sheets and charts.
     /// </summary>
-    public class ExcelWrapper : IDisposable
+    public class ExcelWrapper : ExcelObjectBase
     {
         private const string progId = "Excel.Application";
 
@@ -20,7 +20,6 @@ namespace Agilent.BELDEREX.Analysis.Operation
         /// </summary>
         private static readonly CultureInfo culture = new CultureInfo("en-US");
 
-        private object application;
         private Workbooks workbooks;
 
         /// <summary>
@@ -35,8 +34,8 @@ namespace Agilent.BELDEREX.Analysis.Operation
         /// Wraps a running instance of the application.
         /// </summary>
         public ExcelWrapper(object application)
+            : base(application)
         {
-            this.application = application;
             this.workbooks = new Workbooks(GetProperty("Workbooks"));
         }
 
@@ -60,7 +59,6 @@ namespace Agilent.BELDEREX.Analysis.Operation
         public Workbooks Workbooks
         {
             get { return this.workbooks; }
-            set { this.workbooks = value; }
         }
 
         public bool Visible
@@ -94,28 +92,25 @@ namespace Agilent.BELDEREX.Analysis.Operation
 
         public void Quit()
         {
-            this.application.GetType().InvokeMember("Quit", BindingFlags.InvokeMethod, null, this.application, null, culture);
+            obj.GetType().InvokeMember("Quit", BindingFlags.InvokeMethod, null, obj, null, culture);
         }
 
-        public void Dispose()
+        protected override void DisposeManagedResource()
         {
-            if (this.workbooks != null)
-            {
-                this.workbooks.Dispose();
-                this.workbooks = null;
-            }
-            DisposeObject(this.application);
-            this.application = null;
+            base.DisposeManagedResource();  // will dispose obj
+
+            this.workbooks.Dispose();
+            this.workbooks = null;
         }
 
         private object GetProperty(string name)
         {
-            return this.application.GetType().InvokeMember(name, BindingFlags.GetProperty, null, this.application, null, culture);
+            return obj.GetType().InvokeMember(name, BindingFlags.GetProperty, null, obj, null, culture);
         }
 
         private void SetProperty(string name, object value)
         {
-            this.application.GetType().InvokeMember(name, BindingFlags.SetProperty, null, this.application, new object[] { value }, culture);
+            obj.GetType().InvokeMember(name, BindingFlags.SetProperty, null, obj, new object[] { value }, culture);
         }
     }
 }
