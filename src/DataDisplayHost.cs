@@ -153,7 +153,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		public void Measure(string[] files)
 		{
 			if (files == null || files.Length == 0) return;
-			if (this.measuring != null && this.measuring.IsAlive)
+			if (Measuring)
 			{
 				this.messenger.Notify(new InvalidOperationException("A measurement is running; open the files when it has ended."));
 				return;
@@ -464,17 +464,23 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		}
 
 		/// <summary>
+		/// The data displays of the pool, the base displays first.
+		/// </summary>
+		private List<DataDisplay> AllDisplays()
+		{
+			List<DataDisplay> all = new List<DataDisplay>(Pool.BaseDisplays);
+			all.AddRange(Pool.Displays);
+			return all;
+		}
+
+		/// <summary>
 		/// Lets the user choose which of the shown data displays to close, and closes them as the
 		/// user's close would.
 		/// </summary>
 		private void CloseDisplays()
 		{
 			List<DataDisplay> shown = new List<DataDisplay>();
-			foreach (DataDisplay candidate in Pool.BaseDisplays)
-			{
-				if (candidate.Visible) shown.Add(candidate);
-			}
-			foreach (DataDisplay candidate in Pool.Displays)
+			foreach (DataDisplay candidate in AllDisplays())
 			{
 				if (candidate.Visible) shown.Add(candidate);
 			}
@@ -551,11 +557,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 			{
 				this.display = null;
 			}
-			foreach (DataDisplay shown in Pool.Displays)
-			{
-				if (shown.Visible) return;
-			}
-			foreach (DataDisplay shown in Pool.BaseDisplays)
+			foreach (DataDisplay shown in AllDisplays())
 			{
 				if (shown.Visible) return;
 			}
@@ -571,9 +573,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		{
 			base.OnFormClosing(e);
 			if (e.Cancel || this.pool == null) return;
-			List<DataDisplay> shown = new List<DataDisplay>(this.pool.BaseDisplays);
-			shown.AddRange(this.pool.Displays);
-			foreach (DataDisplay d in shown)
+			foreach (DataDisplay d in AllDisplays())
 			{
 				if (d.Coordinator != null) d.Coordinator.Vector.Graph.SaveToolStripInfo(d.Form);
 			}
