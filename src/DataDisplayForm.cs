@@ -302,18 +302,12 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		/// </summary>
 		public void DeactivateWindowMenu()
 		{
-			foreach (MenuItem item in this.menuItem_Window.MenuItems)
-			{
-				item.Enabled = false;
-			}
+			SetItemsEnabled(this.menuItem_Window, false);
 		}
 
 		public void ActivateWindowMenu()
 		{
-			foreach (MenuItem item in this.menuItem_Window.MenuItems)
-			{
-				item.Enabled = true;
-			}
+			SetItemsEnabled(this.menuItem_Window, true);
 		}
 
 		/// <summary>
@@ -836,18 +830,23 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		/// </summary>
 		protected virtual void EnableMainMenu()
 		{
-			foreach (MenuItem item in this.mainMenu.MenuItems)
-			{
-				item.Enabled = true;
-			}
+			SetItemsEnabled(this.mainMenu, true);
 			this.Menu = this.mainMenu;
 		}
 
 		private void DisableMainMenu()
 		{
-			foreach (MenuItem item in this.mainMenu.MenuItems)
+			SetItemsEnabled(this.mainMenu, false);
+		}
+
+		/// <summary>
+		/// Enables or disables every item of the menu, not the items under them.
+		/// </summary>
+		private static void SetItemsEnabled(Menu menu, bool value)
+		{
+			foreach (MenuItem item in menu.MenuItems)
 			{
-				item.Enabled = false;
+				item.Enabled = value;
 			}
 		}
 
