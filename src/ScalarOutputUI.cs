@@ -12,6 +12,12 @@ namespace Agilent.BELDEREX.Analysis.Operation
     /// </summary>
     public class ScalarOutputUI : UserControl
     {
+        /// <summary>
+        /// Text colours, black for valid values and grey for invalid ones.
+        /// </summary>
+        private static readonly Color ValidTextColor = Color.FromArgb(0x00, 0x00, 0x00);
+        private static readonly Color InvalidTextColor = Color.FromArgb(0xA0, 0xA0, 0xA0);
+
         private SingleAnalysisScalarDisplay display = null;
         private System.ComponentModel.Container components;
         private System.Windows.Forms.Label bannerLabel;

@@ -41,18 +41,13 @@ namespace Agilent.BELDEREX.DataModels
 			{
 				return x.ToString(CultureInfo.InvariantCulture);
 			}
-			int digits = value.SignificantDigits > 0 && value.SignificantDigits < DecimalConverter.MaxDigits
-				? value.SignificantDigits : DecimalConverter.MaxDigits;
+			int digits = DecimalConverter.LimitedDigits(value.SignificantDigits);
 			double rounded = DecimalConverter.Round(x, digits);
 			int exponent = PrefixExponentOf(rounded);
 			double mantissa = rounded / Math.Pow(10, exponent);
 			int decimals = Math.Max(0, digits - 1 - DecimalConverter.ExponentOf(mantissa));
 			string text = mantissa.ToString("F" + Math.Min(decimals, DecimalConverter.MaxDigits), CultureInfo.InvariantCulture);
-			if (text.Contains("."))
-			{
-				text = text.TrimEnd('0').TrimEnd('.');
-			}
-			return text + PrefixOf(exponent);
+			return DecimalConverter.TrimTrailingZeros(text) + PrefixOf(exponent);
 		}
 
 		/// <summary>The power of ten, a multiple of 3 within the prefixes, that brings <paramref name="value"/> between 1 and 1000.</summary>
