@@ -9,7 +9,6 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 
-using Agilent.BELDEREX.Analysis.Methods;
 using Agilent.BELDEREX.Analysis.Methods.ServiceInterface;
 using Xunit;
 
@@ -43,7 +42,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				AnswerFileDialog(Path.Combine(folder, "first"), 4);
 				program.Choose("File", "Save Image...");
 				AnswerFileDialog("second", 0);
-				ContextMenuItem(program.Graph, "Save &Image...").PerformClick();
+				ProgramFixture.MenuItem(ContextMenuOf(program.Graph), "Save Image...").PerformClick();
 				ProgramFixture.Pump(50);
 
 				GraphCanvas canvas = program.Graph.Canvas;
@@ -136,7 +135,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 			{
 				int running = Spreadsheet.Application.Running.Length;
 				program.Choose("File", "Export to Excel");
-				ContextMenuItem(program.Graph, "Export to &Excel").PerformClick();
+				ProgramFixture.MenuItem(ContextMenuOf(program.Graph), "Export to Excel").PerformClick();
 				ProgramFixture.Pump(50);
 
 				Spreadsheet.Application[] started = Spreadsheet.Application.Running.Skip(running).ToArray();
@@ -169,9 +168,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				options.SaveWorkbook = options.SaveImage = options.NameSetupName = true;
 				options.SaveFolder = options.ImageFolder = program.Folder;
 				options.SaveFormat = ".xls";
-				string data = Path.Combine(program.Folder, "falling.csv");
-				File.WriteAllText(data, Falling);
-				program.Measure(data);
+				program.Measure(program.Write("falling", Falling));
 
 				string book = Path.Combine(program.Folder, "Book_falling(2).xls");
 				string image = Path.Combine(program.Folder, "Graph_falling(2).png");
@@ -201,8 +198,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 			{
 				program.Host.Export.AutoListSheet = program.Host.Export.SameBook = true;
 				int running = Spreadsheet.Application.Running.Length;
-				string data = Path.Combine(program.Folder, "falling.csv");
-				File.WriteAllText(data, Falling);
+				string data = program.Write("falling", Falling);
 				program.Measure(data);
 				Assert.True(ProgramFixture.WaitUntil(() => Spreadsheet.Application.Running.Length > running, 10000), "the export starts the application");
 				ProgramFixture.Pump(500);
@@ -247,12 +243,8 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 		{
 			using (ProgramFixture program = ProgramFixture.Start(ProgramFixture.LineAndSquare))
 			{
-				DataDisplay first = program.Display;
-				ProgramFixture.Field<AnalysisSuiteControl>(program.Host, "suiteControl").DynamicAllocation = true;
-				string data = Path.Combine(program.Folder, "falling.csv");
-				File.WriteAllText(data, Falling);
-				program.Measure(data);
-				DataDisplay second = program.Display;
+				DataDisplay[] displays = program.MeasureEachInADisplay(Falling);
+				DataDisplay first = displays[0], second = displays[1];
 				Assert.NotSame(first, second);
 				program.Choose("Window", "Overlay");
 
@@ -260,7 +252,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				Form tool = ProgramFixture.Field<Form>(layouter, "overlayTool");
 				string file = Path.Combine(program.Folder, "overlay.png");
 				AnswerFileDialog(file, 4);
-				Descendants(tool).OfType<Button>().Single(b => b.Text.StartsWith("Save Image")).PerformClick();
+				ProgramFixture.Descendants(tool).OfType<Button>().Single(b => b.Text.StartsWith("Save Image")).PerformClick();
 				ProgramFixture.Pump(50);
 
 				using (Bitmap overlay = new Bitmap(file))
@@ -313,7 +305,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 			{
 				foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
 				{
-					List<Control> controls = Descendants(form);
+					List<Control> controls = ProgramFixture.Descendants(form).ToList();
 					Button button = controls.OfType<Button>().FirstOrDefault(b => b.Text == "Save" || b.Text == "Open");
 					ComboBox[] boxes = controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).ToArray();
 					if (button == null || boxes.Length != 2 || !form.Visible) continue;
@@ -328,23 +320,11 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 			timer.Start();
 		}
 
-		private static List<Control> Descendants(Control parent)
-		{
-			List<Control> found = new List<Control>();
-			foreach (Control child in parent.Controls)
-			{
-				found.Add(child);
-				found.AddRange(Descendants(child));
-			}
-			return found;
-		}
-
-		/// <summary>The item of the graph's context menu with the given text.</summary>
-		private static MenuItem ContextMenuItem(GraphAnalysisCoordinator graph, string text)
+		/// <summary>The graph's context menu.</summary>
+		private static ContextMenu ContextMenuOf(GraphAnalysisCoordinator graph)
 		{
 			object coordinator = ProgramFixture.Field<object>(graph, "contextMenu");
-			ContextMenu menu = (ContextMenu)coordinator.GetType().GetProperty("SecuredContextMenu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(coordinator, null);
-			return menu.MenuItems.Cast<MenuItem>().Single(m => m.Text == text);
+			return (ContextMenu)coordinator.GetType().GetProperty("SecuredContextMenu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(coordinator, null);
 		}
 
 		/// <summary>Saves the workbook as its user would, and returns what the file holds.</summary>
