@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
@@ -14,8 +15,9 @@ namespace Agilent.BELDEREX.Analysis.Methods
 	/// default graph look, the panes shown, the window's size, place and tool strips, the list's
 	/// stored default and the list settings in use, and the look of the preview. Load reads the
 	/// file (factory defaults when it is absent or cannot be read) and remembers its path; every
-	/// setter, SaveAppliedListPreference, and applying or resetting the preview preferences (Graph,
-	/// GraphPreview) write the whole file back.
+	/// setter (a list display setter only when it changes the value), SaveAppliedListPreference,
+	/// and applying or resetting the preview preferences (Graph, GraphPreview) write the whole
+	/// file back.
 	/// The getters of AnalysisPreference, GraphPreference and DisplayPreference give copies: a
 	/// change reaches the stored defaults, and the file, only through the setter.
 	/// </summary>
@@ -166,11 +168,7 @@ namespace Agilent.BELDEREX.Analysis.Methods
 			}
 			set
 			{
-				lock (this.syncRoot)
-				{
-					this.listDisplayPosition = value;
-					this.Save();
-				}
+				this.SetListDisplay(ref this.listDisplayPosition, value);
 			}
 		}
 
@@ -182,11 +180,7 @@ namespace Agilent.BELDEREX.Analysis.Methods
 			}
 			set
 			{
-				lock (this.syncRoot)
-				{
-					this.listDisplaySizeAtBottom = value;
-					this.Save();
-				}
+				this.SetListDisplay(ref this.listDisplaySizeAtBottom, value);
 			}
 		}
 
@@ -198,11 +192,7 @@ namespace Agilent.BELDEREX.Analysis.Methods
 			}
 			set
 			{
-				lock (this.syncRoot)
-				{
-					this.listDisplaySizeAtRight = value;
-					this.Save();
-				}
+				this.SetListDisplay(ref this.listDisplaySizeAtRight, value);
 			}
 		}
 
@@ -214,11 +204,7 @@ namespace Agilent.BELDEREX.Analysis.Methods
 			}
 			set
 			{
-				lock (this.syncRoot)
-				{
-					this.listDisplayDataStatusVisible = value;
-					this.Save();
-				}
+				this.SetListDisplay(ref this.listDisplayDataStatusVisible, value);
 			}
 		}
 
@@ -230,11 +216,7 @@ namespace Agilent.BELDEREX.Analysis.Methods
 			}
 			set
 			{
-				lock (this.syncRoot)
-				{
-					this.listDisplayUnitDisplayStyle = value;
-					this.Save();
-				}
+				this.SetListDisplay(ref this.listDisplayUnitDisplayStyle, value);
 			}
 		}
 
@@ -246,11 +228,7 @@ namespace Agilent.BELDEREX.Analysis.Methods
 			}
 			set
 			{
-				lock (this.syncRoot)
-				{
-					this.listDisplayNumberDisplayFormat = value;
-					this.Save();
-				}
+				this.SetListDisplay(ref this.listDisplayNumberDisplayFormat, value);
 			}
 		}
 
@@ -311,6 +289,20 @@ namespace Agilent.BELDEREX.Analysis.Methods
 			this.listDisplayDataStatusVisible = source.DataStatusVisible;
 			this.listDisplayUnitDisplayStyle = source.UnitDisplayStyle;
 			this.listDisplayNumberDisplayFormat = source.NumberFormat;
+		}
+
+		/// <summary>
+		/// Stores a list setting in use and writes the file, unless the setting already has that
+		/// value (the list pane's size is set at every resize step).
+		/// </summary>
+		private void SetListDisplay<T>(ref T field, T value)
+		{
+			lock (this.syncRoot)
+			{
+				if (EqualityComparer<T>.Default.Equals(field, value)) return;
+				field = value;
+				this.Save();
+			}
 		}
 
 		/// <summary>
