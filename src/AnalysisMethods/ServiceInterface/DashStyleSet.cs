@@ -21,7 +21,6 @@ namespace Agilent.BELDEREX.Analysis.Methods.ServiceInterface
 		public DashStyle this[int index]
 		{
 			get { return this.items[index]; }
-			set { this.items[index] = value; }
 		}
 
 		IDescriptor IDescriptorSet.this[int index]
@@ -31,7 +30,7 @@ namespace Agilent.BELDEREX.Analysis.Methods.ServiceInterface
 
 		public int IndexOf(IDescriptor descriptor)
 		{
-			return descriptor == null ? -1 : this.items.FindIndex(s => s.Name == descriptor.Name);
+			return DescriptorSet.IndexOf(this.items, descriptor);
 		}
 
 		public bool Contains(IDescriptor descriptor)
