@@ -1,11 +1,10 @@
-using System;
 using System.Xml;
 using Agilent.BELDEREX.Analysis.Methods.ServiceInterface;
 
 namespace Agilent.BELDEREX.Analysis.Methods
 {
 	/// <summary>The fonts of the graph's axis titles, scale numbers and legend.</summary>
-	public class GraphTextPreferenceSetup : IGraphTextPreferenceSetup, ICloneable
+	public class GraphTextPreferenceSetup : IGraphTextPreferenceSetup
 	{
 		/// <summary>The factory font of the graph's texts.</summary>
 		public const string DefaultFontName = "Arial";
@@ -36,13 +35,6 @@ namespace Agilent.BELDEREX.Analysis.Methods
 		public IFontPreferenceSetup Legend
 		{
 			get { return this.legend; }
-		}
-
-		public object Clone()
-		{
-			GraphTextPreferenceSetup clone = new GraphTextPreferenceSetup();
-			clone.SetValues(this);
-			return clone;
 		}
 
 		private static FontPreferenceSetup CreateDefaultFont()
