@@ -1260,10 +1260,10 @@ namespace Agilent.BELDEREX.Analysis.Operation
 															// object state becomes static.
 															Thread.Sleep(1000);
 															// The retry runs on a worker thread, so the title
-															// update is marshalled back to the UI thread. Mono
-															// answers InvokeRequired also for a destroyed handle,
-															// so a closed window comes here too and Invoke throws.
-															if (ui.InvokeRequired)
+															// update is marshalled back to the UI thread while
+															// the window lives (Mono answers InvokeRequired also
+															// for a destroyed handle, where Invoke throws).
+															if (ui.InvokeRequired && ui.IsHandleCreated)
 															{
 																// The display may have closed while this thread slept;
 																// then no title is left to update.

@@ -217,25 +217,12 @@ namespace Agilent.BELDEREX.Analysis.Operation
 			RenderableMultiText.TextEntry division, Graphics g, Font scaledFont, Transform transform);
 
 		/// <summary>
-		/// The layout at the default text size, which the fixed point sizes share. This class
-		/// does not read it; the vertical axes override it with their own.
+		/// The layout at the default text size, which the fixed point sizes share.
 		/// </summary>
-		protected virtual float DefaultTitleWidth
-		{
-			get { return 0; }
-		}
-		protected virtual float DefaultDivisionWidth
-		{
-			get { return 0; }
-		}
-		protected virtual PointF DefaultTitleLocation
-		{
-			get { return PointF.Empty; }
-		}
-		protected virtual PointF DefaultDivisionLocation
-		{
-			get { return PointF.Empty; }
-		}
+		protected abstract float DefaultTitleWidth { get; }
+		protected abstract float DefaultDivisionWidth { get; }
+		protected abstract PointF DefaultTitleLocation { get; }
+		protected abstract PointF DefaultDivisionLocation { get; }
 
 		/// <summary>
 		/// The layout at the current text size. Locations and widths are in units of the plot
@@ -260,13 +247,9 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		protected abstract bool IsAxisEnabled();
 
 		/// <summary>
-		/// Whether the axis of this side is the one that takes the operations. This class does
-		/// not ask; the vertical axes override it to choose their tick labels.
+		/// Whether the axis of this side is the one that takes the operations.
 		/// </summary>
-		protected virtual bool IsAxisActive()
-		{
-			return false;
-		}
+		protected abstract bool IsAxisActive();
 
 		/// <summary>
 		/// Colour of the tick labels, the title and the division on the normal display.

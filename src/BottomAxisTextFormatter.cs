@@ -141,9 +141,8 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		#region protected methods
 
 		/// <summary>
-		/// Creates the tick labels; the base class calls this only for an enabled graph with an X
-		/// axis. The X axis is the only horizontal axis, so it shares its scale with no other and
-		/// never has more than its own title, which the base class adds.
+		/// Creates the tick labels. The X axis is the only horizontal axis, so it shares its scale
+		/// with no other and never has more than its own title, which the base class adds.
 		/// </summary>
 		protected override void CreateTexts(out RenderableMultiText.TextEntry[] ticks,
 			out RenderableMultiText.TextEntry[] titles,
@@ -153,7 +152,14 @@ namespace Agilent.BELDEREX.Analysis.Operation
 			float titleFontSize)
 		{
 			titles = new RenderableMultiText.TextEntry[0];
-			ticks = CreateTickTexts(g, transform);
+			if (IsSetupEnabled() && IsAxisEnabled())
+			{
+				ticks = CreateTickTexts(g, transform);
+			}
+			else
+			{
+				ticks = new RenderableMultiText.TextEntry[0];
+			}
 		}
 
 		/// <summary>
@@ -188,6 +194,22 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		{
 		}
 
+		protected override float DefaultTitleWidth
+		{
+			get { return BottomAxisTextFormatter.defaultTitleWidth; }
+		}
+		protected override float DefaultDivisionWidth
+		{
+			get { return BottomAxisTextFormatter.defaultDivisionWidth; }
+		}
+		protected override PointF DefaultTitleLocation
+		{
+			get { return BottomAxisTextFormatter.defaultTitleLocation; }
+		}
+		protected override PointF DefaultDivisionLocation
+		{
+			get { return BottomAxisTextFormatter.defaultDivisionLocation; }
+		}
 		/// <summary>
 		/// The title and unit widths are always the defaults, whatever the font preference.
 		/// </summary>
@@ -311,6 +333,14 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		protected override bool IsAxisEnabled()
 		{
 			return analysisSetup != null && analysisSetup.XAxis != null;
+		}
+
+		/// <summary>
+		/// The X axis is the only horizontal axis, so it is always the active one.
+		/// </summary>
+		protected override bool IsAxisActive()
+		{
+			return analysisSetup != null;
 		}
 
 		/// <summary>

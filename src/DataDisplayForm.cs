@@ -302,12 +302,18 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		/// </summary>
 		public void DeactivateWindowMenu()
 		{
-			SetItemsEnabled(this.menuItem_Window, false);
+			foreach (MenuItem item in this.menuItem_Window.MenuItems)
+			{
+				item.Enabled = false;
+			}
 		}
 
 		public void ActivateWindowMenu()
 		{
-			SetItemsEnabled(this.menuItem_Window, true);
+			foreach (MenuItem item in this.menuItem_Window.MenuItems)
+			{
+				item.Enabled = true;
+			}
 		}
 
 		/// <summary>
@@ -830,23 +836,18 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		/// </summary>
 		protected virtual void EnableMainMenu()
 		{
-			SetItemsEnabled(this.mainMenu, true);
+			foreach (MenuItem item in this.mainMenu.MenuItems)
+			{
+				item.Enabled = true;
+			}
 			this.Menu = this.mainMenu;
 		}
 
 		private void DisableMainMenu()
 		{
-			SetItemsEnabled(this.mainMenu, false);
-		}
-
-		/// <summary>
-		/// Enables or disables every item of the menu, not the items under them.
-		/// </summary>
-		private static void SetItemsEnabled(Menu menu, bool value)
-		{
-			foreach (MenuItem item in menu.MenuItems)
+			foreach (MenuItem item in this.mainMenu.MenuItems)
 			{
-				item.Enabled = value;
+				item.Enabled = false;
 			}
 		}
 

@@ -153,7 +153,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		public void Measure(string[] files)
 		{
 			if (files == null || files.Length == 0) return;
-			if (Measuring)
+			if (this.measuring != null && this.measuring.IsAlive)
 			{
 				this.messenger.Notify(new InvalidOperationException("A measurement is running; open the files when it has ended."));
 				return;
@@ -464,23 +464,17 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		}
 
 		/// <summary>
-		/// The data displays of the pool, the base displays first.
-		/// </summary>
-		private List<DataDisplay> AllDisplays()
-		{
-			List<DataDisplay> all = new List<DataDisplay>(Pool.BaseDisplays);
-			all.AddRange(Pool.Displays);
-			return all;
-		}
-
-		/// <summary>
 		/// Lets the user choose which of the shown data displays to close, and closes them as the
 		/// user's close would.
 		/// </summary>
 		private void CloseDisplays()
 		{
 			List<DataDisplay> shown = new List<DataDisplay>();
-			foreach (DataDisplay candidate in AllDisplays())
+			foreach (DataDisplay candidate in Pool.BaseDisplays)
+			{
+				if (candidate.Visible) shown.Add(candidate);
+			}
+			foreach (DataDisplay candidate in Pool.Displays)
 			{
 				if (candidate.Visible) shown.Add(candidate);
 			}
@@ -557,7 +551,11 @@ namespace Agilent.BELDEREX.Analysis.Operation
 			{
 				this.display = null;
 			}
-			foreach (DataDisplay shown in AllDisplays())
+			foreach (DataDisplay shown in Pool.Displays)
+			{
+				if (shown.Visible) return;
+			}
+			foreach (DataDisplay shown in Pool.BaseDisplays)
 			{
 				if (shown.Visible) return;
 			}
@@ -573,7 +571,9 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		{
 			base.OnFormClosing(e);
 			if (e.Cancel || this.pool == null) return;
-			foreach (DataDisplay d in AllDisplays())
+			List<DataDisplay> shown = new List<DataDisplay>(this.pool.BaseDisplays);
+			shown.AddRange(this.pool.Displays);
+			foreach (DataDisplay d in shown)
 			{
 				if (d.Coordinator != null) d.Coordinator.Vector.Graph.SaveToolStripInfo(d.Form);
 			}

@@ -10,7 +10,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
     /// Wraps the spreadsheet application, found by its ProgId "Excel.Application" and driven
     /// through late binding, as the other wrappers drive its workbooks, sheets and charts.
     /// </summary>
-    public class ExcelWrapper : ExcelObjectBase
+    public class ExcelWrapper : IDisposable
     {
         private const string progId = "Excel.Application";
 
@@ -20,6 +20,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
         /// </summary>
         private static readonly CultureInfo culture = new CultureInfo("en-US");
 
+        private object application;
         private Workbooks workbooks;
 
         /// <summary>
@@ -34,8 +35,8 @@ namespace Agilent.BELDEREX.Analysis.Operation
         /// Wraps a running instance of the application.
         /// </summary>
         public ExcelWrapper(object application)
-            : base(application)
         {
+            this.application = application;
             this.workbooks = new Workbooks(GetProperty("Workbooks"));
         }
 
@@ -59,6 +60,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
         public Workbooks Workbooks
         {
             get { return this.workbooks; }
+            set { this.workbooks = value; }
         }
 
         public bool Visible
@@ -92,25 +94,28 @@ namespace Agilent.BELDEREX.Analysis.Operation
 
         public void Quit()
         {
-            obj.GetType().InvokeMember("Quit", BindingFlags.InvokeMethod, null, obj, null, culture);
+            this.application.GetType().InvokeMember("Quit", BindingFlags.InvokeMethod, null, this.application, null, culture);
         }
 
-        protected override void DisposeManagedResource()
+        public void Dispose()
         {
-            base.DisposeManagedResource();  // will dispose obj
-
-            this.workbooks.Dispose();
-            this.workbooks = null;
+            if (this.workbooks != null)
+            {
+                this.workbooks.Dispose();
+                this.workbooks = null;
+            }
+            DisposeObject(this.application);
+            this.application = null;
         }
 
         private object GetProperty(string name)
         {
-            return obj.GetType().InvokeMember(name, BindingFlags.GetProperty, null, obj, null, culture);
+            return this.application.GetType().InvokeMember(name, BindingFlags.GetProperty, null, this.application, null, culture);
         }
 
         private void SetProperty(string name, object value)
         {
-            obj.GetType().InvokeMember(name, BindingFlags.SetProperty, null, obj, new object[] { value }, culture);
+            this.application.GetType().InvokeMember(name, BindingFlags.SetProperty, null, this.application, new object[] { value }, culture);
         }
     }
 }

@@ -5,6 +5,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 	using System.Drawing;
 	using System.IO;
 	using System.Text;
+	using System.Windows.Forms;
 
 	/// <summary>
 	/// Represents a delegating display that shows the scalar values of one analysis at a time, as
@@ -16,10 +17,12 @@ namespace Agilent.BELDEREX.Analysis.Operation
 	/// it and empties the panel, so the rows always belong to a single analysis.
 	/// </para>
 	/// </remarks>
-	public class SingleAnalysisScalarDisplay : ILayeredScalarDisplay, IDisposable
+	public class SingleAnalysisScalarDisplay : Control, ILayeredScalarDisplay
 	{
 		#region Delegates
 
+		private delegate void EntriesSetMethod(DelegatingScalarDisplay display, string[] names);
+		private delegate void EntryValuesSetMethod(DelegatingScalarDisplay display, string[] values, bool[] validities);
 		private delegate string[,] EntryValuesGetMethod();
 
 		#endregion
@@ -75,19 +78,10 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		#region Disposal
 
 		/// <summary>
-		/// Disposes the instance.
-		/// </summary>
-		public void Dispose()
-		{
-			this.Dispose(true);
-			GC.SuppressFinalize(this);
-		}
-
-		/// <summary>
 		/// Detaches the display. The rows are left to the panel, which disposes its children.
 		/// </summary>
 		/// <param name="disposing">True if Dispose method is called directly.</param>
-		protected virtual void Dispose(bool disposing)
+		protected override void Dispose(bool disposing)
 		{
 			if (!this.disposed)
 			{
@@ -98,6 +92,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 				}
 				this.disposed = true;
 			}
+			base.Dispose(disposing);
 		}
 
 		#endregion
@@ -107,7 +102,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		/// <summary>
 		/// Gets a value indicating whether one of the rows has the input focus.
 		/// </summary>
-		public bool Focused
+		public override bool Focused
 		{
 			get
 			{
@@ -118,7 +113,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 						return true;
 					}
 				}
-				return false;
+				return base.Focused;
 			}
 		}
 
@@ -151,7 +146,8 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		/// <returns>Allocated display object</returns>
 		public IScalarDisplay AppendDisplay()
 		{
-			this.ClearDisplay();
+			this.DetachDisplay();
+			this.ClearEntries();
 
 			DelegatingScalarDisplay newDisplay = new DelegatingScalarDisplay();
 			newDisplay.SetDatumNamesMethod(this.SetDatumNames);
@@ -172,7 +168,8 @@ namespace Agilent.BELDEREX.Analysis.Operation
 				return;
 			}
 
-			this.ClearDisplay();
+			this.DetachDisplay();
+			this.ClearEntries();
 		}
 
 		/// <summary>
@@ -226,7 +223,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		{
 			if (this.panel.InvokeRequired)
 			{
-				this.panel.BeginInvoke(new DatumNamesSetMethod(this.SetEntries), sender, names);
+				this.panel.BeginInvoke(new EntriesSetMethod(this.SetEntries), sender, names);
 			}
 			else
 			{
@@ -238,7 +235,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		{
 			if (this.panel.InvokeRequired)
 			{
-				this.panel.BeginInvoke(new ValuesSetMethod(this.SetEntryValues), sender, values, validities);
+				this.panel.BeginInvoke(new EntryValuesSetMethod(this.SetEntryValues), sender, values, validities);
 			}
 			else
 			{

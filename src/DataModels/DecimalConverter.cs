@@ -55,32 +55,23 @@ namespace Agilent.BELDEREX.DataModels
 			{
 				return value.ToString(CultureInfo.InvariantCulture);
 			}
-			// Digits that are not limited come from the resolution, if there is one.
-			int digits = LimitedDigits(significantDigits);
-			if (digits == MaxDigits && resolution > 0 && value != 0)
+			int digits = significantDigits;
+			if (digits <= 0 || digits >= MaxDigits)
 			{
-				digits = Math.Min(Math.Max(1, ExponentOf(value) - ExponentOf(resolution) + 1), MaxDigits);
+				digits = resolution > 0 && value != 0
+					? Math.Max(1, ExponentOf(value) - ExponentOf(resolution) + 1)
+					: MaxDigits;
 			}
+			digits = Math.Min(digits, MaxDigits);
 			double rounded = Round(value, digits);
 			int exponent = ExponentOf(rounded);
 			double mantissa = rounded / Math.Pow(10, exponent);
 			string text = mantissa.ToString("F" + (digits - 1), CultureInfo.InvariantCulture);
-			return TrimTrailingZeros(text) + "E" + exponent.ToString(CultureInfo.InvariantCulture);
-		}
-
-		/// <summary>
-		/// The significant digits a value is shown with: <paramref name="significantDigits"/> if
-		/// they are limited (more than 0, fewer than <see cref="MaxDigits"/>), else <see cref="MaxDigits"/>.
-		/// </summary>
-		internal static int LimitedDigits(int significantDigits)
-		{
-			return significantDigits > 0 && significantDigits < MaxDigits ? significantDigits : MaxDigits;
-		}
-
-		/// <summary>Drops the trailing zeros of the decimals of <paramref name="text"/>, and the point if no decimal is left: 1.2300 gives 1.23, 5.00 gives 5.</summary>
-		internal static string TrimTrailingZeros(string text)
-		{
-			return text.Contains(".") ? text.TrimEnd('0').TrimEnd('.') : text;
+			if (text.Contains("."))
+			{
+				text = text.TrimEnd('0').TrimEnd('.');
+			}
+			return text + "E" + exponent.ToString(CultureInfo.InvariantCulture);
 		}
 	}
 }

@@ -70,11 +70,13 @@ namespace Agilent.BELDEREX.DataModels
 			}
 		}
 
-		/// <summary>Ends the current curve, if it has rows; the caller holds the lock.</summary>
 		private void EndCurve()
 		{
-			int last = this.curveEnds.Count > 0 ? this.curveEnds[this.curveEnds.Count - 1] : 0;
-			if (this.rows.Count > last) this.curveEnds.Add(this.rows.Count);
+			lock (this.sync)
+			{
+				int last = this.curveEnds.Count > 0 ? this.curveEnds[this.curveEnds.Count - 1] : 0;
+				if (this.rows.Count > last) this.curveEnds.Add(this.rows.Count);
+			}
 		}
 
 		/// <summary>Ends the measurement: ends its last curve; no row can be added after.</summary>
@@ -106,9 +108,7 @@ namespace Agilent.BELDEREX.DataModels
 				if (curveEnd > 0 && curveEnd < end) end = curveEnd;
 				IQualifiedDouble[][] block = this.rows.GetRange(this.readCursor, end - this.readCursor).ToArray();
 				this.readCursor = end;
-				// Find gives 0 when no curve ends after the cursor (curve ends are positive); when one
-				// does, the block stops at its end.
-				this.partitioning = curveEnd > 0;
+				this.partitioning = this.curveEnds.Contains(end);
 				return block;
 			}
 		}

@@ -58,9 +58,11 @@ namespace Agilent.BELDEREX.DataModels
 				int decimals = DecimalConverter.DecimalsOf(this.resolution);
 				return this.value.ToString("F" + decimals, CultureInfo.InvariantCulture);
 			}
-			// Round leaves the value as it is at MaxDigits.
-			int digits = DecimalConverter.LimitedDigits(this.significantDigits);
-			return DecimalConverter.Round(this.value, digits).ToString("G" + digits, CultureInfo.InvariantCulture);
+			if (this.significantDigits > 0 && this.significantDigits < DecimalConverter.MaxDigits)
+			{
+				return DecimalConverter.Round(this.value, this.significantDigits).ToString("G" + this.significantDigits, CultureInfo.InvariantCulture);
+			}
+			return this.value.ToString("G" + DecimalConverter.MaxDigits, CultureInfo.InvariantCulture);
 		}
 	}
 }

@@ -41,13 +41,18 @@ namespace Agilent.BELDEREX.DataModels
 			{
 				return x.ToString(CultureInfo.InvariantCulture);
 			}
-			int digits = DecimalConverter.LimitedDigits(value.SignificantDigits);
+			int digits = value.SignificantDigits > 0 && value.SignificantDigits < DecimalConverter.MaxDigits
+				? value.SignificantDigits : DecimalConverter.MaxDigits;
 			double rounded = DecimalConverter.Round(x, digits);
 			int exponent = PrefixExponentOf(rounded);
 			double mantissa = rounded / Math.Pow(10, exponent);
 			int decimals = Math.Max(0, digits - 1 - DecimalConverter.ExponentOf(mantissa));
 			string text = mantissa.ToString("F" + Math.Min(decimals, DecimalConverter.MaxDigits), CultureInfo.InvariantCulture);
-			return DecimalConverter.TrimTrailingZeros(text) + PrefixOf(exponent);
+			if (text.Contains("."))
+			{
+				text = text.TrimEnd('0').TrimEnd('.');
+			}
+			return text + PrefixOf(exponent);
 		}
 
 		/// <summary>The power of ten, a multiple of 3 within the prefixes, that brings <paramref name="value"/> between 1 and 1000.</summary>
@@ -61,21 +66,6 @@ namespace Agilent.BELDEREX.DataModels
 		{
 			char prefix = prefixes[unitIndex + exponent / 3];
 			return prefix == ' ' ? string.Empty : prefix.ToString();
-		}
-
-		/// <summary>
-		/// The power of ten of the unit prefix <paramref name="prefix"/> (y z a f p n u m k M G T P
-		/// E Z Y; µ and μ read as u); false for a character that is no prefix.
-		/// </summary>
-		internal static bool TryGetPrefixExponent(char prefix, out int exponent)
-		{
-			if (prefix == '\u00b5' || prefix == '\u03bc')
-			{
-				prefix = 'u';
-			}
-			int index = prefix != ' ' ? prefixes.IndexOf(prefix) : -1;
-			exponent = index >= 0 ? 3 * (index - unitIndex) : 0;
-			return index >= 0;
 		}
 	}
 }

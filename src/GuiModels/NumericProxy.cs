@@ -19,6 +19,9 @@ namespace Agilent.BELDEREX.GuiModels
 		/// <summary>The symbol of the value's unit.</summary>
 		public delegate string GettingUnitMethod();
 
+		private const string prefixes = "yzafpnum kMGTPEZY";
+		private const int unitIndex = 8;
+
 		private readonly SetValueMethod setValue;
 		private readonly GetValueMethod getValue;
 		private readonly EnumeratingMethod enumerate;
@@ -93,13 +96,18 @@ namespace Agilent.BELDEREX.GuiModels
 			{
 				return true;
 			}
-			int exponent;
+			char last = s[s.Length - 1];
+			if (last == '\u00b5' || last == '\u03bc')
+			{
+				last = 'u';
+			}
+			int index = last != ' ' ? prefixes.IndexOf(last) : -1;
 			double mantissa;
-			if (!UnitPrefixConverter.TryGetPrefixExponent(s[s.Length - 1], out exponent) || !Parse(s.Substring(0, s.Length - 1).TrimEnd(), out mantissa))
+			if (index < 0 || !Parse(s.Substring(0, s.Length - 1).TrimEnd(), out mantissa))
 			{
 				return false;
 			}
-			value = mantissa * Math.Pow(10, exponent);
+			value = mantissa * Math.Pow(10, 3 * (index - unitIndex));
 			return true;
 		}
 

@@ -5,8 +5,9 @@ namespace Agilent.BELDEREX.GuiModels
 {
 	/// <summary>
 	/// The front-panel rotary knob, as the control that receives it sees it: a press raises
-	/// OnClicked, a turn raises OnSteppedLeft or OnSteppedRight with the number of detents, on the
-	/// receiver's thread. Nothing is raised while the receiver has no window.
+	/// Clicked, a turn raises SteppedLeft or SteppedRight with the number of detents, on the
+	/// receiver's thread. The On* events are raised just before the others, for the wrappers that
+	/// pass the knob on. Nothing is raised while the receiver has no window.
 	/// </summary>
 	public class RotaryKnob : IDisposable
 	{
@@ -46,6 +47,9 @@ namespace Agilent.BELDEREX.GuiModels
 		public event EventHandler OnClicked;
 		public event StepEventHandler OnSteppedLeft;
 		public event StepEventHandler OnSteppedRight;
+		public event EventHandler Clicked;
+		public event StepEventHandler SteppedLeft;
+		public event StepEventHandler SteppedRight;
 
 		public void Dispose()
 		{
@@ -62,6 +66,7 @@ namespace Agilent.BELDEREX.GuiModels
 			this.Post(delegate
 			{
 				Raise(this.OnClicked, this);
+				Raise(this.Clicked, this);
 			});
 		}
 
@@ -77,10 +82,12 @@ namespace Agilent.BELDEREX.GuiModels
 				if (detents < 0)
 				{
 					Raise(this.OnSteppedLeft, this, args);
+					Raise(this.SteppedLeft, this, args);
 				}
 				else
 				{
 					Raise(this.OnSteppedRight, this, args);
+					Raise(this.SteppedRight, this, args);
 				}
 			});
 		}

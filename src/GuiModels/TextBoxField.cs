@@ -138,7 +138,7 @@ namespace Agilent.BELDEREX.GuiModels
 		}
 
 		/// <summary>Writes the typed text back to the proxy, unless it is the shown value.</summary>
-		private void Commit()
+		protected void Commit()
 		{
 			if (!this.textBox.ReadOnly)
 			{

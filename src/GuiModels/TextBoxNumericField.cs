@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace Agilent.BELDEREX.GuiModels
@@ -10,9 +11,23 @@ namespace Agilent.BELDEREX.GuiModels
 	/// </summary>
 	public class TextBoxNumericField : TextBoxField
 	{
+		private readonly Button keyPadButton;
+		private NumericKeyPad keyPad;
+
 		public TextBoxNumericField()
 			: base(typeof(INumericProxy))
 		{
+			this.keyPadButton = new Button();
+			this.keyPadButton.Dock = DockStyle.Right;
+			this.keyPadButton.Width = 18;
+			this.keyPadButton.Text = "\u2026";
+			this.keyPadButton.FlatStyle = FlatStyle.Flat;
+			this.keyPadButton.FlatAppearance.BorderSize = 0;
+			this.keyPadButton.BackColor = SystemColors.Control;
+			this.keyPadButton.TabStop = false;
+			this.keyPadButton.Visible = false;
+			this.keyPadButton.Click += this.KeyPadButton_Click;
+			this.Controls.Add(this.keyPadButton);
 			this.TextBox.MouseWheel += this.TextBox_MouseWheel;
 		}
 
@@ -22,8 +37,12 @@ namespace Agilent.BELDEREX.GuiModels
 			set { this.TextBox.PasswordChar = value; }
 		}
 
-		/// <summary>Kept for the forms that set it; the field has no numeric key pad, so the value changes nothing.</summary>
-		public bool ToggledNumericKeyPadButton { get; set; }
+		/// <summary>Whether the field shows a button that opens a numeric key pad under it.</summary>
+		public bool ToggledNumericKeyPadButton
+		{
+			get { return this.keyPadButton.Visible; }
+			set { this.keyPadButton.Visible = value; }
+		}
 
 		protected override bool Step(int steps)
 		{
@@ -50,6 +69,30 @@ namespace Agilent.BELDEREX.GuiModels
 		{
 			int detents = e.Delta / SystemInformation.MouseWheelScrollDelta;
 			this.Step(detents != 0 ? detents : Math.Sign(e.Delta));
+		}
+
+		private void KeyPadButton_Click(object sender, EventArgs e)
+		{
+			if (this.keyPad != null && this.keyPad.Visible)
+			{
+				this.keyPad.Close();
+				return;
+			}
+			if (this.keyPad == null)
+			{
+				this.keyPad = new NumericKeyPad(this.TextBox, this.Commit);
+			}
+			this.TextBox.Focus();
+			this.keyPad.Show(this, new Point(0, this.Height));
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && this.keyPad != null)
+			{
+				this.keyPad.Dispose();
+			}
+			base.Dispose(disposing);
 		}
 	}
 }

@@ -100,25 +100,30 @@ namespace Agilent.BELDEREX.Test.Methods
 			IAnalysisSuite suite = this.AnalysisSuite;
 			using (new AutoRef(suite))
 			{
-				if (suite == null)
+				if (suite != null)
 				{
-					return;
+					Analyse(this.autoAnalysis, suite, display);
 				}
-				lock (analysing)
+			}
+		}
+
+		/// <summary>Applies <paramref name="setup"/> to <paramref name="suite"/>, and with <paramref name="display"/> has the suite signal that it has completed.</summary>
+		internal static void Analyse(IAutoAnalysisSetup setup, IAnalysisSuite suite, bool display)
+		{
+			lock (analysing)
+			{
+				AutoAnalysisEvaluator.Apply(setup, suite);
+				Analysis.Methods.AnalysisSuite own = suite as Analysis.Methods.AnalysisSuite;
+				if (display && own != null)
 				{
-					AutoAnalysisEvaluator.Apply(this.autoAnalysis, suite);
-					Analysis.Methods.AnalysisSuite own = suite as Analysis.Methods.AnalysisSuite;
-					if (display && own != null)
+					own.CompleteAutoAnalysis(DisplayTimeout);
+				}
+				else
+				{
+					IGraphOperationSetup operation = suite.Setup.Vector.Graph.Operation;
+					using (new AutoRef(operation))
 					{
-						own.CompleteAutoAnalysis(DisplayTimeout);
-					}
-					else
-					{
-						IGraphOperationSetup operation = suite.Setup.Vector.Graph.Operation;
-						using (new AutoRef(operation))
-						{
-							operation.ApplyGraphSetup();
-						}
+						operation.ApplyGraphSetup();
 					}
 				}
 			}

@@ -49,6 +49,12 @@ namespace Agilent.BELDEREX.Instruments
 			get { return this.curves.Count; }
 		}
 
+		/// <summary>The rows of one curve.</summary>
+		public IQualifiedDouble[][] GetCurve(int index)
+		{
+			return this.curves[index];
+		}
+
 		/// <summary>
 		/// The secondary sweep of the measurement, as the instrument reports it with its setup: the
 		/// column that keeps one value along each curve and changes from curve to curve, with its

@@ -106,9 +106,14 @@ unsigned int SendInput(unsigned int count, const unsigned char *inputs, int size
 	return sent;
 }
 
-intptr_t SendMessage(void *window, unsigned int message, uintptr_t wparam, intptr_t lparam)
+intptr_t SendMessageW(void *window, unsigned int message, uintptr_t wparam, intptr_t lparam)
 {
 	return 0;
+}
+
+intptr_t SendMessage(void *window, unsigned int message, uintptr_t wparam, intptr_t lparam)
+{
+	return SendMessageW(window, message, wparam, lparam);
 }
 
 /* The clipboard: the last handle set per format while it is open. */

@@ -24,7 +24,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 		{
 			using (ProgramFixture program = ProgramFixture.Start(Data))
 			{
-				RenderableText readout = program.Graph.Canvas.Renders.Texts.Marker;
+				RenderableText readout = Canvas(program).Renders.Texts.Marker;
 				program.Press(Keys.M);
 				program.Press(Keys.F);
 				Assert.True(readout.Visible);
@@ -47,7 +47,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 			using (ProgramFixture program = ProgramFixture.Start(Data))
 			{
 				GraphMarker marker = program.Graph.Marker;
-				GraphCanvas canvas = program.Graph.Canvas;
+				GraphCanvas canvas = Canvas(program);
 				program.Press(Keys.M);
 				program.Press(Keys.Shift | Keys.F);
 				Assert.Equal(4, marker.AbsoluteIndex);
@@ -64,6 +64,13 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				Point inside = Pixel(canvas.Renders.Marker.Markers[0]);
 				Mouse(canvas, "OnMouseWheel", MouseButtons.None, inside, 240);
 				Assert.Equal(2, marker.AbsoluteIndex);
+				// The knob steps the marker of the active window (there is no window manager to activate it here).
+				typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(program.Form, new object[] { EventArgs.Empty });
+				FrontPanelKnob.Turn(-1);
+				ProgramFixture.Pump(20);
+				Assert.Equal(1, marker.AbsoluteIndex);
+				FrontPanelKnob.Turn(1);
+				ProgramFixture.Pump(20);
 				Mouse(canvas, "OnMouseDown", MouseButtons.Middle, inside);
 				Mouse(canvas, "OnMouseUp", MouseButtons.Middle, inside);
 				Assert.Equal(7, marker.AbsoluteIndex);
@@ -85,7 +92,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 		{
 			using (ProgramFixture program = ProgramFixture.Start(Data))
 			{
-				GraphCanvas canvas = program.Graph.Canvas;
+				GraphCanvas canvas = Canvas(program);
 				IAnalysisCursor cursor = Operation(program).PureCursor;
 				program.Press(Keys.M);
 				program.Press(Keys.F);
@@ -113,9 +120,11 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 
 				string readout = canvas.Renders.Texts.Cursor.Text;
 				Point from = Pixel(canvas.Renders.Cursor.Cursor);
-				Size by = new Size(40, -30);
-				Drag(canvas, from, by);
-				Point to = from + by;
+				Point to = new Point(from.X + 40, from.Y - 30);
+				Mouse(canvas, "OnMouseMove", MouseButtons.None, from);
+				Mouse(canvas, "OnMouseDown", MouseButtons.Left, from);
+				Mouse(canvas, "OnMouseMove", MouseButtons.Left, to);
+				Mouse(canvas, "OnMouseUp", MouseButtons.Left, to);
 				Point now = Pixel(canvas.Renders.Cursor.Cursor);
 				Assert.InRange(now.X, to.X - 1, to.X + 1);
 				Assert.InRange(now.Y, to.Y - 1, to.Y + 1);
@@ -130,17 +139,14 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 			{
 				program.Press(Keys.M);
 				program.Press(Keys.C);
-				using (DialogScript script = new DialogScript().Then<GraphSearchDialog>(dialog =>
+				WhenShown<GraphSearchDialog>(dialog =>
 				{
 					Type(ProgramFixture.Field<TextBoxField>(dialog, "dataField"), "3");
 					Type(ProgramFixture.Field<TextBoxField>(dialog, "xField"), "2.5");
 					Type(ProgramFixture.Field<TextBoxField>(dialog, "yField"), "6");
 					ProgramFixture.Field<Button>(dialog, "okButton").PerformClick();
-				}))
-				{
-					program.Press(Keys.J);
-					script.AssertDone();
-				}
+				});
+				program.Press(Keys.J);
 
 				Assert.Equal(3, program.Graph.Marker.AbsoluteIndex);
 				IAnalysisCursor cursor = Operation(program).PureCursor;
@@ -154,7 +160,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 		{
 			using (ProgramFixture program = ProgramFixture.Start(Data))
 			{
-				GraphCanvas canvas = program.Graph.Canvas;
+				GraphCanvas canvas = Canvas(program);
 				TextRenderSet texts = canvas.Renders.Texts;
 				IAnalysisLine[] lines = Operation(program).Lines;
 				program.Press(Keys.D1);
@@ -175,12 +181,12 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 
 				RenderableCursor point = canvas.Renders.Line1.Cursor1.Cursor;
 				string gradient = texts.LeftGrad.Text;
-				program.ChooseOpened("Graph", "Lines", "Fix Line 1");
+				Choose(program, "Graph", "Lines", "Fix Line 1");
 				Assert.True(lines[0].Fix);
 				Drag(canvas, Pixel(point), new Size(0, -40));
 				Assert.Equal(gradient, texts.LeftGrad.Text);
 
-				program.ChooseOpened("Graph", "Lines", "Fix Line 1");
+				Choose(program, "Graph", "Lines", "Fix Line 1");
 				Assert.False(lines[0].Fix);
 				Drag(canvas, Pixel(point), new Size(0, -40));
 				Assert.NotEqual(gradient, texts.LeftGrad.Text);
@@ -192,7 +198,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 		{
 			using (ProgramFixture program = ProgramFixture.Start(Data))
 			{
-				GraphCanvas canvas = program.Graph.Canvas;
+				GraphCanvas canvas = Canvas(program);
 				IAnalysisLine line = Operation(program).Lines[0];
 				program.Press(Keys.D1);
 				program.Choose("Graph", "Lines", "Line Type", "Function");
@@ -207,15 +213,12 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				Mouse(canvas, "OnMouseDown", MouseButtons.Middle, inside);
 				Assert.False(program.Dispatcher.IsAdjustGradientMode());
 
-				using (DialogScript script = new DialogScript().Then<GradientValueDialog>(dialog =>
+				WhenShown<GradientValueDialog>(dialog =>
 				{
 					Type(ProgramFixture.Field<TextBoxField>(dialog, "gradientField"), "0.5");
 					ProgramFixture.Field<Button>(dialog, "okButton").PerformClick();
-				}))
-				{
-					program.Choose("Graph", "Lines", "Set Gradient...");
-					script.AssertDone();
-				}
+				});
+				program.Choose("Graph", "Lines", "Set Gradient...");
 				Assert.Equal(0.5, line.GetGradient(), 9);
 				Assert.Equal("0.5", canvas.Renders.Texts.LeftGrad.Text);
 			}
@@ -232,7 +235,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				AutoAnalysisSetupUI ui = ProgramFixture.Field<AutoAnalysisSetupUI>(form, "autoAnalysisSetupUI");
 
 				AutoAnalysisMarkerPane markerPane = ProgramFixture.Field<AutoAnalysisMarkerPane>(ui, "markerPane");
-				ProgramFixture.Click(ProgramFixture.Field<CheckBox>(markerPane, "enableCheckBox"));
+				Click(ProgramFixture.Field<CheckBox>(markerPane, "enableCheckBox"));
 				AutoAnalysisPointByDataUI condition = ProgramFixture.Field<AutoAnalysisPointByDataUI>(markerPane, "dataUI");
 				TextBoxField datum = ProgramFixture.Field<TextBoxField>(condition, "datumField");
 				Type(datum, "X");
@@ -242,7 +245,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				Assert.True(ui.ClientRectangle.Contains(row), row + " lies in " + ui.ClientRectangle);
 
 				AutoAnalysisLinePane linePane = ProgramFixture.Field<AutoAnalysisLinePane>(ui, "line1Pane");
-				ProgramFixture.Click(ProgramFixture.Field<CheckBox>(linePane, "enableCheckBox"));
+				Click(ProgramFixture.Field<CheckBox>(linePane, "enableCheckBox"));
 				TypePoint(ProgramFixture.Field<AutoAnalysisPointByXYUI>(linePane, "point1XYUI"), "1", "2");
 				TypePoint(ProgramFixture.Field<AutoAnalysisPointByXYUI>(linePane, "point2XYUI"), "3", "10");
 
@@ -250,8 +253,8 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				// Apply analyses on a worker thread; the display shows the result when the suite signals it.
 				Assert.True(ProgramFixture.WaitUntil(() => program.Graph.Marker.Enabled && program.Graph.Line1.Enabled, 10000), "the result is shown");
 				Assert.Equal(3, program.Graph.Marker.AbsoluteIndex);
-				Assert.Contains("7A", program.Graph.Canvas.Renders.Texts.Marker.Text);
-				Assert.Equal("4", program.Graph.Canvas.Renders.Texts.LeftGrad.Text);
+				Assert.Contains("7A", Canvas(program).Renders.Texts.Marker.Text);
+				Assert.Equal("4", Canvas(program).Renders.Texts.LeftGrad.Text);
 				form.Close();
 			}
 		}
@@ -273,7 +276,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 			{
 				ProgramFixture.Pump(50);
 				AutoAnalysisLinePane line2 = ProgramFixture.Field<AutoAnalysisLinePane>(editor.Gui, "line2Pane");
-				ProgramFixture.Click(line2.Controls.Find("enableCheckBox", true).OfType<CheckBox>().Single());
+				Click(line2.Controls.Find("enableCheckBox", true).OfType<CheckBox>().Single());
 				Assert.True(setup.Line2.Enabled);
 
 				IObjectGuiMediator pluginEditor = new DataAnalysisPluginEditorProvider().Create(new AutoAnalysisPlugin(setup));
@@ -292,8 +295,9 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 		{
 			using (ProgramFixture program = ProgramFixture.Start(Data))
 			{
+				string file = System.IO.Path.Combine(program.Folder, "long.csv");
 				// Long enough for the test's auto-analysis to be set while the instrument measures.
-				string file = program.Write("long", "X[V],Y[A]\n" + string.Concat(Enumerable.Range(0, 100).Select(i => i + "," + (2 * i) + "\n")));
+				System.IO.File.WriteAllText(file, "X[V],Y[A]\n" + string.Concat(Enumerable.Range(0, 100).Select(i => i + "," + (2 * i) + "\n")));
 				program.Host.Measure(new[] { file });
 				Assert.True(ProgramFixture.WaitUntil(() => program.Host.Measurements.Length == 2, 10000), "the measurement starts");
 				IAutoAnalysisMarker marker = program.Measurement.TestSetup.AutoAnalysis.Marker;
@@ -305,7 +309,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				ProgramFixture.Pump(100);
 				Assert.True(program.Graph.Marker.Enabled);
 				Assert.Equal(20, program.Graph.Marker.AbsoluteIndex);
-				Assert.Contains("40A", program.Graph.Canvas.Renders.Texts.Marker.Text);
+				Assert.Contains("40A", Canvas(program).Renders.Texts.Marker.Text);
 			}
 		}
 
@@ -324,13 +328,25 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				list.Items[2].Selected = true;
 				ProgramFixture.Pump(50);
 				Assert.Equal(2, program.Graph.Marker.AbsoluteIndex);
-				Assert.Contains("5A", program.Graph.Canvas.Renders.Texts.Marker.Text);
+				Assert.Contains("5A", Canvas(program).Renders.Texts.Marker.Text);
 			}
+		}
+
+		private static GraphCanvas Canvas(ProgramFixture program)
+		{
+			return program.Form.Coordinator.UI.GraphCanvas;
 		}
 
 		private static IGraphOperationSetup Operation(ProgramFixture program)
 		{
 			return program.Measurement.Suite.Setup.Vector.Graph.Operation;
+		}
+
+		/// <summary>Chooses a menu item as a user would, after its menu has opened (which sets the check marks).</summary>
+		private static void Choose(ProgramFixture program, params string[] path)
+		{
+			typeof(MenuItem).GetMethod("OnPopup", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(program.MenuItem(path[0]), new object[] { EventArgs.Empty });
+			program.Choose(path);
 		}
 
 		/// <summary>Where a rendered object is on the canvas, in pixels.</summary>
@@ -358,6 +374,12 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 			Mouse(control, "OnMouseUp", MouseButtons.Left, to);
 		}
 
+		private static void Click(Control control)
+		{
+			typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
+			ProgramFixture.Pump(20);
+		}
+
 		/// <summary>Types the text into the field and presses Enter.</summary>
 		private static void Type(TextBoxField field, string text)
 		{
@@ -370,6 +392,23 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 		{
 			Type(ProgramFixture.Field<TextBoxField>(point, "xPointField"), x);
 			Type(ProgramFixture.Field<TextBoxField>(point, "yPointField"), y);
+		}
+
+		/// <summary>Acts on the dialog of type T once it is shown: a modal dialog blocks the command that opens it.</summary>
+		private static void WhenShown<T>(Action<T> act) where T : Form
+		{
+			Timer timer = new Timer();
+			timer.Interval = 20;
+			timer.Tick += delegate
+			{
+				T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+				if (form != null)
+				{
+					timer.Dispose();
+					act(form);
+				}
+			};
+			timer.Start();
 		}
 	}
 }

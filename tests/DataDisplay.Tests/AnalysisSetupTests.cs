@@ -13,15 +13,9 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
     /// <summary>The scaling rules of the graph setup, and the suite, list and scalar setups around it.</summary>
     public class AnalysisSetupTests
     {
-        /// <summary>X = 0..10 with Y1 = 10x and Y2 = x - 5.</summary>
-        private static double[][] Line()
-        {
-            return Curve(11, x => 10 * x, x => x - 5);
-        }
-
         private static GraphAnalysisSetup LineGraph()
         {
-            return Graph(Stream(Line()));
+            return Graph(Stream(Curve(11, x => 10 * x, x => x - 5)));
         }
 
         [Fact]
@@ -197,8 +191,8 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
         [Fact]
         public void TheSuiteInheritsTheLastLayersScalesOrRestoresItsOwnAndSignalsTheDisplayOfItsAutoAnalysis()
         {
-            AnalysisSuite suite = Suite(Line()), last = Suite(Line());
-            GraphAnalysisSetup graph = GraphOf(suite), lastGraph = GraphOf(last);
+            GraphAnalysisSetup graph = LineGraph(), lastGraph = LineGraph();
+            AnalysisSuite suite = Suite(graph), last = Suite(lastGraph);
             lastGraph.ZoomIn();
 
             suite.InheritAxesSetup(last, false);
@@ -216,6 +210,27 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
                 Assert.Equal(1, shown);
             }
             Assert.Equal(3, graph.Operation.Marker.AbsoluteIndex);
+        }
+
+        private static AnalysisSuite Suite(GraphAnalysisSetup graph)
+        {
+            return new AnalysisSuite(new AnalysisSetup("title", "setup", "device", new Vector(graph), new ScalarAnalysisSetup(graph)), Guid.Empty);
+        }
+
+        /// <summary>The vector part of a suite without a graph preference, which the suite does not use.</summary>
+        private sealed class Vector : AutoReferable, IVectorAnalysisSetup
+        {
+            private readonly GraphAnalysisSetup graph;
+
+            public Vector(GraphAnalysisSetup graph)
+            {
+                this.graph = graph;
+            }
+
+            public IGraphAnalysisSetup Graph { get { return this.graph; } }
+            public IListAnalysisSetup List { get { return new ListAnalysisSetup(this.graph.Descriptors); } }
+            public IGraphPreferenceSetup GraphPreference { get { return null; } }
+            public INamedDataStream GetStream() { return null; }
         }
 
         [Fact]

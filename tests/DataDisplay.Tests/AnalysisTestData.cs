@@ -48,20 +48,6 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
             return graph;
         }
 
-        /// <summary>The suite of a sealed stream of the curves (columns X, Y1, Y2), over the default graph (X 0..10, Y 0..100).</summary>
-        public static AnalysisSuite Suite(params double[][][] curves)
-        {
-            NamedDataStream stream = Stream(curves);
-            GraphAnalysisSetup graph = Graph(stream);
-            VectorAnalysisSetup vector = new VectorAnalysisSetup(stream, graph, new ListAnalysisSetup(stream.Descriptors), new GraphPreferenceSetup());
-            return new AnalysisSuite(new AnalysisSetup("title", "setup", "device", vector, new ScalarAnalysisSetup(graph)), Guid.Empty);
-        }
-
-        public static GraphAnalysisSetup GraphOf(IAnalysisSuite suite)
-        {
-            return (GraphAnalysisSetup)suite.Setup.Vector.Graph;
-        }
-
         public static AxisSetup Axis(IDescriptor descriptor, double min, double max)
         {
             return new AxisSetup(descriptor, ScaleTypeSet.Linear, min, max);

@@ -28,7 +28,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 			{
 				program.Choose("Edit", "Annotation", "Add");
 				TextBox box = ProgramFixture.Field<TextBox>(program.Graph.Annotations, "textEditBox");
-				Assert.Same(program.Graph.Canvas, box.Parent);
+				Assert.Same(Canvas(program), box.Parent);
 				Assert.True(box.Visible);
 
 				box.Text = "Vth here";
@@ -55,19 +55,19 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				Assert.True(RightClickOpens(menu, program, AnnotationPoint(program, 0)));
 
 				float size = AnnotationEntries(program).Single().FontSize;
-				ProgramFixture.MenuItem(menu, "Size", "Largest").PerformClick();
+				Item(menu, "Size", "Largest").PerformClick();
 				Assert.Equal(RelativeTextSize.Largest, note.Font.RelativeSize);
 				Assert.True(AnnotationEntries(program).Single().FontSize > size);
 
-				MenuItem font = ProgramFixture.MenuItem(menu, "Font").MenuItems.Cast<MenuItem>().First(m => m.Text != note.Font.FontName);
+				MenuItem font = Item(menu, "Font").MenuItems.Cast<MenuItem>().First(m => m.Text != note.Font.FontName);
 				font.PerformClick();
 				Assert.Equal(font.Text, note.Font.FontName);
 
-				ColorMenuItem color = ProgramFixture.MenuItem(menu, "Text Color").MenuItems.OfType<ColorMenuItem>().First(m => m.Color != note.ForeColor && m.Color.A == 255);
+				ColorMenuItem color = Item(menu, "Text Color").MenuItems.OfType<ColorMenuItem>().First(m => m.Color != note.ForeColor && m.Color.A == 255);
 				color.PerformClick();
 				Assert.Equal(color.Color, note.ForeColor);
 
-				ProgramFixture.MenuItem(menu, "Hide Frame").PerformClick();
+				Item(menu, "Hide Frame").PerformClick();
 				Assert.False(note.Framing);
 				ToolButton(program.Graph.Annotations, "frameVisibleButton").PerformClick();
 				Assert.True(note.Framing);
@@ -119,12 +119,12 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 
 				// The three lie one over the other, the last added on top.
 				Click(program, AnnotationPoint(program, 2), MouseButtons.Left);
-				AnswerMessageBox("Yes", () => program.Choose("Edit", "Annotation", "Delete"));
+				AnswerMessageBox(DialogResult.Yes, () => program.Choose("Edit", "Annotation", "Delete"));
 				Assert.Equal(new[] { "one", "two" }, Annotations(program).Select(a => a.Text).OrderBy(t => t).ToArray());
 
-				AnswerMessageBox("No", () => program.Choose("Edit", "Annotation", "Delete All"));
+				AnswerMessageBox(DialogResult.No, () => program.Choose("Edit", "Annotation", "Delete All"));
 				Assert.Equal(2, Annotations(program).Length);
-				AnswerMessageBox("Yes", () => program.Choose("Edit", "Annotation", "Delete All"));
+				AnswerMessageBox(DialogResult.Yes, () => program.Choose("Edit", "Annotation", "Delete All"));
 				Assert.Empty(Annotations(program));
 				Assert.Empty(AnnotationEntries(program));
 			}
@@ -167,10 +167,10 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				GraphPointerContextMenu menu = ProgramFixture.Field<GraphPointerContextMenu>(program.Graph.Pointers, "contextMenu");
 				Assert.True(RightClickOpens(menu, program, PointerPoint(program)));
 
-				PointerShapeMenuItem shape = ProgramFixture.MenuItem(menu, "Shape").MenuItems.OfType<PointerShapeMenuItem>().First(m => !m.Shape.Equals(pointer.Shape));
+				PointerShapeMenuItem shape = Item(menu, "Shape").MenuItems.OfType<PointerShapeMenuItem>().First(m => !m.Shape.Equals(pointer.Shape));
 				shape.PerformClick();
 				Assert.Equal(shape.Shape, pointer.Shape);
-				ProgramFixture.MenuItem(menu, "Hide Description").PerformClick();
+				Item(menu, "Hide Description").PerformClick();
 				Assert.False(pointer.Description.Visible);
 
 				Click(program, EmptyPlotPoint(program), MouseButtons.Left);
@@ -178,7 +178,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				Assert.False(dialog.Visible);
 				Click(program, PointerPoint(program), MouseButtons.Left);
 				Assert.True(dialog.Visible);
-				Assert.Equal(program.Graph.Canvas.PointToScreen(new Point(0, program.Graph.Canvas.Top)).Y, dialog.Top);
+				Assert.Equal(Canvas(program).PointToScreen(new Point(0, Canvas(program).Top)).Y, dialog.Top);
 				ClickScreen(ToolButton(program.Graph.Pointers, "descriptionVisibleButton"));
 				Assert.True(pointer.Description.Visible);
 			}
@@ -230,9 +230,9 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				Assert.True(program.Graph.Pointers.CanAdd());
 
 				Click(program, PointerPoint(program, last), MouseButtons.Left);
-				AnswerMessageBox("Yes", () => program.Choose("Edit", "Pointer", "Delete"));
+				AnswerMessageBox(DialogResult.Yes, () => program.Choose("Edit", "Pointer", "Delete"));
 				Assert.Equal(1.0, Pointers(program).Single().Index);
-				AnswerMessageBox("Yes", () => program.Choose("Edit", "Pointer", "Delete All"));
+				AnswerMessageBox(DialogResult.Yes, () => program.Choose("Edit", "Pointer", "Delete All"));
 				Assert.Empty(Pointers(program));
 			}
 		}
@@ -271,6 +271,11 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 		}
 
 		#region the program's parts
+
+		private static GraphCanvas Canvas(ProgramFixture program)
+		{
+			return program.Form.Coordinator.UI.GraphCanvas;
+		}
 
 		private static IPointAnnotation[] Annotations(ProgramFixture program)
 		{
@@ -322,7 +327,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 
 		private static RectangleF AnnotationEntryBounds(ProgramFixture program, int index)
 		{
-			return program.Graph.Canvas.Renders.Annotations.GetBoundsOnDevice(AnnotationEntries(program)[index]);
+			return Canvas(program).Renders.Annotations.GetBoundsOnDevice(AnnotationEntries(program)[index]);
 		}
 
 		private static Point AnnotationPoint(ProgramFixture program, int index)
@@ -380,6 +385,15 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 			return ProgramFixture.Field<Button>(ProgramFixture.Field<Form>(coordinator, "toolDialog"), name);
 		}
 
+		private static MenuItem Item(Menu menu, params string[] path)
+		{
+			foreach (string text in path)
+			{
+				menu = menu.MenuItems.Cast<MenuItem>().Single(m => m.Text.Replace("&", string.Empty) == text);
+			}
+			return (MenuItem)menu;
+		}
+
 		#endregion
 
 		#region the user's hands
@@ -387,7 +401,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 		private static void Mouse(ProgramFixture program, string handler, MouseButtons button, Point at, int delta = 0)
 		{
 			typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
-				.Invoke(program.Graph.Canvas, new object[] { new MouseEventArgs(button, delta == 0 ? 1 : 0, at.X, at.Y, delta) });
+				.Invoke(Canvas(program), new object[] { new MouseEventArgs(button, delta == 0 ? 1 : 0, at.X, at.Y, delta) });
 			ProgramFixture.Pump(20);
 		}
 
@@ -421,7 +435,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 			bool opened = false;
 			EventHandler popup = delegate { opened = true; };
 			menu.Popup += popup;
-			Point screen = program.Graph.Canvas.PointToScreen(at);
+			Point screen = Canvas(program).PointToScreen(at);
 			using (XTest x = new XTest())
 			{
 				x.Move(screen.X, screen.Y);
@@ -472,14 +486,31 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 			}
 		}
 
-		/// <summary>Runs the action and presses the button of the message box it shows.</summary>
-		private static void AnswerMessageBox(string button, Action action)
+		/// <summary>Runs the action and answers the message box it shows.</summary>
+		private static void AnswerMessageBox(DialogResult answer, Action action)
 		{
-			using (DialogScript script = new DialogScript().Answer(button))
+			bool answered = false;
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+			timer.Tick += delegate
+			{
+				Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+				if (box != null)
+				{
+					timer.Stop();
+					answered = true;
+					box.DialogResult = answer;
+				}
+			};
+			timer.Start();
+			try
 			{
 				action();
-				script.AssertDone();
 			}
+			finally
+			{
+				timer.Dispose();
+			}
+			Assert.True(answered, "a message box asks");
 		}
 
 		private const uint ShiftLeft = 50;

@@ -2,6 +2,7 @@ using System;
 using System.Threading;
 using Agilent.BELDEREX.Analysis.Methods;
 using Agilent.BELDEREX.Analysis.Methods.ServiceInterface;
+using Agilent.BELDEREX.DataModels;
 using Agilent.BELDEREX.InterOpModels;
 using Agilent.BELDEREX.Test.Methods;
 using Xunit;
@@ -12,6 +13,20 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
     /// <summary>The auto-analysis worked out on a result's data and applied through the program's test setup.</summary>
     public class AutoAnalysisTests
     {
+        /// <summary>The suite of a sealed stream of the curves (columns X, Y1, Y2), over the default graph (X 0..10, Y 0..100).</summary>
+        private static AnalysisSuite Suite(params double[][][] curves)
+        {
+            NamedDataStream stream = Stream(curves);
+            GraphAnalysisSetup graph = Graph(stream);
+            VectorAnalysisSetup vector = new VectorAnalysisSetup(stream, graph, new ListAnalysisSetup(stream.Descriptors), new GraphPreferenceSetup());
+            return new AnalysisSuite(new AnalysisSetup("title", "setup", "device", vector, new ScalarAnalysisSetup(graph)), Guid.Empty);
+        }
+
+        private static GraphAnalysisSetup GraphOf(IAnalysisSuite suite)
+        {
+            return (GraphAnalysisSetup)suite.Setup.Vector.Graph;
+        }
+
         /// <summary>Rows (x, y1(x), y1(x)) for the given x.</summary>
         private static double[][] Rows(double[] xs, Func<double, double> y1)
         {

@@ -55,21 +55,67 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 		}
 
 		[Fact]
+		public void MenuItemInvokesItsDispatcherCommand()
+		{
+			using (DataDisplay display = new DataDisplay())
+			{
+				FindMenuItem(display.Form, "View", "Display Mode", "Append").PerformClick();
+				Assert.Equal(DataDisplayMode.Append, display.DisplayMode);
+
+				FindMenuItem(display.Form, "View", "Display Mode", "Overwrite").PerformClick();
+				Assert.Equal(DataDisplayMode.Overwrite, display.DisplayMode);
+			}
+		}
+
+		[Fact]
 		public void PaneToggleHidesAndShowsThePane()
 		{
 			using (DataDisplay display = new DataDisplay())
 			{
 				DataDisplayUI body = display.Coordinator.UI;
-				MenuItem listItem = ProgramFixture.MenuItem(display.Form.Menu, "View", "List");
-				Assert.True(body.Contains(body.ListUI));
+				MenuItem listItem = FindMenuItem(display.Form, "View", "List");
+				Assert.True(IsShown(body.ListUI, body));
 
 				listItem.PerformClick();
-				Assert.False(body.Contains(body.ListUI));
-				Assert.True(body.Contains(body.GraphUI));
+				Assert.False(IsShown(body.ListUI, body));
+				Assert.True(IsShown(body.GraphUI, body));
 
 				listItem.PerformClick();
-				Assert.True(body.Contains(body.ListUI));
+				Assert.True(IsShown(body.ListUI, body));
 			}
+		}
+
+		private static MenuItem FindMenuItem(Form form, params string[] path)
+		{
+			Menu menu = form.Menu;
+			MenuItem found = null;
+			foreach (string text in path)
+			{
+				found = null;
+				foreach (MenuItem item in menu.MenuItems)
+				{
+					if (item.Text.Replace("&", "") == text)
+					{
+						found = item;
+						break;
+					}
+				}
+				Assert.True(found != null, "menu item " + text);
+				menu = found;
+			}
+			return found;
+		}
+
+		private static bool IsShown(Control pane, Control root)
+		{
+			for (Control c = pane; c != null; c = c.Parent)
+			{
+				if (c == root)
+				{
+					return true;
+				}
+			}
+			return false;
 		}
 
 		private static void AssertInsideParents(Control parent)

@@ -9,6 +9,7 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 
+using Agilent.BELDEREX.Analysis.Methods;
 using Agilent.BELDEREX.Analysis.Methods.ServiceInterface;
 using Xunit;
 
@@ -42,7 +43,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				AnswerFileDialog(Path.Combine(folder, "first"), 4);
 				program.Choose("File", "Save Image...");
 				AnswerFileDialog("second", 0);
-				ProgramFixture.MenuItem(ContextMenuOf(program.Graph), "Save Image...").PerformClick();
+				ContextMenuItem(program.Graph, "Save &Image...").PerformClick();
 				ProgramFixture.Pump(50);
 
 				GraphCanvas canvas = program.Graph.Canvas;
@@ -135,7 +136,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 			{
 				int running = Spreadsheet.Application.Running.Length;
 				program.Choose("File", "Export to Excel");
-				ProgramFixture.MenuItem(ContextMenuOf(program.Graph), "Export to Excel").PerformClick();
+				ContextMenuItem(program.Graph, "Export to &Excel").PerformClick();
 				ProgramFixture.Pump(50);
 
 				Spreadsheet.Application[] started = Spreadsheet.Application.Running.Skip(running).ToArray();
@@ -168,7 +169,9 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				options.SaveWorkbook = options.SaveImage = options.NameSetupName = true;
 				options.SaveFolder = options.ImageFolder = program.Folder;
 				options.SaveFormat = ".xls";
-				program.Measure(program.Write("falling", Falling));
+				string data = Path.Combine(program.Folder, "falling.csv");
+				File.WriteAllText(data, Falling);
+				program.Measure(data);
 
 				string book = Path.Combine(program.Folder, "Book_falling(2).xls");
 				string image = Path.Combine(program.Folder, "Graph_falling(2).png");
@@ -198,7 +201,8 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 			{
 				program.Host.Export.AutoListSheet = program.Host.Export.SameBook = true;
 				int running = Spreadsheet.Application.Running.Length;
-				string data = program.Write("falling", Falling);
+				string data = Path.Combine(program.Folder, "falling.csv");
+				File.WriteAllText(data, Falling);
 				program.Measure(data);
 				Assert.True(ProgramFixture.WaitUntil(() => Spreadsheet.Application.Running.Length > running, 10000), "the export starts the application");
 				ProgramFixture.Pump(500);
@@ -243,8 +247,12 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 		{
 			using (ProgramFixture program = ProgramFixture.Start(ProgramFixture.LineAndSquare))
 			{
-				DataDisplay[] displays = program.MeasureEachInADisplay(Falling);
-				DataDisplay first = displays[0], second = displays[1];
+				DataDisplay first = program.Display;
+				ProgramFixture.Field<AnalysisSuiteControl>(program.Host, "suiteControl").DynamicAllocation = true;
+				string data = Path.Combine(program.Folder, "falling.csv");
+				File.WriteAllText(data, Falling);
+				program.Measure(data);
+				DataDisplay second = program.Display;
 				Assert.NotSame(first, second);
 				program.Choose("Window", "Overlay");
 
@@ -252,7 +260,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				Form tool = ProgramFixture.Field<Form>(layouter, "overlayTool");
 				string file = Path.Combine(program.Folder, "overlay.png");
 				AnswerFileDialog(file, 4);
-				ProgramFixture.Descendants(tool).OfType<Button>().Single(b => b.Text.StartsWith("Save Image")).PerformClick();
+				Descendants(tool).OfType<Button>().Single(b => b.Text.StartsWith("Save Image")).PerformClick();
 				ProgramFixture.Pump(50);
 
 				using (Bitmap overlay = new Bitmap(file))
@@ -305,7 +313,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 			{
 				foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
 				{
-					List<Control> controls = ProgramFixture.Descendants(form).ToList();
+					List<Control> controls = Descendants(form);
 					Button button = controls.OfType<Button>().FirstOrDefault(b => b.Text == "Save" || b.Text == "Open");
 					ComboBox[] boxes = controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).ToArray();
 					if (button == null || boxes.Length != 2 || !form.Visible) continue;
@@ -320,11 +328,23 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 			timer.Start();
 		}
 
-		/// <summary>The graph's context menu.</summary>
-		private static ContextMenu ContextMenuOf(GraphAnalysisCoordinator graph)
+		private static List<Control> Descendants(Control parent)
+		{
+			List<Control> found = new List<Control>();
+			foreach (Control child in parent.Controls)
+			{
+				found.Add(child);
+				found.AddRange(Descendants(child));
+			}
+			return found;
+		}
+
+		/// <summary>The item of the graph's context menu with the given text.</summary>
+		private static MenuItem ContextMenuItem(GraphAnalysisCoordinator graph, string text)
 		{
 			object coordinator = ProgramFixture.Field<object>(graph, "contextMenu");
-			return (ContextMenu)coordinator.GetType().GetProperty("SecuredContextMenu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(coordinator, null);
+			ContextMenu menu = (ContextMenu)coordinator.GetType().GetProperty("SecuredContextMenu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(coordinator, null);
+			return menu.MenuItems.Cast<MenuItem>().Single(m => m.Text == text);
 		}
 
 		/// <summary>Saves the workbook as its user would, and returns what the file holds.</summary>

@@ -9,7 +9,6 @@ using Agilent.BELDEREX.Analysis.Methods;
 using Agilent.BELDEREX.Analysis.Methods.ServiceInterface;
 using Agilent.BELDEREX.DataModels;
 using Xunit;
-using static Agilent.BELDEREX.Analysis.Operation.Tests.AnalysisTestData;
 
 namespace Agilent.BELDEREX.Analysis.Operation.Tests
 {
@@ -35,6 +34,9 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 			return program.Measurement.Suite.Setup.Vector.Graph;
 		}
 
+		private static double Min(IAxisSetup axis) { return axis.Range.MinValue.Value; }
+		private static double Max(IAxisSetup axis) { return axis.Range.MaxValue.Value; }
+
 		/// <summary>Sends a mouse event to the graph canvas at a point of the plot (0..1 on each axis).</summary>
 		private static void Mouse(ProgramFixture program, string what, MouseButtons button, PointF plot)
 		{
@@ -52,6 +54,39 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 			Mouse(program, "Move", MouseButtons.Left, new PointF((from.X + to.X) / 2, (from.Y + to.Y) / 2));
 			Mouse(program, "Move", MouseButtons.Left, to);
 			Mouse(program, "Up", MouseButtons.Left, to);
+		}
+
+		/// <summary>
+		/// Chooses the menu item after its menu has opened, as a click does: opening the menu
+		/// sets the check marks the toggling items read.
+		/// </summary>
+		private static void ChooseOpened(ProgramFixture program, params string[] path)
+		{
+			typeof(MenuItem).GetMethod("OnPopup", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(program.MenuItem(path[0]), new object[] { EventArgs.Empty });
+			program.Choose(path);
+		}
+
+		/// <summary>Chooses the menu item while a modal window it opens is answered by <paramref name="answer"/>.</summary>
+		private static void ChooseAnswering<T>(ProgramFixture program, Func<T, bool> match, Action<T> answer, params string[] path) where T : Form
+		{
+			Timer timer = new Timer();
+			timer.Interval = 50;
+			timer.Tick += delegate
+			{
+				T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && match(f));
+				if (form == null) return;
+				timer.Stop();
+				answer(form);
+			};
+			timer.Start();
+			try
+			{
+				program.Choose(path);
+			}
+			finally
+			{
+				timer.Dispose();
+			}
 		}
 
 		private static T Control<T>(Control parent, string name) where T : Control
@@ -99,7 +134,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				IAxisSetup y1 = Setup(program).YAxes[0], y2 = Setup(program).YAxes[1];
 				double y2Max = Max(y2), y1Max = Max(y1);
 
-				program.ChooseOpened("Graph", "Zoom All Y Axes");
+				ChooseOpened(program, "Graph", "Zoom All Y Axes");
 				Assert.False(program.Measurement.Suite.Setup.Vector.GraphPreference.ZoomAllYAxes);
 				Drag(program, new PointF(0.25f, 0.75f), new PointF(0.75f, 0.25f));
 
@@ -174,8 +209,10 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				setup = (form != null && form.Coordinator != null) ? form.Coordinator.Vector.Graph.AnalysisSetup : null;
 				if (setup == null || setup.YAxes.Count == 0 || Max(setup.YAxes[0]) < 100) return;
 				timer.Stop();
-				ProgramFixture.Open(ProgramFixture.MenuItem(form.Menu, "Graph"));
-				ProgramFixture.MenuItem(form.Menu, "Graph", "Run-Time Auto Scale", "Y1 Axis").PerformClick();
+				MenuItem graph = form.Menu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "&Graph");
+				typeof(MenuItem).GetMethod("OnPopup", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(graph, new object[] { EventArgs.Empty });
+				MenuItem runTime = graph.MenuItems.Cast<MenuItem>().Single(m => m.Text.Replace("&", "") == "Run-Time Auto Scale");
+				runTime.MenuItems.Cast<MenuItem>().Single(m => m.Text.Replace("&", "") == "Y1 Axis").PerformClick();
 				yWhenTurnedOff = Max(setup.YAxes[0]);
 			};
 			timer.Start();
@@ -321,16 +358,12 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 		{
 			using (ProgramFixture program = ProgramFixture.Start(ProgramFixture.LineAndSquare))
 			{
-				using (DialogScript script = new DialogScript().Then<ListPreferenceEditDialog>(dialog =>
+				ChooseAnswering<ListPreferenceEditDialog>(program, dialog => true, dialog =>
 				{
 					Control<RadioButton>(dialog, "scientificRadioButton").Checked = true;
 					Control<RadioButton>(dialog, "rightRadioButton").Checked = true;
 					Control<Button>(dialog, "okButton").PerformClick();
-				}))
-				{
-					program.Choose("Setup", "List Preference", "Edit...");
-					script.AssertDone();
-				}
+				}, "Setup", "List Preference", "Edit...");
 
 				ListView list = ProgramFixture.Field<ListView>(program.Form.Coordinator.UI.ListUI.Display, "listView");
 				Assert.Equal("5E0", list.Items[2].SubItems[2].Text);
@@ -346,11 +379,8 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				program.Preferences.ListDisplayPosition = ListDisplayPosition.RightTopAlignment;
 				Assert.NotEqual(ListDisplayPosition.RightTopAlignment, program.Preferences.ListPreference.DisplayPosition);
 
-				using (DialogScript script = new DialogScript().Answer("OK"))
-				{
-					program.Choose("Setup", "List Preference", "Save as Default");
-					script.AssertDone();
-				}
+				ChooseAnswering<Form>(program, box => box.GetType().Name == "MessageBoxForm", box => box.AcceptButton.PerformClick(),
+					"Setup", "List Preference", "Save as Default");
 
 				Assert.Equal(ListDisplayPosition.RightTopAlignment, program.Preferences.ListPreference.DisplayPosition);
 			}

@@ -145,7 +145,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 
                 form.ActiveControl = third.Control.Controls[1];
                 Assert.Equal(new[] { 2 }, pane.Editors.SelectedIndices);
-                ProgramFixture.Find<Button>(pane, "Up").PerformClick();
+                FindButton(pane, "Up").PerformClick();
 
                 ParamEditSortEventArgs sort = Assert.Single(sorts);
                 Assert.Equal(MoveDirection.Up, sort.Direction);
@@ -163,6 +163,34 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
             form.ActiveControl = field;
             field.Text = text;
             form.ActiveControl = other;
+        }
+
+        private static Button FindButton(Control parent, string text)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                Button button = child as Button;
+                if (button != null && button.Text == text)
+                {
+                    return button;
+                }
+                Button found = FindButton(child, text);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+
+        private class RecordingMessenger : IMessenger
+        {
+            public readonly List<Exception> Notified = new List<Exception>();
+
+            public void Notify(Exception exception)
+            {
+                this.Notified.Add(exception);
+            }
         }
     }
 }

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Agilent.BELDEREX.Analysis.Operation.Tests
 {
-	/// <summary>The reference holders and the completion signal the module rests on.</summary>
+	/// <summary>The reference holders, the completion signal and the user messages the module rests on.</summary>
 	public class InterOpAndNlsTests
 	{
 		private class Holder : MultiAutoRefHolder
@@ -54,6 +54,13 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				Assert.True(syncer.WaitOne(5000));
 				Assert.Equal(1, asserted);
 			}
+		}
+
+		[Fact]
+		public void AnExceptionShownToTheUserCarriesItsArguments()
+		{
+			Assert.Contains("16", new TooManyDataDisplayException(16).Message);
+			Assert.Contains("between 4 and 72", new Agilent.BELDEREX.Analysis.Methods.ServiceInterface.FontSizeOutOfRangeException(4, 72).Message);
 		}
 	}
 }

@@ -9,13 +9,14 @@ using System.Windows.Forms;
 using Agilent.BELDEREX.Analysis.Methods;
 using Agilent.BELDEREX.Analysis.Methods.ServiceInterface;
 using Agilent.BELDEREX.DataModels;
+using Agilent.BELDEREX.GuiModels;
 using Xunit;
 
 namespace Agilent.BELDEREX.Analysis.Operation.Tests
 {
     /// <summary>
     /// The parts of the module's own namespace that were missing: the list's row mapping, the
-    /// scalar display and the bottom axis texts.
+    /// scalar display, the bottom axis texts and the gradient dialog.
     /// </summary>
     public class ModulePartsTests
     {
@@ -244,6 +245,60 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
                 {
                     formatter.PresetPreviewRendering(g, Transform);
                 }
+            }
+        }
+
+        #endregion
+
+        #region gradient dialog
+
+        [Fact]
+        public void GradientDialogWritesTheTypedGradientBackAndRefusesOtherTexts()
+        {
+            var proxy = new GradientValueProxy();
+            proxy.Gradient = 2;
+            var messenger = new RecordingMessenger();
+            using (var dialog = new GradientValueDialog())
+            {
+                dialog.SetProxy(proxy);
+                dialog.SetMessenger(messenger);
+                dialog.Show();
+                TextBoxNumericField field = Find<TextBoxNumericField>(dialog);
+                Button ok = Find<Button>(dialog);
+                Assert.Equal("2", field.Text);
+
+                Type(dialog, field, ok, "-1.5m");
+                Assert.Equal(-0.0015, proxy.Gradient, 12);
+
+                Type(dialog, field, ok, "steep");
+                Assert.Equal(-0.0015, proxy.Gradient, 12);
+                Assert.Single(messenger.Notified);
+            }
+        }
+
+        static void Type(Form form, Control field, Control other, string text)
+        {
+            form.ActiveControl = field;
+            field.Text = text;
+            form.ActiveControl = other;
+        }
+
+        static T Find<T>(Control parent) where T : Control
+        {
+            foreach (Control child in parent.Controls)
+            {
+                if (child is T) return (T)child;
+            }
+            return null;
+        }
+
+        class RecordingMessenger : IMessenger
+        {
+            public readonly List<Exception> Notified = new List<Exception>();
+
+            public void Notify(Exception exception)
+            {
+                Notified.Add(exception);
             }
         }
 

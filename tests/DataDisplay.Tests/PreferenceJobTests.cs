@@ -1,7 +1,9 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 
 using Agilent.BELDEREX.Analysis.Methods;
@@ -103,7 +105,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 					ProgramFixture.Field<CheckBox>(dialog.PreferenceEditUI, "gridCheckBox").Checked = false;
 					ok.PerformClick();
 				});
-				ProgramFixture.Choose(program.Host.Menu, "Setup", "Default Display Preferences...");
+				ChooseInHost(program, "Setup", "Default Display Preferences...");
 				script.AssertDone();
 
 				Assert.True(okShown);
@@ -127,12 +129,12 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				script.Then<DisplaySetupDialog>(dialog =>
 				{
 					Control graph = (Control)dialog.GraphPane;
-					ProgramFixture.Click(ProgramFixture.Find<Button>(graph, "Add"));
+					Click(Find<Button>(graph, "Add"));
 					XYGraphParamEditor added = dialog.GraphPane.YAxis_Editors[2];
-					ProgramFixture.Click(added.Control.Controls.OfType<Label>().First());
-					ProgramFixture.Click(ProgramFixture.Find<Button>(graph, "Up"));
-					ProgramFixture.Click(ProgramFixture.Find<Button>((Control)dialog.ListPane, "Add"));
-					ProgramFixture.Click(ProgramFixture.Find<Button>((Control)dialog.ScalarPane, "Add"));
+					Click(added.Control.Controls.OfType<Label>().First());
+					Click(Find<Button>(graph, "Up"));
+					Click(Find<Button>((Control)dialog.ListPane, "Add"));
+					Click(Find<Button>((Control)dialog.ScalarPane, "Add"));
 					((TextFieldCoordinator)Limits(dialog)[1].Coordinator).Commit("7", false);
 					ProgramFixture.Field<Button>(dialog, "applyButton").PerformClick();
 
@@ -174,7 +176,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 
 				script.Then<ListPreferenceEditDialog>(dialog =>
 				{
-					ProgramFixture.Descendants(dialog).OfType<RadioButton>().Single(r => r.Name == "rightRadioButton").Checked = true;
+					Descendants(dialog).OfType<RadioButton>().Single(r => r.Name == "rightRadioButton").Checked = true;
 					ProgramFixture.Field<Button>(dialog, "okButton").PerformClick();
 				});
 				program.Choose("Setup", "List Preference", "Edit...");
@@ -232,7 +234,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				Form form = ShowReadmeExample(program.Host, out plugin);
 				int reported = 0;
 				((IStatementChangeReporter)form.Tag).StatementChanged += delegate { reported++; };
-				CheckBox enable = ProgramFixture.Descendants(form).OfType<CheckBox>().Single(c => c.Text == "Enable Data Display");
+				CheckBox enable = Descendants(form).OfType<CheckBox>().Single(c => c.Text == "Enable Data Display");
 
 				Assert.True(enable.Checked && Shown(enable, form));
 				enable.Checked = false;
@@ -254,7 +256,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				OperationControlPlugin plugin;
 				Form form = ShowReadmeExample(program.Host, out plugin);
 				DataDisplay first = program.Display;
-				CheckBox allocate = ProgramFixture.Descendants(form).OfType<CheckBox>().Single(c => c.Text == "Allocate Data Display for each test");
+				CheckBox allocate = Descendants(form).OfType<CheckBox>().Single(c => c.Text == "Allocate Data Display for each test");
 				Assert.True(!allocate.Checked && Shown(allocate, form));
 				allocate.Checked = true;
 
@@ -300,7 +302,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 		/// <summary>The minimum and maximum fields of the first Y axis of the display setup.</summary>
 		private static TextBoxNumericField[] Limits(DisplaySetupDialog dialog)
 		{
-			return ProgramFixture.Descendants(dialog.GraphPane.YAxis_Editors[0].Control).OfType<TextBoxNumericField>().ToArray();
+			return Descendants(dialog.GraphPane.YAxis_Editors[0].Control).OfType<TextBoxNumericField>().ToArray();
 		}
 
 		/// <summary>Whether the control is visible in the client area of the form.</summary>
@@ -312,6 +314,115 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 		private static Rectangle ScreenBounds(Control control)
 		{
 			return control.RectangleToScreen(control.ClientRectangle);
+		}
+
+		private static void ChooseInHost(ProgramFixture program, params string[] path)
+		{
+			Menu menu = program.Host.Menu;
+			MenuItem item = null;
+			foreach (string text in path)
+			{
+				item = menu.MenuItems.Cast<MenuItem>().Single(m => m.Text.Replace("&", string.Empty) == text);
+				menu = item;
+			}
+			item.PerformClick();
+			ProgramFixture.Pump(50);
+		}
+
+		private static IEnumerable<Control> Descendants(Control root)
+		{
+			foreach (Control child in root.Controls)
+			{
+				yield return child;
+				foreach (Control grandchild in Descendants(child))
+				{
+					yield return grandchild;
+				}
+			}
+		}
+
+		private static T Find<T>(Control root, string text) where T : Control
+		{
+			return Descendants(root).OfType<T>().Single(c => c.Text == text);
+		}
+
+		/// <summary>A click as the user's: through the control's own click handling.</summary>
+		private static void Click(Control control)
+		{
+			typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
+		}
+
+		/// <summary>
+		/// Works the modal dialogs a command shows while it waits: a timer on the UI thread starts each
+		/// step, in order, once a form it is for is open. A failure in a step closes that form and is
+		/// thrown by AssertDone.
+		/// </summary>
+		private sealed class DialogScript : IDisposable
+		{
+			private readonly Timer timer = new Timer();
+			private readonly Queue<KeyValuePair<Func<Form, bool>, Action<Form>>> steps = new Queue<KeyValuePair<Func<Form, bool>, Action<Form>>>();
+			private Exception failure;
+
+			public DialogScript()
+			{
+				this.timer.Interval = 50;
+				this.timer.Tick += this.Timer_Tick;
+				this.timer.Start();
+			}
+
+			/// <summary>Works the next dialog of type T.</summary>
+			public DialogScript Then<T>(Action<T> work) where T : Form
+			{
+				this.steps.Enqueue(new KeyValuePair<Func<Form, bool>, Action<Form>>(f => f is T, f => work((T)f)));
+				return this;
+			}
+
+			/// <summary>Presses the button of the next message box, keeping its text in told.</summary>
+			public DialogScript Answer(string button, List<string> told = null)
+			{
+				this.steps.Enqueue(new KeyValuePair<Func<Form, bool>, Action<Form>>(
+					f => f.GetType().Name == "MessageBoxForm",
+					f =>
+					{
+						if (told != null) told.Add(ProgramFixture.Field<string>(f, "msgbox_text"));
+						f.Controls.OfType<Button>().Single(b => b.Text == button).PerformClick();
+					}));
+				return this;
+			}
+
+			public void AssertDone()
+			{
+				if (this.failure != null) throw new Xunit.Sdk.XunitException("A dialog step failed: " + this.failure);
+				Assert.True(this.steps.Count == 0, this.steps.Count + " dialog steps did not run");
+			}
+
+			private void Timer_Tick(object sender, EventArgs e)
+			{
+				if (this.steps.Count == 0) return;
+				KeyValuePair<Func<Form, bool>, Action<Form>> step = this.steps.Peek();
+				Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && step.Key(f));
+				if (form == null) return;
+				// Taken off first, and run after the tick: the step may open the next dialog, whose
+				// step then runs on a later tick while it waits.
+				this.steps.Dequeue();
+				form.BeginInvoke(new MethodInvoker(delegate
+				{
+					try
+					{
+						step.Value(form);
+					}
+					catch (Exception exception)
+					{
+						this.failure = this.failure ?? exception;
+						form.Close();
+					}
+				}));
+			}
+
+			public void Dispose()
+			{
+				this.timer.Dispose();
+			}
 		}
 	}
 }

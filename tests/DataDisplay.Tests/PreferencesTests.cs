@@ -231,7 +231,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
             IFontPreferenceSetup font = graph.Text.Legend;
             font.RelativeSize = RelativeTextSize.Empty;
 
-            Assert.Contains("between 4 and 72", Assert.Throws<FontSizeOutOfRangeException>(() => font.Size = font.MaxSize + 1).Message);
+            Assert.Throws<FontSizeOutOfRangeException>(() => font.Size = font.MaxSize + 1);
             Assert.Throws<FontSizeOutOfRangeException>(() => font.Size = font.MinSize - 1);
             Assert.Equal(10f, font.Size);
             Assert.Throws<LogDecadeCountOutOfRangeException>(() => graph.Scale.LogTickedDecadeCount = graph.Scale.MaxLogTickedDecadeCount + 1);

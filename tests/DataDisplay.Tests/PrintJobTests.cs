@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
@@ -8,6 +9,7 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 
+using Agilent.BELDEREX.Analysis.Methods;
 using Agilent.BELDEREX.Analysis.Methods.ServiceInterface;
 using Agilent.BELDEREX.GuiModels;
 using Xunit;
@@ -31,7 +33,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				Assert.True(page.Landscape);
 
 				using (DialogScript script = new DialogScript()
-					.Then(IsStandardDialog, delegate(Form dialog) { ProgramFixture.Find<RadioButton>(dialog, "Portrait").PerformClick(); Accept(dialog); }))
+					.Then(IsStandardDialog, delegate(Form dialog) { Find<RadioButton>(dialog, "Portrait").PerformClick(); Accept(dialog); }))
 				{
 					program.Choose("File", "Page Setup");
 					script.AssertDone();
@@ -83,8 +85,13 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 		{
 			using (ProgramFixture program = ProgramFixture.Start(ProgramFixture.LineAndSquare))
 			{
-				DataDisplay[] displays = program.MeasureEachInADisplay(ProgramFixture.LineAndSquare);
-				Assert.NotSame(displays[0], displays[1]);
+				// A display for each measurement, as the host allocates them when asked to.
+				DataDisplay first = program.Display;
+				ProgramFixture.Field<AnalysisSuiteControl>(program.Host, "suiteControl").DynamicAllocation = true;
+				string second = Path.Combine(program.Folder, "second.csv");
+				File.WriteAllText(second, ProgramFixture.LineAndSquare);
+				program.Measure(second);
+				Assert.NotSame(first, program.Display);
 
 				int pages = 0;
 				Document(program).Printed += delegate { pages++; };
@@ -345,6 +352,86 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 			object control = ProgramFixture.Field<object>(dialog, button);
 			if (control is RadioButton) ((RadioButton)control).PerformClick();
 			else ((IButtonControl)control).PerformClick();
+		}
+
+		private static T Find<T>(Control parent, string text) where T : Control
+		{
+			foreach (Control child in parent.Controls)
+			{
+				T found = (child is T && child.Text.Replace("&", string.Empty) == text) ? (T)child : Find<T>(child, text);
+				if (found != null) return found;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Answers the modal dialogs a command opens, in order: each step waits for a shown form of
+		/// its kind and acts on it once the message that showed the form has been handled. A step
+		/// that finds no form within a minute closes the open dialogs, so that the command returns
+		/// and the test fails instead of hanging.
+		/// </summary>
+		private sealed class DialogScript : IDisposable
+		{
+			private readonly Queue<KeyValuePair<Func<Form, bool>, Action<Form>>> steps = new Queue<KeyValuePair<Func<Form, bool>, Action<Form>>>();
+			private readonly HashSet<Form> answered = new HashSet<Form>();
+			private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			private readonly Stopwatch watch = Stopwatch.StartNew();
+			private Exception failure;
+
+			public DialogScript()
+			{
+				this.timer.Interval = 200;
+				this.timer.Tick += this.Timer_Tick;
+				this.timer.Start();
+			}
+
+			public DialogScript Then<T>(Action<T> action) where T : Form
+			{
+				return Then(delegate(Form form) { return form is T; }, delegate(Form form) { action((T)form); });
+			}
+
+			public DialogScript Then(Func<Form, bool> match, Action<Form> action)
+			{
+				this.steps.Enqueue(new KeyValuePair<Func<Form, bool>, Action<Form>>(match, action));
+				return this;
+			}
+
+			public void AssertDone()
+			{
+				if (this.failure != null) throw new InvalidOperationException("A dialog step failed", this.failure);
+				Assert.True(this.steps.Count == 0, this.steps.Count + " dialog step(s) found no dialog");
+			}
+
+			private void Timer_Tick(object sender, EventArgs e)
+			{
+				if (this.steps.Count == 0) return;
+				KeyValuePair<Func<Form, bool>, Action<Form>> step = this.steps.Peek();
+				Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.IsHandleCreated && step.Key(f)
+					&& (!this.answered.Contains(f) || f is DataDisplayPreviewForm));
+				if (form == null)
+				{
+					if (this.watch.ElapsedMilliseconds > 60000)
+					{
+						this.timer.Stop();
+						foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Modal).Reverse().ToArray()) open.Close();
+					}
+					return;
+				}
+				this.steps.Dequeue();
+				this.answered.Add(form);
+				this.watch.Restart();
+				form.BeginInvoke((MethodInvoker)delegate
+				{
+					try { step.Value(form); }
+					catch (Exception exception) { this.failure = this.failure ?? exception; form.Close(); }
+				});
+			}
+
+			public void Dispose()
+			{
+				this.timer.Stop();
+				this.timer.Dispose();
+			}
 		}
 
 		/// <summary>

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -48,18 +47,11 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 			string[] files = new string[contents.Length];
 			for (int i = 0; i < contents.Length; i++)
 			{
-				files[i] = fixture.Write("result" + (i + 1), contents[i]);
+				files[i] = Path.Combine(fixture.Folder, "result" + (i + 1) + ".csv");
+				File.WriteAllText(files[i], contents[i]);
 			}
 			fixture.Measure(files);
 			return fixture;
-		}
-
-		/// <summary>Writes a data file of the given name (without ".csv") into the test's folder; returns its path.</summary>
-		public string Write(string name, string contents)
-		{
-			string file = Path.Combine(this.Folder, name + ".csv");
-			File.WriteAllText(file, contents);
-			return file;
 		}
 
 		/// <summary>Measures the files as the host does on its start, and waits until the display has shown them.</summary>
@@ -68,22 +60,6 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 			this.Host.Measure(files);
 			Assert(WaitUntil(() => !this.Host.Measuring && this.Display != null && !this.Display.Busy, 30000), "the measurement ends");
 			Pump(100);
-		}
-
-		/// <summary>
-		/// Measures each of the contents into a display of its own, as the host allocates them when
-		/// asked to; returns the program's first display and the new ones.
-		/// </summary>
-		public DataDisplay[] MeasureEachInADisplay(params string[] contents)
-		{
-			List<DataDisplay> displays = new List<DataDisplay> { this.Display };
-			this.Host.SuiteControl.DynamicAllocation = true;
-			for (int i = 0; i < contents.Length; i++)
-			{
-				Measure(Write("each" + i, contents[i]));
-				displays.Add(this.Display);
-			}
-			return displays.ToArray();
 		}
 
 		public DataDisplay Display
@@ -111,12 +87,10 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 			get { return this.Host.Measurements.Last(); }
 		}
 
-		/// <summary>
-		/// The menu item at the given path under the menu (a window's main menu or a context menu),
-		/// such as "Graph", "Zoom In"; each text is the start of the item's text without its "&amp;".
-		/// </summary>
-		public static MenuItem MenuItem(Menu menu, params string[] path)
+		/// <summary>The menu item of the result window at the given path, such as "Graph", "Zoom In".</summary>
+		public MenuItem MenuItem(params string[] path)
 		{
+			Menu menu = this.Form.Menu;
 			MenuItem item = null;
 			foreach (string text in path)
 			{
@@ -128,30 +102,11 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 			return item;
 		}
 
-		/// <summary>Opens the item's menu, as a click does: opening it sets the check marks the toggling items read.</summary>
-		public static void Open(MenuItem item)
-		{
-			typeof(MenuItem).GetMethod("OnPopup", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(item, new object[] { EventArgs.Empty });
-		}
-
-		/// <summary>Chooses the menu item of the result window at the given path, as a user would.</summary>
+		/// <summary>Chooses the menu item at the given path, as a user would.</summary>
 		public void Choose(params string[] path)
 		{
-			Choose(this.Form.Menu, path);
-		}
-
-		/// <summary>Chooses the menu item at the given path under the menu, as a user would.</summary>
-		public static void Choose(Menu menu, params string[] path)
-		{
-			MenuItem(menu, path).PerformClick();
+			MenuItem(path).PerformClick();
 			Pump(50);
-		}
-
-		/// <summary>Chooses the menu item of the result window at the given path after its menu has opened.</summary>
-		public void ChooseOpened(params string[] path)
-		{
-			Open(MenuItem(this.Form.Menu, path[0]));
-			Choose(path);
 		}
 
 		/// <summary>Presses a key (with its modifiers) in the result window.</summary>
@@ -195,32 +150,6 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				if (field != null) return (T)field.GetValue(target);
 			}
 			throw new MissingFieldException(target.GetType().Name, name);
-		}
-
-		/// <summary>The controls inside the root, at every depth.</summary>
-		public static IEnumerable<Control> Descendants(Control root)
-		{
-			foreach (Control child in root.Controls)
-			{
-				yield return child;
-				foreach (Control grandchild in Descendants(child))
-				{
-					yield return grandchild;
-				}
-			}
-		}
-
-		/// <summary>The one control of the type inside the root whose text, without its "&amp;", is the given text.</summary>
-		public static T Find<T>(Control root, string text) where T : Control
-		{
-			return Descendants(root).OfType<T>().Single(c => c.Text.Replace("&", string.Empty) == text);
-		}
-
-		/// <summary>A click as the user's: through the control's own click handling.</summary>
-		public static void Click(Control control)
-		{
-			typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
-			Pump(20);
 		}
 
 		private static void Assert(bool condition, string what)

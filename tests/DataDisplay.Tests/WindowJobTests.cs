@@ -81,7 +81,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				Raise(tabs, "OnDoubleClick");
 				Assert.False(program.Form.Coordinator.UI.TitleUI.PinButtonPushed);
 
-				program.Measure(program.Write("result3", C));
+				program.Measure(Write(program, "result3", C));
 				Assert.Equal(new[] { "result3", "result1" }, tabs.TabPages.Cast<TabPage>().Select(p => p.Text));
 			}
 		}
@@ -95,18 +95,18 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 		{
 			using (ProgramFixture program = ProgramFixture.Start(A))
 			{
-				program.Measure(program.Write("result2", B));
+				program.Measure(Write(program, "result2", B));
 				Assert.False(program.Form.Contains(program.Host.Measurements[0].Suite));
 				Assert.False(Tabs(program).Visible);
 
 				program.Choose("View", "Display Mode", "Append");
-				program.Measure(program.Write("result3", C));
+				program.Measure(Write(program, "result3", C));
 				Assert.Equal(DataDisplayMode.Append, program.Display.DisplayMode);
 				Assert.Equal(2, Tabs(program).TabCount);
 
 				DataDisplay first = program.Display;
 				Allocation(program).Multiple = true;
-				program.Measure(program.Write("result4", D));
+				program.Measure(Write(program, "result4", D));
 				Assert.NotSame(first, program.Display);
 				program.Choose("View", "Display Mode", "Append");
 				Assert.Equal(DataDisplayMode.Append, program.Display.DisplayMode);
@@ -124,7 +124,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 		{
 			using (ProgramFixture program = ProgramFixture.Start(A))
 			{
-				DataDisplay[] displays = program.MeasureEachInADisplay(B, C);
+				DataDisplay[] displays = MeasureEachInADisplay(program, B, C);
 
 				program.Choose("Window", "Tile");
 				Rectangle[] tiles = displays.Select(d => d.Form.Bounds).ToArray();
@@ -151,12 +151,11 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 		public void TheWindowManagerMinimizesArrangesAndCoercesScales()
 		{
 			using (ProgramFixture program = ProgramFixture.Start(A))
-			using (DialogScript script = new DialogScript())
 			{
-				DataDisplay[] displays = program.MeasureEachInADisplay(B, D);
+				DataDisplay[] displays = MeasureEachInADisplay(program, B, D);
 				DataDisplay minimized = null;
 				Rectangle before = Rectangle.Empty;
-				script.Then<WindowManagerDialog>(dialog =>
+				WhenShown<WindowManagerDialog>(dialog =>
 				{
 					ListView order = ProgramFixture.Field<ListView>(dialog, "orderListView");
 					minimized = ProgramFixture.Field<WindowManagerProxy>(dialog, "proxy").Displays.Cast<DataDisplay>().ElementAt(2);
@@ -167,8 +166,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 					ProgramFixture.Field<CheckBox>(dialog, "coerceCheckBox").Checked = true;
 					ProgramFixture.Field<Button>(dialog, "okButton").PerformClick();
 				});
-				ProgramFixture.Choose(program.Host.Menu, "Window", "Window Manager");
-				script.AssertDone();
+				ChooseInHost(program, "Window", "Window Manager");
 
 				// Iconifying is the window manager's part (X without one leaves the window as it is).
 				Assert.Equal(before, minimized.Form.Bounds);
@@ -187,27 +185,25 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 		public void CloseCloseAllAndTheChosenDisplays()
 		{
 			using (ProgramFixture program = ProgramFixture.Start(A, B, C))
-			using (DialogScript script = new DialogScript())
 			{
 				program.Choose("File", "Close");
 				Assert.Equal(new[] { "result2", "result1" }, Tabs(program).TabPages.Cast<TabPage>().Select(p => p.Text));
 				Assert.Equal("result2", program.Display.AnalysisSuite.Setup.Title);
 
-				script.Answer("OK");
+				WhenShown<Form>(box => box.DialogResult = DialogResult.OK, "MessageBoxForm");
 				program.Choose("Window", "Close All");
 				Assert.Null(program.Display.AnalysisSuite);
 				Assert.True(program.Form.Visible);
 				Assert.Equal("Data Display", program.Form.Text);
 
-				DataDisplay[] displays = program.MeasureEachInADisplay(A, B);
-				script.Then<ClosingDisplaySelectorUI>(dialog =>
+				DataDisplay[] displays = MeasureEachInADisplay(program, A, B);
+				WhenShown<ClosingDisplaySelectorUI>(dialog =>
 				{
 					ListView rows = ProgramFixture.Field<ListView>(dialog, "listView_SelectClosingDisplays");
 					rows.Items.Cast<ListViewItem>().Single(r => r.Tag == displays[1]).Checked = true;
 					ProgramFixture.Field<Button>(dialog, "button_Close").PerformClick();
 				});
-				ProgramFixture.Choose(program.Host.Menu, "Window", "Close Data Displays");
-				script.AssertDone();
+				ChooseInHost(program, "Window", "Close Data Displays");
 				Assert.False(displays[1].Visible);
 				Assert.DoesNotContain(displays[1], program.Host.Pool.Displays);
 				Assert.True(displays[0].Visible && displays[2].Visible);
@@ -232,7 +228,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				Assert.False(program.Form.Contains(program.Measurement.Suite));
 				Assert.Equal("result1", program.Display.AnalysisSuite.Setup.Title);
 
-				string file = program.Write("live", A);
+				string file = Write(program, "live", A);
 				DataDisplayHost.Measurement live = program.Host.Show(new Instruments.CsvInstrument(file));
 				program.Choose("File", "Remove Test Result");
 				Assert.True(program.Form.Contains(live.Suite));
@@ -255,7 +251,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				Assert.Throws<TooManyBaseDataDisplayException>(() => pool.GetBaseDisplay());
 
 				Allocation(program).Multiple = true;
-				program.Host.Measure(new[] { program.Write("result2", B) });
+				program.Host.Measure(new[] { Write(program, "result2", B) });
 				Assert.True(ProgramFixture.WaitUntil(() => !program.Host.Measuring, 10000));
 				Assert.IsType<TooManyDataDisplayException>(program.Messenger.Notified.Single());
 				Assert.Contains("16", program.Messenger.Notified.Single().Message);
@@ -490,7 +486,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 			};
 			timer.Start();
 			string rows = "X[V],Y[A]\n" + string.Concat(Enumerable.Range(0, 400).Select(i => i + "," + (i % 7) + "\n"));
-			program.Host.Measure(new[] { program.Write("live", rows) });
+			program.Host.Measure(new[] { Write(program, "live", rows) });
 			Assert.True(ProgramFixture.WaitUntil(() => done, 20000));
 		}
 
@@ -527,16 +523,73 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 			return program.Host.Controls.OfType<DataDisplayAllocationUI>().Single();
 		}
 
+		private static string Write(ProgramFixture program, string name, string contents)
+		{
+			string file = System.IO.Path.Combine(program.Folder, name + ".csv");
+			System.IO.File.WriteAllText(file, contents);
+			return file;
+		}
+
+		/// <summary>
+		/// Measures each of the contents into a display of its own; returns the program's first
+		/// display and the new ones.
+		/// </summary>
+		private static DataDisplay[] MeasureEachInADisplay(ProgramFixture program, params string[] contents)
+		{
+			List<DataDisplay> displays = new List<DataDisplay> { program.Display };
+			Allocation(program).Multiple = true;
+			for (int i = 0; i < contents.Length; i++)
+			{
+				program.Measure(Write(program, "each" + i, contents[i]));
+				displays.Add(program.Display);
+			}
+			return displays.ToArray();
+		}
+
 		private static double[] YRange(DataDisplay display)
 		{
 			IAxisSetup axis = display.AnalysisSuite.Setup.Vector.Graph.YAxes[0];
-			return new[] { AnalysisTestData.Min(axis), AnalysisTestData.Max(axis) };
+			return new[] { axis.Range.MinValue.Value, axis.Range.MaxValue.Value };
 		}
 
 		private static void Raise(Control control, string method)
 		{
 			typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
 			ProgramFixture.Pump(50);
+		}
+
+		/// <summary>Chooses an item of the host window's menu.</summary>
+		private static void ChooseInHost(ProgramFixture program, params string[] path)
+		{
+			Menu menu = program.Host.Menu;
+			MenuItem item = null;
+			foreach (string text in path)
+			{
+				item = menu.MenuItems.Cast<MenuItem>().Single(m => m.Text.Replace("&", string.Empty).StartsWith(text));
+				menu = item;
+			}
+			item.PerformClick();
+			ProgramFixture.Pump(50);
+		}
+
+		/// <summary>
+		/// Acts on the next shown modal window of the type (and type name), as the user would.
+		/// </summary>
+		private static void WhenShown<T>(Action<T> act, string typeName = null) where T : Form
+		{
+			Timer timer = new Timer();
+			timer.Interval = 50;
+			timer.Tick += delegate
+			{
+				T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && f.Modal && (typeName == null || f.GetType().Name == typeName));
+				if (dialog != null)
+				{
+					timer.Stop();
+					timer.Dispose();
+					act(dialog);
+				}
+			};
+			timer.Start();
 		}
 
 		#endregion

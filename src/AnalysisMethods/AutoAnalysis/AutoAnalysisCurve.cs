@@ -35,21 +35,9 @@ namespace Agilent.BELDEREX.Analysis.Methods
 		/// </summary>
 		internal static AutoAnalysisCurve Read(INamedDataStream stream, int partitionSize, int curve, bool[] logColumns)
 		{
-			// The curve's first row and the most rows it can have; only its rows are read.
-			int first = 0;
-			int count = int.MaxValue;
-			if (curve < 1 || (partitionSize <= 0 && curve > 1))
-			{
-				count = 0;
-			}
-			else if (partitionSize > 0)
-			{
-				first = (int)Math.Min((long)(curve - 1) * partitionSize, int.MaxValue);
-				count = partitionSize;
-			}
-			List<double[]> rows = new List<double[]>();
+			List<double[]> all = new List<double[]>();
 			IQualifiedDouble[][] page;
-			while (rows.Count < count && (page = stream.GetData(first + rows.Count, Math.Min(pageRows, count - rows.Count))) != null && page.Length > 0)
+			while ((page = stream.GetData(all.Count, pageRows)) != null && page.Length > 0)
 			{
 				foreach (IQualifiedDouble[] row in page)
 				{
@@ -59,10 +47,21 @@ namespace Agilent.BELDEREX.Analysis.Methods
 						IQualifiedDouble value = row[c];
 						values[c] = value == null || (value.Validity != null && !value.Validity.Valid) ? double.NaN : value.Value;
 					}
-					rows.Add(values);
+					all.Add(values);
 				}
 			}
-			return new AutoAnalysisCurve(stream.Descriptors, rows.ToArray(), first, logColumns);
+			int first = 0;
+			int count = all.Count;
+			if (curve < 1 || (partitionSize <= 0 && curve > 1))
+			{
+				count = 0;
+			}
+			else if (partitionSize > 0)
+			{
+				first = (int)Math.Min((long)(curve - 1) * partitionSize, all.Count);
+				count = Math.Min(partitionSize, all.Count - first);
+			}
+			return new AutoAnalysisCurve(stream.Descriptors, all.GetRange(first, count).ToArray(), first, logColumns);
 		}
 
 		/// <summary>The number of rows of the curve.</summary>

@@ -113,10 +113,12 @@ namespace Agilent.BELDEREX.Analysis.Methods
 		private static bool[] LogColumnsOf(IGraphAnalysisSetup graph, IDatumDescriptorSet columns)
 		{
 			bool[] log = new bool[columns.Count];
-			IAxisSetup[] ys = graph.YAxes.ToArray();
-			IAxisSetup[] axes = new IAxisSetup[ys.Length + 1];
+			IAxisSetup[] axes = new IAxisSetup[graph.YAxes.Count + 1];
 			axes[0] = graph.XAxis;
-			ys.CopyTo(axes, 1);
+			for (int i = 0; i < graph.YAxes.Count; i++)
+			{
+				axes[i + 1] = graph.YAxes[i];
+			}
 			foreach (IAxisSetup axis in axes)
 			{
 				int column = columns.IndexOf(axis.Descriptor);
@@ -209,7 +211,7 @@ namespace Agilent.BELDEREX.Analysis.Methods
 						used = new double[] { this.X, this.Y, this.Gradient };
 						break;
 				}
-				return Array.TrueForAll(used, AxisSetup.IsFinite);
+				return Array.TrueForAll(used, v => !double.IsNaN(v) && !double.IsInfinity(v));
 			}
 		}
 
@@ -346,7 +348,7 @@ namespace Agilent.BELDEREX.Analysis.Methods
 					double x = this.curve.ValueAt(this.xColumn, row);
 					double sx = this.ScaleX(row);
 					double sy = this.ScaleY(row);
-					if (!(x >= low && x <= high) || !AxisSetup.IsFinite(sx) || !AxisSetup.IsFinite(sy))
+					if (!(x >= low && x <= high) || !IsFinite(sx) || !IsFinite(sy))
 					{
 						continue;
 					}
@@ -381,6 +383,11 @@ namespace Agilent.BELDEREX.Analysis.Methods
 			{
 				return ToScale(this.yAxis, this.curve.ValueAt(this.yColumn, row));
 			}
+		}
+
+		private static bool IsFinite(double value)
+		{
+			return !double.IsNaN(value) && !double.IsInfinity(value);
 		}
 
 		/// <summary>The unit symbol of the datum an axis shows.</summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using Agilent.BELDEREX.DataModels;
 
 namespace Agilent.BELDEREX.Analysis.Methods
 {
@@ -10,6 +9,9 @@ namespace Agilent.BELDEREX.Analysis.Methods
 	/// </summary>
 	public static class AutoAnalysisExpression
 	{
+		private const string prefixes = "yzafpnum kMGTPEZY";
+		private const int unitIndex = 8;
+
 		/// <summary>
 		/// The value of <paramref name="text"/>; false if it is empty or not an expression.
 		/// <paramref name="unit"/> (may be null) is the unit the numbers may carry.
@@ -166,13 +168,22 @@ namespace Agilent.BELDEREX.Analysis.Methods
 				{
 					return true;
 				}
-				int exponent;
-				if (this.position < this.text.Length && UnitPrefixConverter.TryGetPrefixExponent(this.text[this.position], out exponent))
+				if (this.position < this.text.Length)
 				{
-					this.position++;
-					// Dividing by an exact power of ten keeps 1u at the double nearest 1e-6.
-					value = exponent < 0 ? value / Math.Pow(10, -exponent) : value * Math.Pow(10, exponent);
-					this.TryUnit();
+					char prefix = this.text[this.position];
+					if (prefix == '\u00b5' || prefix == '\u03bc')
+					{
+						prefix = 'u';
+					}
+					int index = prefix != ' ' ? prefixes.IndexOf(prefix) : -1;
+					if (index >= 0)
+					{
+						this.position++;
+						// Dividing by an exact power of ten keeps 1u at the double nearest 1e-6.
+						int exponent = 3 * (index - unitIndex);
+						value = exponent < 0 ? value / Math.Pow(10, -exponent) : value * Math.Pow(10, exponent);
+						this.TryUnit();
+					}
 				}
 				return true;
 			}

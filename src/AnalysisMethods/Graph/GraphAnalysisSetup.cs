@@ -786,8 +786,7 @@ namespace Agilent.BELDEREX.Analysis.Methods
 			}
 		}
 
-		/// <summary>The value of a row read in a column; NaN where it is invalid or for column -1. The caller holds the lock.</summary>
-		internal double PlainValue(int row, int column)
+		private double PlainValue(int row, int column)
 		{
 			if (column < 0) return double.NaN;
 			IQualifiedDouble value = this.rows[row][column];
@@ -813,6 +812,19 @@ namespace Agilent.BELDEREX.Analysis.Methods
 				{
 					this.ReadNewRows();
 					return this.rows.Count;
+				}
+			}
+		}
+
+		/// <summary>The number of curves: full partitions and the one being measured.</summary>
+		internal int CurveCount
+		{
+			get
+			{
+				lock (this.sync)
+				{
+					int n = this.RowCount, size = this.PartitionSize;
+					return n == 0 ? 0 : (size <= 0 ? 1 : (n + size - 1) / size);
 				}
 			}
 		}
@@ -888,29 +900,16 @@ namespace Agilent.BELDEREX.Analysis.Methods
 		/// <summary>The normalized point of a row on the given axes; false where a value is invalid or off the scale.</summary>
 		internal bool TryGetNormalPoint(int row, IAxisSetup xAxis, IAxisSetup yAxis, out double x, out double y)
 		{
-			lock (this.sync)
-			{
-				int xc = this.ColumnOf(xAxis), yc = this.ColumnOf(yAxis);
-				return this.TryGetNormalPoint(row, xc, yc, xc < 0 ? null : xAxis.Normalizer, yc < 0 ? null : yAxis.Normalizer, out x, out y);
-			}
-		}
-
-		/// <summary>
-		/// The normalized point of a row in the given columns, by the given normalizers, for a loop
-		/// over rows that looks them up once; false where a value is invalid or off the scale, or
-		/// a column is -1.
-		/// </summary>
-		internal bool TryGetNormalPoint(int row, int xColumn, int yColumn, INormalizer xNormalizer, INormalizer yNormalizer, out double x, out double y)
-		{
 			x = y = double.NaN;
 			lock (this.sync)
 			{
 				if (row >= this.rows.Count) this.ReadNewRows();
-				if (row < 0 || row >= this.rows.Count || xColumn < 0 || yColumn < 0) return false;
-				IQualifiedDouble xv = this.rows[row][xColumn], yv = this.rows[row][yColumn];
+				int xc = this.ColumnOf(xAxis), yc = this.ColumnOf(yAxis);
+				if (row < 0 || row >= this.rows.Count || xc < 0 || yc < 0) return false;
+				IQualifiedDouble xv = this.rows[row][xc], yv = this.rows[row][yc];
 				if (!xv.Validity.Valid || !yv.Validity.Valid) return false;
-				x = xNormalizer.Normalize(xv.Value);
-				y = yNormalizer.Normalize(yv.Value);
+				x = xAxis.Normalizer.Normalize(xv.Value);
+				y = yAxis.Normalizer.Normalize(yv.Value);
 				return AxisSetup.IsFinite(x) && AxisSetup.IsFinite(y);
 			}
 		}
@@ -918,16 +917,15 @@ namespace Agilent.BELDEREX.Analysis.Methods
 		/// <summary>The row nearest to (x, y) on the plot of the given axes; -1 if no row is on it.</summary>
 		internal int GetNearestRow(IAxisSetup xAxis, double x, IAxisSetup yAxis, double y)
 		{
-			INormalizer xn = xAxis.Normalizer, yn = yAxis.Normalizer;
-			double px = xn.Normalize(x), py = yn.Normalize(y);
+			double px = xAxis.Normalizer.Normalize(x), py = yAxis.Normalizer.Normalize(y);
 			lock (this.sync)
 			{
-				int nearest = -1, xc = this.ColumnOf(xAxis), yc = this.ColumnOf(yAxis);
+				int nearest = -1;
 				double best = double.PositiveInfinity;
 				for (int r = 0, n = this.RowCount; r < n; r++)
 				{
 					double nx, ny;
-					if (!this.TryGetNormalPoint(r, xc, yc, xn, yn, out nx, out ny)) continue;
+					if (!this.TryGetNormalPoint(r, xAxis, yAxis, out nx, out ny)) continue;
 					double d = (nx - px) * (nx - px) + (ny - py) * (ny - py);
 					if (d < best)
 					{
@@ -948,8 +946,8 @@ namespace Agilent.BELDEREX.Analysis.Methods
 				int column = this.ColumnOf(axis);
 				for (int r = 0, n = this.RowCount; column >= 0 && r < n; r++)
 				{
-					// Include ignores the NaN of an invalid value.
-					band.Include(this.PlainValue(r, column));
+					IQualifiedDouble value = this.rows[r][column];
+					if (value.Validity.Valid) band.Include(value.Value);
 				}
 			}
 			return band;

@@ -155,17 +155,15 @@ namespace Agilent.BELDEREX.Analysis.Methods
 				if (!this.GetGeometry(out px, out py, out dx, out dy)) return;
 				AxisNormalizer xn = this.XNormalizer;
 				AxisNormalizer left = this.YNormalizer(yIndexLeft), right = this.YNormalizer(yIndexRight);
-				// The line's normalized Y where the X axis' scale value is 0.
-				double yAtX0 = py + (-xn.ScaleMin / xn.ScaleSpan - px) * dy / dx;
 				if (left != null)
 				{
 					gradientLeft = GradientOn(xn, left, dx, dy);
-					interceptYLeft = left.Denormalize(yAtX0);
+					interceptYLeft = left.Denormalize(py + (-xn.ScaleMin / xn.ScaleSpan - px) * dy / dx);
 				}
 				if (right != null)
 				{
 					gradientRight = GradientOn(xn, right, dx, dy);
-					interceptYRight = right.Denormalize(yAtX0);
+					interceptYRight = right.Denormalize(py + (-xn.ScaleMin / xn.ScaleSpan - px) * dy / dx);
 				}
 				AxisNormalizer yn = left ?? right;
 				if (yn != null)
@@ -415,14 +413,13 @@ namespace Agilent.BELDEREX.Analysis.Methods
 			this.cursor1.GetNormalPoint(out x1, out y1);
 			this.cursor2.GetNormalPoint(out x2, out y2);
 			double low = Math.Min(x1, x2), high = Math.Max(x1, x2);
-			int start, length, n = 0, xColumn = graph.ColumnOf(graph.XAxis), yColumn = graph.ColumnOf(yAxis);
+			int start, length, n = 0;
 			double sx = 0, sy = 0, sxx = 0, sxy = 0;
-			INormalizer xn = graph.XAxis.Normalizer, yn = yAxis.Normalizer;
 			this.operation.MarkerSetup.GetCurrentCurve(out start, out length);
 			for (int r = start; r < start + length; r++)
 			{
 				double x, y;
-				if (!graph.TryGetNormalPoint(r, xColumn, yColumn, xn, yn, out x, out y) || x < low || x > high) continue;
+				if (!graph.TryGetNormalPoint(r, graph.XAxis, yAxis, out x, out y) || x < low || x > high) continue;
 				n++;
 				sx += x;
 				sy += y;

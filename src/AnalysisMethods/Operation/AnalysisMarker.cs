@@ -129,16 +129,16 @@ namespace Agilent.BELDEREX.Analysis.Methods
 		{
 			lock (this.SyncRoot)
 			{
-				int start, length, best = -1, column = this.graph.ColumnOf(this.graph.ActiveYAxis);
+				IAxisSetup axis = this.graph.ActiveYAxis;
+				int start, length, best = -1;
 				double bestValue = double.NegativeInfinity;
 				this.GetCurrentCurve(out start, out length);
-				for (int r = start; column >= 0 && r < start + length; r++)
+				for (int r = start; axis != null && r < start + length; r++)
 				{
-					// NaN where the value is invalid.
-					double value = this.graph.PlainValue(r, column);
-					if (!double.IsNaN(value) && sign * value > bestValue)
+					IQualifiedDouble value = this.graph.GetValueAt(r, axis);
+					if (value.Validity.Valid && !double.IsNaN(value.Value) && sign * value.Value > bestValue)
 					{
-						bestValue = sign * value;
+						bestValue = sign * value.Value;
 						best = r;
 					}
 				}
@@ -155,19 +155,17 @@ namespace Agilent.BELDEREX.Analysis.Methods
 		{
 			lock (this.SyncRoot)
 			{
-				int column = this.graph.ColumnOf(axis);
-				if (column < 0) return;
+				if (this.graph.ColumnOf(axis) < 0) return;
 				INormalizer normalizer = axis.Normalizer;
-				double normal = normalizer.Normalize(value);
-				bool scaled = AxisSetup.IsFinite(normal);
-				double target = scaled ? normal : value;
+				bool scaled = AxisSetup.IsFinite(normalizer.Normalize(value));
+				double target = scaled ? normalizer.Normalize(value) : value;
 				int start, length, nearest = -1;
 				double nearestDistance = double.PositiveInfinity, last = double.NaN;
 				this.GetCurrentCurve(out start, out length);
 				for (int r = start; r < start + length; r++)
 				{
-					double q = this.graph.PlainValue(r, column);
-					double p = double.IsNaN(q) ? double.NaN : (scaled ? normalizer.Normalize(q) : q);
+					IQualifiedDouble q = this.graph.GetValueAt(r, axis);
+					double p = !q.Validity.Valid ? double.NaN : (scaled ? normalizer.Normalize(q.Value) : q.Value);
 					if (!AxisSetup.IsFinite(p))
 					{
 						last = double.NaN;

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
@@ -15,9 +14,8 @@ namespace Agilent.BELDEREX.Analysis.Methods
 	/// default graph look, the panes shown, the window's size, place and tool strips, the list's
 	/// stored default and the list settings in use, and the look of the preview. Load reads the
 	/// file (factory defaults when it is absent or cannot be read) and remembers its path; every
-	/// setter (a list display setter only when it changes the value), SaveAppliedListPreference,
-	/// and applying or resetting the preview preferences (Graph, GraphPreview) write the whole
-	/// file back.
+	/// setter, SaveAppliedListPreference, and applying or resetting the preview preferences (Graph,
+	/// GraphPreview) write the whole file back.
 	/// The getters of AnalysisPreference, GraphPreference and DisplayPreference give copies: a
 	/// change reaches the stored defaults, and the file, only through the setter.
 	/// </summary>
@@ -168,7 +166,11 @@ namespace Agilent.BELDEREX.Analysis.Methods
 			}
 			set
 			{
-				this.SetListDisplay(ref this.listDisplayPosition, value);
+				lock (this.syncRoot)
+				{
+					this.listDisplayPosition = value;
+					this.Save();
+				}
 			}
 		}
 
@@ -180,7 +182,11 @@ namespace Agilent.BELDEREX.Analysis.Methods
 			}
 			set
 			{
-				this.SetListDisplay(ref this.listDisplaySizeAtBottom, value);
+				lock (this.syncRoot)
+				{
+					this.listDisplaySizeAtBottom = value;
+					this.Save();
+				}
 			}
 		}
 
@@ -192,7 +198,11 @@ namespace Agilent.BELDEREX.Analysis.Methods
 			}
 			set
 			{
-				this.SetListDisplay(ref this.listDisplaySizeAtRight, value);
+				lock (this.syncRoot)
+				{
+					this.listDisplaySizeAtRight = value;
+					this.Save();
+				}
 			}
 		}
 
@@ -204,7 +214,11 @@ namespace Agilent.BELDEREX.Analysis.Methods
 			}
 			set
 			{
-				this.SetListDisplay(ref this.listDisplayDataStatusVisible, value);
+				lock (this.syncRoot)
+				{
+					this.listDisplayDataStatusVisible = value;
+					this.Save();
+				}
 			}
 		}
 
@@ -216,7 +230,11 @@ namespace Agilent.BELDEREX.Analysis.Methods
 			}
 			set
 			{
-				this.SetListDisplay(ref this.listDisplayUnitDisplayStyle, value);
+				lock (this.syncRoot)
+				{
+					this.listDisplayUnitDisplayStyle = value;
+					this.Save();
+				}
 			}
 		}
 
@@ -228,7 +246,11 @@ namespace Agilent.BELDEREX.Analysis.Methods
 			}
 			set
 			{
-				this.SetListDisplay(ref this.listDisplayNumberDisplayFormat, value);
+				lock (this.syncRoot)
+				{
+					this.listDisplayNumberDisplayFormat = value;
+					this.Save();
+				}
 			}
 		}
 
@@ -289,20 +311,6 @@ namespace Agilent.BELDEREX.Analysis.Methods
 			this.listDisplayDataStatusVisible = source.DataStatusVisible;
 			this.listDisplayUnitDisplayStyle = source.UnitDisplayStyle;
 			this.listDisplayNumberDisplayFormat = source.NumberFormat;
-		}
-
-		/// <summary>
-		/// Stores a list setting in use and writes the file, unless the setting already has that
-		/// value (the list pane's size is set at every resize step).
-		/// </summary>
-		private void SetListDisplay<T>(ref T field, T value)
-		{
-			lock (this.syncRoot)
-			{
-				if (EqualityComparer<T>.Default.Equals(field, value)) return;
-				field = value;
-				this.Save();
-			}
 		}
 
 		/// <summary>

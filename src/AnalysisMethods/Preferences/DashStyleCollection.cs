@@ -4,7 +4,7 @@ using Agilent.BELDEREX.Analysis.Methods.ServiceInterface;
 namespace Agilent.BELDEREX.Analysis.Methods
 {
 	/// <summary>A fixed number of dash styles, each set or read by index; null is refused.</summary>
-	public class DashStyleCollection : IDashStyleCollection
+	public class DashStyleCollection : IDashStyleCollection, ICloneable
 	{
 		private readonly DashStyle[] items;
 
@@ -28,6 +28,13 @@ namespace Agilent.BELDEREX.Analysis.Methods
 				if (value == null) throw new ArgumentNullException("value");
 				this.items[index] = value;
 			}
+		}
+
+		public object Clone()
+		{
+			DashStyleCollection clone = new DashStyleCollection(this.items.Length);
+			clone.SetValues(this);
+			return clone;
 		}
 
 		/// <summary>Sets every entry to <paramref name="style"/>.</summary>

@@ -127,11 +127,15 @@ namespace Agilent.BELDEREX.Analysis.Methods
 			if (element == null) return;
 			this.size = new SizeF(PreferenceXml.Read(element, "Width", float.NaN), PreferenceXml.Read(element, "Height", float.NaN));
 			this.location = new PointF(PreferenceXml.Read(element, "X", float.NaN), PreferenceXml.Read(element, "Y", float.NaN));
-			foreach (XmlElement rowElement in PreferenceXml.Children(element, "Row"))
+			foreach (XmlNode rowNode in element.ChildNodes)
 			{
+				XmlElement rowElement = rowNode as XmlElement;
+				if (rowElement == null || rowElement.Name != "Row") continue;
 				List<ToolStripSetting> row = new List<ToolStripSetting>();
-				foreach (XmlElement strip in PreferenceXml.Children(rowElement, "ToolStrip"))
+				foreach (XmlNode stripNode in rowElement.ChildNodes)
 				{
+					XmlElement strip = stripNode as XmlElement;
+					if (strip == null || strip.Name != "ToolStrip") continue;
 					ToolStripSetting setting;
 					setting.Name = PreferenceXml.Read(strip, "Name", string.Empty);
 					setting.Location = new Point(PreferenceXml.Read(strip, "X", 0), PreferenceXml.Read(strip, "Y", 0));

@@ -10,7 +10,7 @@ namespace Agilent.BELDEREX.Analysis.Methods
 	/// point size is only kept (an annotation's size menu passes 0 until a point size is picked).
 	/// </summary>
 	[Serializable]
-	public class FontPreferenceSetup : IFontPreferenceSetup
+	public class FontPreferenceSetup : IFontPreferenceSetup, ICloneable
 	{
 		public const float DefaultMinSize = 4f;
 		public const float DefaultMaxSize = 72f;
@@ -59,6 +59,11 @@ namespace Agilent.BELDEREX.Analysis.Methods
 		public float MaxSize
 		{
 			get { return DefaultMaxSize; }
+		}
+
+		public object Clone()
+		{
+			return this.MemberwiseClone();
 		}
 
 		/// <summary>Takes the name and sizes of <paramref name="source"/>.</summary>

@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Xml;
 using Agilent.BELDEREX.Analysis.Methods.ServiceInterface;
@@ -8,10 +9,10 @@ namespace Agilent.BELDEREX.Analysis.Methods
 	/// The look of the curves of the Y1..Y8 axes, one PlotPreference per axis. The array is given
 	/// out as it is, so that a caller writes into the curves' settings directly.
 	/// </summary>
-	public class GraphPlotPreferenceSetup : IGraphPlotPreferenceSetup
+	public class GraphPlotPreferenceSetup : IGraphPlotPreferenceSetup, ICloneable
 	{
 		/// <summary>The number of Y axes a graph has.</summary>
-		public const int YAxesCount = GraphAnalysisSetup.MaxYAxes;
+		public const int YAxesCount = 8;
 
 		/// <summary>The factory colours of the Y1..Y8 curves, those of the standard colour scheme.</summary>
 		private static readonly Color[] defaultColors =
@@ -33,14 +34,22 @@ namespace Agilent.BELDEREX.Analysis.Methods
 			this.y = new PlotPreference[YAxesCount];
 			for (int i = 0; i < YAxesCount; i++)
 			{
-				this.y[i] = new PlotPreference(defaultColors[i], 1f, true, PlotStyle.Line);
+				this.y[i] = new PlotPreference(Color.Empty, 1f, true, PlotStyle.Line);
 			}
+			this.Reset();
 		}
 
 		/// <summary>The curves of Y1..Y8; the array holds PlotPreference objects only.</summary>
 		public IPlotPreference[] Y
 		{
 			get { return this.y; }
+		}
+
+		public object Clone()
+		{
+			GraphPlotPreferenceSetup clone = new GraphPlotPreferenceSetup();
+			clone.SetValues(this);
+			return clone;
 		}
 
 		/// <summary>Returns to the factory defaults: distinct colours, visible, thickness 1, drawn as lines.</summary>
@@ -79,8 +88,10 @@ namespace Agilent.BELDEREX.Analysis.Methods
 		{
 			if (element == null) return;
 			int i = 0;
-			foreach (XmlElement child in PreferenceXml.Children(element, "Y"))
+			foreach (XmlNode node in element.ChildNodes)
 			{
+				XmlElement child = node as XmlElement;
+				if (child == null || child.Name != "Y") continue;
 				if (i >= YAxesCount) break;
 				this.y[i++].ReadXml(child);
 			}

@@ -572,11 +572,11 @@ namespace Agilent.BELDEREX.Analysis.Methods
 			PreferenceXml.Write(options, "ActiveSideIndicatorVisible", this.activeSideIndicatorVisible);
 
 			XmlElement readouts = PreferenceXml.AddElement(element, "Readouts");
-			PreferenceXml.Write(readouts, "CursorFormat", (NumberDisplayFormat)this.cursorFormat);
+			PreferenceXml.Write(readouts, "CursorFormat", FormatName(this.cursorFormat));
 			PreferenceXml.Write(readouts, "CursorDigits", this.cursorDigits);
-			PreferenceXml.Write(readouts, "MarkerFormat", (NumberDisplayFormat)this.markerFormat);
+			PreferenceXml.Write(readouts, "MarkerFormat", FormatName(this.markerFormat));
 			PreferenceXml.Write(readouts, "MarkerDigits", this.markerDigits);
-			PreferenceXml.Write(readouts, "InterceptFormat", (NumberDisplayFormat)this.interceptFormat);
+			PreferenceXml.Write(readouts, "InterceptFormat", FormatName(this.interceptFormat));
 			PreferenceXml.Write(readouts, "InterceptDigits", this.interceptDigits);
 
 			this.plot.WriteXml(PreferenceXml.AddElement(element, "Plot"));
@@ -628,11 +628,11 @@ namespace Agilent.BELDEREX.Analysis.Methods
 			this.activeSideIndicatorVisible = PreferenceXml.Read(options, "ActiveSideIndicatorVisible", this.activeSideIndicatorVisible);
 
 			XmlElement readouts = PreferenceXml.Child(element, "Readouts");
-			this.cursorFormat = ReadFormat(readouts, "CursorFormat", this.cursorFormat);
+			this.cursorFormat = ParseFormat(PreferenceXml.Read(readouts, "CursorFormat", FormatName(this.cursorFormat)));
 			this.cursorDigits = PreferenceXml.Read(readouts, "CursorDigits", this.cursorDigits);
-			this.markerFormat = ReadFormat(readouts, "MarkerFormat", this.markerFormat);
+			this.markerFormat = ParseFormat(PreferenceXml.Read(readouts, "MarkerFormat", FormatName(this.markerFormat)));
 			this.markerDigits = PreferenceXml.Read(readouts, "MarkerDigits", this.markerDigits);
-			this.interceptFormat = ReadFormat(readouts, "InterceptFormat", this.interceptFormat);
+			this.interceptFormat = ParseFormat(PreferenceXml.Read(readouts, "InterceptFormat", FormatName(this.interceptFormat)));
 			this.interceptDigits = PreferenceXml.Read(readouts, "InterceptDigits", this.interceptDigits);
 
 			this.plot.ReadXml(PreferenceXml.Child(element, "Plot"));
@@ -641,14 +641,16 @@ namespace Agilent.BELDEREX.Analysis.Methods
 		}
 
 		/// <summary>
-		/// Reads a format, which WriteXml writes by its NumberDisplayFormat name so that a file
-		/// keeps its meaning if the enum's numbering changes, or as its number when the value has
-		/// no name; <paramref name="fallback"/> when the attribute is absent.
+		/// A format is written by its NumberDisplayFormat name, so that a file keeps its meaning if
+		/// the enum's numbering changes; a value without a name is written as its number.
 		/// </summary>
-		private static int ReadFormat(XmlElement element, string name, int fallback)
+		private static string FormatName(int format)
 		{
-			string text = PreferenceXml.Read(element, name, (string)null);
-			if (text == null) return fallback;
+			return ((NumberDisplayFormat)format).ToString();
+		}
+
+		private static int ParseFormat(string text)
+		{
 			if (Enum.IsDefined(typeof(NumberDisplayFormat), text))
 			{
 				return (int)(NumberDisplayFormat)Enum.Parse(typeof(NumberDisplayFormat), text);

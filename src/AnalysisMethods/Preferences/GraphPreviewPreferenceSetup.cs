@@ -155,8 +155,10 @@ namespace Agilent.BELDEREX.Analysis.Methods
 			this.line1DashStyle = ReadDashStyle(element, "Line1DashStyle", this.line1DashStyle);
 			this.line2DashStyle = ReadDashStyle(element, "Line2DashStyle", this.line2DashStyle);
 			int i = 0;
-			foreach (XmlElement y in PreferenceXml.Children(element, "Y"))
+			foreach (XmlNode node in element.ChildNodes)
 			{
+				XmlElement y = node as XmlElement;
+				if (y == null || y.Name != "Y") continue;
 				if (i >= this.yAxesTitle.Count) break;
 				this.yAxesTitle[i] = PreferenceXml.Read(y, "Title", this.yAxesTitle[i]);
 				this.yPlotDashStyles[i] = ReadDashStyle(y, "DashStyle", this.yPlotDashStyles[i]);

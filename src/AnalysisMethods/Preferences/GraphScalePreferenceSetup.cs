@@ -1,10 +1,11 @@
+using System;
 using System.Xml;
 using Agilent.BELDEREX.Analysis.Methods.ServiceInterface;
 
 namespace Agilent.BELDEREX.Analysis.Methods
 {
 	/// <summary>The scale ticks of the graph: how many decades a logarithmic axis ticks at most.</summary>
-	public class GraphScalePreferenceSetup : IGraphScalePreferenceSetup
+	public class GraphScalePreferenceSetup : IGraphScalePreferenceSetup, ICloneable
 	{
 		public const int DefaultLogTickedDecadeCount = 3;
 		public const int DefaultMinLogTickedDecadeCount = 1;
@@ -39,6 +40,11 @@ namespace Agilent.BELDEREX.Analysis.Methods
 		public int MaxLogTickedDecadeCount
 		{
 			get { return DefaultMaxLogTickedDecadeCount; }
+		}
+
+		public object Clone()
+		{
+			return this.MemberwiseClone();
 		}
 
 		internal void Reset()

@@ -1,10 +1,11 @@
+using System;
 using System.Xml;
 using Agilent.BELDEREX.Analysis.Methods.ServiceInterface;
 
 namespace Agilent.BELDEREX.Analysis.Methods
 {
 	/// <summary>The fonts of the graph's axis titles, scale numbers and legend.</summary>
-	public class GraphTextPreferenceSetup : IGraphTextPreferenceSetup
+	public class GraphTextPreferenceSetup : IGraphTextPreferenceSetup, ICloneable
 	{
 		/// <summary>The factory font of the graph's texts.</summary>
 		public const string DefaultFontName = "Arial";
@@ -35,6 +36,13 @@ namespace Agilent.BELDEREX.Analysis.Methods
 		public IFontPreferenceSetup Legend
 		{
 			get { return this.legend; }
+		}
+
+		public object Clone()
+		{
+			GraphTextPreferenceSetup clone = new GraphTextPreferenceSetup();
+			clone.SetValues(this);
+			return clone;
 		}
 
 		private static FontPreferenceSetup CreateDefaultFont()

@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Xml;
 using Agilent.BELDEREX.Analysis.Methods.ServiceInterface;
@@ -8,7 +9,7 @@ namespace Agilent.BELDEREX.Analysis.Methods
 	/// The look of the curves of one Y axis: colour, line thickness, whether they are drawn and
 	/// how.
 	/// </summary>
-	public class PlotPreference : IPlotPreference
+	public class PlotPreference : IPlotPreference, ICloneable
 	{
 		private Color plotColor;
 		private float thickness;
@@ -45,6 +46,11 @@ namespace Agilent.BELDEREX.Analysis.Methods
 		{
 			get { return this.plotStyle; }
 			set { this.plotStyle = value; }
+		}
+
+		public object Clone()
+		{
+			return this.MemberwiseClone();
 		}
 
 		/// <summary>Takes every setting of <paramref name="source"/>.</summary>

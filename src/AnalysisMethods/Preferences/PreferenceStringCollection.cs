@@ -1,9 +1,10 @@
+using System;
 using Agilent.BELDEREX.DataModels;
 
 namespace Agilent.BELDEREX.Analysis.Methods
 {
 	/// <summary>A fixed number of strings, each set or read by index; null is stored as an empty string.</summary>
-	public class PreferenceStringCollection : IStringCollection
+	public class PreferenceStringCollection : IStringCollection, ICloneable
 	{
 		private readonly string[] items;
 
@@ -23,6 +24,13 @@ namespace Agilent.BELDEREX.Analysis.Methods
 		{
 			get { return this.items[index]; }
 			set { this.items[index] = value ?? string.Empty; }
+		}
+
+		public object Clone()
+		{
+			PreferenceStringCollection clone = new PreferenceStringCollection(this.items.Length);
+			clone.SetValues(this);
+			return clone;
 		}
 
 		/// <summary>Makes every string empty.</summary>

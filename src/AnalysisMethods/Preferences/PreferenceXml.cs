@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
@@ -27,16 +26,6 @@ namespace Agilent.BELDEREX.Analysis.Methods
 		public static XmlElement Child(XmlElement parent, string name)
 		{
 			return parent == null ? null : parent[name];
-		}
-
-		/// <summary>The child elements named <paramref name="name"/>, in document order.</summary>
-		public static IEnumerable<XmlElement> Children(XmlElement parent, string name)
-		{
-			foreach (XmlNode node in parent.ChildNodes)
-			{
-				XmlElement child = node as XmlElement;
-				if (child != null && child.Name == name) yield return child;
-			}
 		}
 
 		public static void Write(XmlElement element, string name, string value)

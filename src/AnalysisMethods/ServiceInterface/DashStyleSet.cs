@@ -21,6 +21,7 @@ namespace Agilent.BELDEREX.Analysis.Methods.ServiceInterface
 		public DashStyle this[int index]
 		{
 			get { return this.items[index]; }
+			set { this.items[index] = value; }
 		}
 
 		IDescriptor IDescriptorSet.this[int index]
@@ -30,7 +31,7 @@ namespace Agilent.BELDEREX.Analysis.Methods.ServiceInterface
 
 		public int IndexOf(IDescriptor descriptor)
 		{
-			return DescriptorSet.IndexOf(this.items, descriptor);
+			return descriptor == null ? -1 : this.items.FindIndex(s => s.Name == descriptor.Name);
 		}
 
 		public bool Contains(IDescriptor descriptor)

@@ -11,5 +11,7 @@ namespace Agilent.BELDEREX.GuiModels.Applications
 		IDescriptorProxy ScaleTypeProxy { get; }
 		INumericProxy MinProxy { get; }
 		INumericProxy MaxProxy { get; }
+		/// <summary>Whether the axis follows the data while it is measured.</summary>
+		bool RunTimeAutoScale { get; set; }
 	}
 }

@@ -7,6 +7,7 @@ namespace Agilent.BELDEREX.GuiModels.Applications
 		internal static readonly float[] Weights = { 1 };
 
 		private readonly ComboBoxDescriptorField nameField = new ComboBoxDescriptorField();
+		private IVectorOutputParamProxy proxy;
 
 		public ListDisplayParamEditor()
 		{
@@ -14,9 +15,16 @@ namespace Agilent.BELDEREX.GuiModels.Applications
 			this.AddField(this.nameField, this.nameField.Coordinator, Weights[0]);
 		}
 
+		/// <summary>The edited column; null: none.</summary>
+		public IVectorOutputParamProxy Proxy
+		{
+			get { return this.proxy; }
+		}
+
 		/// <summary>Edits <paramref name="column"/> (null: nothing) from now on.</summary>
 		public void Assign(IVectorOutputParamProxy column)
 		{
+			this.proxy = column;
 			this.Bind(column);
 			if (column != null)
 			{

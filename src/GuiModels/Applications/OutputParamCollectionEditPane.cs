@@ -26,7 +26,11 @@ namespace Agilent.BELDEREX.GuiModels.Applications
 
 		protected override IParamEditorUI SelectedEditor
 		{
-			get { return this.editors.SelectedEditor; }
+			get
+			{
+				int[] selected = this.editors.SelectedIndices;
+				return selected.Length > 0 ? this.editors[selected[0]] : null;
+			}
 		}
 	}
 }

@@ -7,6 +7,7 @@ namespace Agilent.BELDEREX.GuiModels.Applications
 		internal static readonly float[] Weights = { 1 };
 
 		private readonly ComboBoxDescriptorField nameField = new ComboBoxDescriptorField();
+		private IScalarOutputParamProxy proxy;
 
 		public OutputParamEditor()
 		{
@@ -14,9 +15,16 @@ namespace Agilent.BELDEREX.GuiModels.Applications
 			this.AddField(this.nameField, this.nameField.Coordinator, Weights[0]);
 		}
 
+		/// <summary>The edited parameter; null: none.</summary>
+		public IScalarOutputParamProxy Proxy
+		{
+			get { return this.proxy; }
+		}
+
 		/// <summary>Edits <paramref name="parameter"/> (null: nothing) from now on.</summary>
 		public void Assign(IScalarOutputParamProxy parameter)
 		{
+			this.proxy = parameter;
 			this.Bind(parameter);
 			if (parameter != null)
 			{

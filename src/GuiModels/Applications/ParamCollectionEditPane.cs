@@ -91,6 +91,12 @@ namespace Agilent.BELDEREX.GuiModels.Applications
 			set { this.downButton.Enabled = value; }
 		}
 
+		/// <summary>The panel over the rows, for the column titles and what else the pane shows there.</summary>
+		protected Panel Header
+		{
+			get { return this.header; }
+		}
+
 		/// <summary>The scrolling panel of the rows.</summary>
 		protected Panel Rows
 		{

@@ -66,16 +66,6 @@ namespace Agilent.BELDEREX.GuiModels.Applications
 			}
 		}
 
-		/// <summary>The selected row (the first, should there be several); null: none.</summary>
-		public TEditor SelectedEditor
-		{
-			get
-			{
-				int[] selected = this.SelectedIndices;
-				return selected.Length > 0 ? this.editors[selected[0]] : null;
-			}
-		}
-
 		/// <summary>Adds a row at the end that edits <paramref name="proxy"/>.</summary>
 		public TEditor Add(TProxy proxy)
 		{

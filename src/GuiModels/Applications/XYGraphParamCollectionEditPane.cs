@@ -25,6 +25,7 @@ namespace Agilent.BELDEREX.GuiModels.Applications
 			this.paramEnabledCheckBox.CheckedChanged += this.ParamEnabledCheckBox_CheckedChanged;
 			this.autoScalingCheckBox.Text = "Run-time auto scaling";
 			this.autoScalingCheckBox.Bounds = new Rectangle(104, 2, 180, 20);
+			this.autoScalingCheckBox.CheckedChanged += this.AutoScalingCheckBox_CheckedChanged;
 			switches.Controls.Add(this.paramEnabledCheckBox);
 			switches.Controls.Add(this.autoScalingCheckBox);
 			this.AddToHeader(switches);
@@ -54,7 +55,7 @@ namespace Agilent.BELDEREX.GuiModels.Applications
 			set { this.paramEnabledCheckBox.Checked = value; }
 		}
 
-		/// <summary>Whether the run-time auto scaling check box is checked; it changes no axis (the display setup dialog hides it).</summary>
+		/// <summary>Whether every axis follows the data while it is measured.</summary>
 		public bool AutoScaling
 		{
 			get { return this.autoScalingCheckBox.Checked; }
@@ -78,7 +79,11 @@ namespace Agilent.BELDEREX.GuiModels.Applications
 
 		protected override IParamEditorUI SelectedEditor
 		{
-			get { return this.yAxisEditors.SelectedEditor; }
+			get
+			{
+				int[] selected = this.yAxisEditors.SelectedIndices;
+				return selected.Length > 0 ? this.yAxisEditors[selected[0]] : null;
+			}
 		}
 
 		private void ParamEnabledCheckBox_CheckedChanged(object sender, EventArgs e)
@@ -93,6 +98,23 @@ namespace Agilent.BELDEREX.GuiModels.Applications
 			if (handler != null)
 			{
 				handler(this, EventArgs.Empty);
+			}
+		}
+
+		/// <summary>The user's choice goes to every axis shown.</summary>
+		private void AutoScalingCheckBox_CheckedChanged(object sender, EventArgs e)
+		{
+			bool autoScaling = this.autoScalingCheckBox.Checked;
+			if (this.xAxisEditor.Proxy != null)
+			{
+				this.xAxisEditor.Proxy.RunTimeAutoScale = autoScaling;
+			}
+			foreach (XYGraphParamEditor editor in this.yAxisEditors)
+			{
+				if (editor.Proxy != null)
+				{
+					editor.Proxy.RunTimeAutoScale = autoScaling;
+				}
 			}
 		}
 	}

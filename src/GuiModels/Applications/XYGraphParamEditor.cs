@@ -11,6 +11,7 @@ namespace Agilent.BELDEREX.GuiModels.Applications
 		private readonly TextBoxNumericField minField = new TextBoxNumericField();
 		private readonly TextBoxNumericField maxField = new TextBoxNumericField();
 		private readonly ComboBoxDescriptorField groupNameField = new ComboBoxDescriptorField();
+		private IGraphAxisParamProxy proxy;
 
 		public XYGraphParamEditor()
 		{
@@ -30,6 +31,12 @@ namespace Agilent.BELDEREX.GuiModels.Applications
 			};
 		}
 
+		/// <summary>The edited axis; null: none.</summary>
+		public IGraphAxisParamProxy Proxy
+		{
+			get { return this.proxy; }
+		}
+
 		/// <summary>Whether the group name may be edited (an X axis has none).</summary>
 		public bool GroupNameEnabled
 		{
@@ -40,6 +47,7 @@ namespace Agilent.BELDEREX.GuiModels.Applications
 		/// <summary>Edits <paramref name="axis"/> (null: nothing) from now on.</summary>
 		public void Assign(IGraphAxisParamProxy axis)
 		{
+			this.proxy = axis;
 			this.Bind(axis);
 			if (axis != null)
 			{
