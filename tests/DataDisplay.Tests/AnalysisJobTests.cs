@@ -297,7 +297,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 			{
 				string file = System.IO.Path.Combine(program.Folder, "long.csv");
 				// Long enough for the test's auto-analysis to be set while the instrument measures.
-				System.IO.File.WriteAllText(file, "X[V],Y[A]\n" + string.Concat(Enumerable.Range(0, 100).Select(i => i + "," + (2 * i) + "\n")));
+				System.IO.File.WriteAllText(file, "X[V],Y[A]\n" + string.Concat(Enumerable.Range(0, 250).Select(i => i + "," + (2 * i) + "\n")));
 				program.Host.Measure(new[] { file });
 				Assert.True(ProgramFixture.WaitUntil(() => program.Host.Measurements.Length == 2, 10000), "the measurement starts");
 				IAutoAnalysisMarker marker = program.Measurement.TestSetup.AutoAnalysis.Marker;
@@ -306,8 +306,8 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				marker.Data.Value = "40";
 
 				Assert.True(ProgramFixture.WaitUntil(() => !program.Host.Measuring, 30000), "the measurement ends");
-				ProgramFixture.Pump(100);
-				Assert.True(program.Graph.Marker.Enabled);
+				// A result that comes while the display still reads is shown once the reading ends.
+				Assert.True(ProgramFixture.WaitUntil(() => program.Graph.Marker.Enabled, 5000), "the marker is shown");
 				Assert.Equal(20, program.Graph.Marker.AbsoluteIndex);
 				Assert.Contains("40A", Canvas(program).Renders.Texts.Marker.Text);
 			}
