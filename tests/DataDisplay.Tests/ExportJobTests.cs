@@ -309,6 +309,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 		{
 			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
 			timer.Interval = 50;
+			int shown = 0;
 			timer.Tick += delegate
 			{
 				foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
@@ -317,6 +318,9 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 					Button button = controls.OfType<Button>().FirstOrDefault(b => b.Text == "Save" || b.Text == "Open");
 					ComboBox[] boxes = controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).ToArray();
 					if (button == null || boxes.Length != 2 || !form.Visible) continue;
+					// Mono's dialog deadlocks when it closes while its thread still makes the
+					// thumbnails of the folder's images, so it is answered half a second after it shows.
+					if (++shown < 10) return;
 					timer.Stop();
 					timer.Dispose();
 					if (filterIndex > 0) boxes.Single(c => c.DropDownStyle == ComboBoxStyle.DropDownList).SelectedIndex = filterIndex - 1;
