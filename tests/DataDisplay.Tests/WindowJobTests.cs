@@ -467,24 +467,27 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 
 		/// <summary>
 		/// Measures 400 rows and runs the action on the window thread while the display reads
-		/// them (the test's waits do not return while the reader keeps the thread busy).
+		/// them (the test's waits do not return while the reader keeps the thread busy). The
+		/// reading is watched from another thread, since under Mono the list's updates can keep the
+		/// window thread's timers from firing until the reading ends; the action is queued behind them.
 		/// </summary>
 		private static void WhileReading(ProgramFixture program, Action act)
 		{
 			bool done = false;
-			Timer timer = new Timer();
-			timer.Interval = 20;
-			timer.Tick += delegate
+			System.Threading.Thread watch = new System.Threading.Thread(delegate ()
 			{
-				if (program.Display != null && program.Display.Busy && ListRows(program.Display) > 20)
+				for (DateTime end = DateTime.Now.AddSeconds(20); DateTime.Now < end; System.Threading.Thread.Sleep(20))
 				{
-					timer.Stop();
-					timer.Dispose();
-					act();
-					done = true;
+					DataDisplay display = program.Display;
+					if (display != null && display.Busy && ListRows(display) > 20)
+					{
+						program.Host.BeginInvoke(new MethodInvoker(delegate { act(); done = true; }));
+						return;
+					}
 				}
-			};
-			timer.Start();
+			});
+			watch.IsBackground = true;
+			watch.Start();
 			string rows = "X[V],Y[A]\n" + string.Concat(Enumerable.Range(0, 400).Select(i => i + "," + (i % 7) + "\n"));
 			program.Host.Measure(new[] { Write(program, "live", rows) });
 			Assert.True(ProgramFixture.WaitUntil(() => done, 20000));
