@@ -576,10 +576,16 @@ namespace Agilent.BELDEREX.Analysis.Operation {
 					return;
 				} else {
 					pages.Remove (pages[index]);
+					// The page that slides into the removed one's place keeps the selected index,
+					// so it is selected afresh for the control to show it.
+					tabControl.SelectedIndex = -1;
 					tabControl.SelectedIndex = nextIndex;
 					return;
 				}
 			} else {
+				if (index != nextIndex) {
+					tabControl.SelectedIndex = nextIndex;
+				}
 				pages.Remove (pages[index]);
 				tabControl.Visible = false;
 

@@ -184,11 +184,14 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 		[Fact]
 		public void CloseCloseAllAndTheChosenDisplays()
 		{
-			using (ProgramFixture program = ProgramFixture.Start(A, B, C))
+			using (ProgramFixture program = ProgramFixture.Start(A, B))
 			{
+				// The older of two layers, selected and clicked into, is closed: the other one stays shown.
+				Tabs(program).SelectedIndex = 1;
+				ProgramFixture.Pump(50);
+				program.Form.Coordinator.UI.GraphCanvas.Select();
 				program.Choose("File", "Close");
-				Assert.Equal(new[] { "result2", "result1" }, Tabs(program).TabPages.Cast<TabPage>().Select(p => p.Text));
-				Assert.Equal("result2", program.Display.AnalysisSuite.Setup.Title);
+				AssertShown(program, "result2");
 
 				WhenShown<Form>(box => box.DialogResult = DialogResult.OK, "MessageBoxForm");
 				program.Choose("Window", "Close All");
@@ -217,7 +220,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 		[Fact]
 		public void UpdateAndRemoveGoThroughTheHost()
 		{
-			using (ProgramFixture program = ProgramFixture.Start(A, B))
+			using (ProgramFixture program = ProgramFixture.Start(A, B, C))
 			{
 				List<IAnalysisSuite> updated = new List<IAnalysisSuite>();
 				program.Host.Pool.UpdateRequested += (sender, e) => updated.Add(e.Suite);
@@ -226,7 +229,8 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 
 				program.Choose("File", "Remove Test Result");
 				Assert.False(program.Form.Contains(program.Measurement.Suite));
-				Assert.Equal("result1", program.Display.AnalysisSuite.Setup.Title);
+				Assert.Equal(new[] { "result2", "result1" }, Tabs(program).TabPages.Cast<TabPage>().Select(p => p.Text));
+				AssertShown(program, "result2");
 
 				string file = Write(program, "live", A);
 				DataDisplayHost.Measurement live = program.Host.Show(new Instruments.CsvInstrument(file));
@@ -514,6 +518,13 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 			{
 				field.SetValue(null, this.saved);
 			}
+		}
+
+		/// <summary>The display shows the result: its body (title, graph and list) is on the screen.</summary>
+		private static void AssertShown(ProgramFixture program, string title)
+		{
+			Assert.Equal(title, program.Display.AnalysisSuite.Setup.Title);
+			Assert.True(program.Form.Coordinator.UI.Visible, "the body of " + title + " is shown");
 		}
 
 		private static TabControl Tabs(ProgramFixture program)
