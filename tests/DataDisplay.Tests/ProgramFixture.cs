@@ -34,6 +34,9 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 		{
 			this.Folder = Path.Combine(Path.GetTempPath(), "DataDisplayTests-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(this.Folder);
+			// Mono's file dialog opens in the desktop folder when the folder it remembers is gone
+			// (each test deletes its own), and stops at a message box when there is no such folder.
+			Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
 			this.Preferences = AnalysisPreferenceSuite.Load(Path.Combine(this.Folder, Program.PreferenceFileName));
 			this.Host = new DataDisplayHost(this.Preferences, this.Messenger);
 			this.Host.Show();
