@@ -276,7 +276,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 
 		/// <summary>
 		/// E6: the graph preference exported to an XML file, changed there, and imported again
-		/// restyles the graph.
+		/// restyles the graph; a file that is no graph preference leaves it as it was.
 		/// </summary>
 		[Fact]
 		public void GraphPreferenceRoundTripsThroughXml()
@@ -297,6 +297,12 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				{
 					Assert.Equal(Color.FromArgb(0xFF, 0xFF, 0xC0).ToArgb(), image.GetPixel(2, 2).ToArgb());
 				}
+
+				// A file that is not XML changes nothing, and the program runs on.
+				File.WriteAllText(file, "<GraphPreference><Colors Background=\"x");
+				AnswerFileDialog(file, 0);
+				program.Choose("Setup", "Graph Preference", "Import...");
+				Assert.Equal(Color.FromArgb(0xFF, 0xFF, 0xC0).ToArgb(), program.Measurement.Suite.Setup.Vector.GraphPreference.Snapshot().BackgroundColor.ToArgb());
 			}
 		}
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Xml;
 using Agilent.BELDEREX.Analysis.Methods;
 using Agilent.BELDEREX.Analysis.Methods.ServiceInterface;
 using Xunit;
@@ -108,13 +107,16 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
             Directory.CreateDirectory(folder);
             File.WriteAllText(FileIn("other.xml"), "<Something><Colors Background=\"Black\" /></Something>");
             File.WriteAllText(FileIn("bad.xml"), "<GraphPreference><Colors Background=\"Black\" /><Scale LogTickedDecadeCount=\"99\" /></GraphPreference>");
+            File.WriteAllText(FileIn("broken.xml"), "<GraphPreference><Colors Background=\"x");
             GraphPreferenceSetup graph = new GraphPreferenceSetup();
             ChangeEverything(graph);
             string before = Describe(graph);
 
-            Assert.Throws<XmlException>(() => graph.LoadFromXml(FileIn("other.xml")));
-            Assert.Throws<LogDecadeCountOutOfRangeException>(() => graph.LoadFromXml(FileIn("bad.xml")));
-            Assert.Equal(before, Describe(graph));
+            foreach (string name in new[] { "other.xml", "bad.xml", "broken.xml", "missing.xml" })
+            {
+                graph.LoadFromXml(FileIn(name));
+                Assert.Equal(before, Describe(graph));
+            }
         }
 
         [Fact]

@@ -351,7 +351,7 @@ namespace Agilent.BELDEREX.Analysis.Methods
 		}
 
 		/// <summary>True for the exceptions that tell a preference file cannot be read or holds values out of range.</summary>
-		private static bool IsUnreadableFile(Exception e)
+		internal static bool IsUnreadableFile(Exception e)
 		{
 			return e is IOException || e is UnauthorizedAccessException || e is XmlException
 				|| e is FormatException || e is OverflowException

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.Globalization;
 using System.Xml;
@@ -396,14 +397,22 @@ namespace Agilent.BELDEREX.Analysis.Methods
 		/// <summary>
 		/// Takes the graph preference stored in <paramref name="fileName"/>; a setting the file
 		/// does not hold takes its factory default. The file is read whole before anything
-		/// changes, so a file that cannot be read (IOException, XmlException, FormatException,
+		/// changes, so a file that is missing or cannot be read (not XML, no graph preference,
 		/// or a size or count out of range) leaves this preference as it was.
 		/// </summary>
 		public void LoadFromXml(string fileName)
 		{
-			XmlElement root = PreferenceXml.Load(fileName, XmlElementName);
 			GraphPreferenceSetup loaded = new GraphPreferenceSetup();
-			loaded.ReadXml(root);
+			try
+			{
+				loaded.ReadXml(PreferenceXml.Load(fileName, XmlElementName));
+			}
+			catch (Exception e)
+			{
+				if (!AnalysisPreferenceSuite.IsUnreadableFile(e)) throw;
+				Trace.TraceWarning("The graph preference in '{0}' cannot be read, the preference stays as it was: {1}", fileName, e.Message);
+				return;
+			}
 			this.CopyFrom(loaded);
 			this.OnChanged();
 		}
