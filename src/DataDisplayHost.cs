@@ -185,9 +185,10 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		/// Creates the measured result of <paramref name="instrument"/>: a stream of its columns, the
 		/// default analysis setup over it (the first column on X, the next ones up to eight on
 		/// Y1..Y8, every column listed), the suite and its test setup. <paramref name="number"/> counts
-		/// the measurements from 1; the exports number their sheets and files by it.
+		/// the measurements from 1; the exports number their sheets and files by it. The test
+		/// analyses the result by <paramref name="autoAnalysis"/>, or by a new one (all off).
 		/// </summary>
-		public static Measurement CreateMeasurement(CsvInstrument instrument, IAnalysisPreferenceSuite preferences, int number = 1)
+		public static Measurement CreateMeasurement(CsvInstrument instrument, IAnalysisPreferenceSuite preferences, int number = 1, IAutoAnalysisSetup autoAnalysis = null)
 		{
 			Measurement m = new Measurement();
 			m.Instrument = instrument;
@@ -197,18 +198,25 @@ namespace Agilent.BELDEREX.Analysis.Operation
 			VectorAnalysisSetup vector = new VectorAnalysisSetup(m.Stream, graph, new ListAnalysisSetup(m.Stream.Descriptors), preferences.GraphPreference);
 			AnalysisSetup setup = new AnalysisSetup(instrument.Name, instrument.Name, string.Empty, vector, new ScalarAnalysisSetup(graph));
 			m.Suite = new AnalysisSuite(setup, Guid.NewGuid());
-			m.TestSetup = new PrimitiveTestSetup(instrument.Name, new AutoAnalysisSetup(instrument.CurveCount > 1), m.Suite);
+			m.TestSetup = new PrimitiveTestSetup(instrument.Name, autoAnalysis ?? new AutoAnalysisSetup(instrument.CurveCount > 1), m.Suite);
 			return m;
 		}
 
 		/// <summary>
-		/// Shows the measured result in the display and starts reading it while it is measured.
+		/// Shows the measured result in the display and starts reading it while it is measured. A
+		/// test measured before keeps its auto-analysis setup, as a test program keeps it from
+		/// one run of the test to the next.
 		/// </summary>
 		public Measurement Show(CsvInstrument instrument)
 		{
 			int number;
-			lock (this.measurements) number = this.measurements.Count + 1;
-			Measurement m = CreateMeasurement(instrument, this.preferences, number);
+			Measurement last;
+			lock (this.measurements)
+			{
+				number = this.measurements.Count + 1;
+				last = this.measurements.FindLast(delegate(Measurement x) { return x.Instrument.Name == instrument.Name; });
+			}
+			Measurement m = CreateMeasurement(instrument, this.preferences, number, (last != null) ? last.TestSetup.AutoAnalysis : null);
 			DataDisplay target = GetDisplay();
 			target.Coordinator.Vector.Graph.AddAnalysisSuiteAndTestSetup(m.Suite, m.TestSetup);
 			SetupInfo info = instrument.GetSetupInfo();

@@ -295,21 +295,23 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 		{
 			using (ProgramFixture program = ProgramFixture.Start(Data))
 			{
-				string file = System.IO.Path.Combine(program.Folder, "long.csv");
-				// Long enough for the test's auto-analysis to be set while the instrument measures.
-				System.IO.File.WriteAllText(file, "X[V],Y[A]\n" + string.Concat(Enumerable.Range(0, 250).Select(i => i + "," + (2 * i) + "\n")));
-				program.Host.Measure(new[] { file });
-				Assert.True(ProgramFixture.WaitUntil(() => program.Host.Measurements.Length == 2, 10000), "the measurement starts");
-				IAutoAnalysisMarker marker = program.Measurement.TestSetup.AutoAnalysis.Marker;
-				marker.Enabled = true;
-				marker.Data.Datum = "Y";
-				marker.Data.Value = "40";
+				// The test's auto-analysis is set in its window after the reading; the file is then measured again.
+				program.Choose("Graph", "Auto Analysis Setup...");
+				AnalysisSetupForm form = Application.OpenForms.OfType<AnalysisSetupForm>().Single();
+				AutoAnalysisSetupUI ui = ProgramFixture.Field<AutoAnalysisSetupUI>(form, "autoAnalysisSetupUI");
+				AutoAnalysisMarkerPane markerPane = ProgramFixture.Field<AutoAnalysisMarkerPane>(ui, "markerPane");
+				Click(ProgramFixture.Field<CheckBox>(markerPane, "enableCheckBox"));
+				AutoAnalysisPointByDataUI condition = ProgramFixture.Field<AutoAnalysisPointByDataUI>(markerPane, "dataUI");
+				Type(ProgramFixture.Field<TextBoxField>(condition, "datumField"), "Y");
+				Type(ProgramFixture.Field<TextBoxField>(condition, "valueField"), "5");
+				ProgramFixture.Field<Button>(form, "closeButton").PerformClick();
+				Assert.False(program.Graph.Marker.Enabled);
 
-				Assert.True(ProgramFixture.WaitUntil(() => !program.Host.Measuring, 30000), "the measurement ends");
-				// A result that comes while the display still reads is shown once the reading ends.
+				program.Measure(System.IO.Path.Combine(program.Folder, "result1.csv"));
+				Assert.Equal(2, program.Host.Measurements.Length);
 				Assert.True(ProgramFixture.WaitUntil(() => program.Graph.Marker.Enabled, 5000), "the marker is shown");
-				Assert.Equal(20, program.Graph.Marker.AbsoluteIndex);
-				Assert.Contains("40A", Canvas(program).Renders.Texts.Marker.Text);
+				Assert.Equal(2, program.Graph.Marker.AbsoluteIndex);
+				Assert.Contains("5A", Canvas(program).Renders.Texts.Marker.Text);
 			}
 		}
 
