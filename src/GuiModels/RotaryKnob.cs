@@ -7,7 +7,8 @@ namespace Agilent.BELDEREX.GuiModels
 	/// The front-panel rotary knob, as the control that receives it sees it: a press raises
 	/// Clicked, a turn raises SteppedLeft or SteppedRight with the number of detents, on the
 	/// receiver's thread. The On* events are raised just before the others, for the wrappers that
-	/// pass the knob on. Nothing is raised while the receiver has no window.
+	/// pass the knob on. Nothing is raised while the receiver has no window, or while its window is
+	/// not the active one: the knob, like a key, acts on the window that has the focus.
 	/// </summary>
 	public class RotaryKnob : IDisposable
 	{
@@ -32,6 +33,7 @@ namespace Agilent.BELDEREX.GuiModels
 
 		private readonly Control receiver;
 		private bool disposed;
+		private bool active;
 
 		public RotaryKnob(Control receiver)
 		{
@@ -40,6 +42,9 @@ namespace Agilent.BELDEREX.GuiModels
 				throw new ArgumentNullException("receiver");
 			}
 			this.receiver = receiver;
+			Form window = receiver.FindForm();
+			window.Activated += delegate { this.active = true; };
+			window.Deactivate += delegate { this.active = false; };
 			FrontPanelKnob.Pressed += this.Knob_Pressed;
 			FrontPanelKnob.Turned += this.Knob_Turned;
 		}
@@ -92,7 +97,7 @@ namespace Agilent.BELDEREX.GuiModels
 			});
 		}
 
-		/// <summary>Runs <paramref name="raise"/> on the receiver's thread, unless the knob or the receiver is gone.</summary>
+		/// <summary>Runs <paramref name="raise"/> on the receiver's thread, unless the knob or the receiver is gone or its window is not active.</summary>
 		private void Post(MethodInvoker raise)
 		{
 			if (this.disposed || this.receiver.IsDisposed || !this.receiver.IsHandleCreated)
@@ -101,7 +106,7 @@ namespace Agilent.BELDEREX.GuiModels
 			}
 			this.receiver.BeginInvoke((MethodInvoker)delegate
 			{
-				if (!this.disposed && !this.receiver.IsDisposed)
+				if (!this.disposed && !this.receiver.IsDisposed && this.active)
 				{
 					raise();
 				}

@@ -206,9 +206,13 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				Wheel(program, -120);
 				Assert.Equal(new[] { 1.0, 3.0 }, new[] { p1.Index, p2.Index });
 				Assert.False(ProgramFixture.Field<bool>(ProgramFixture.Field<RenderingStack>(program.Graph, "stack"), "drawRequest"));
-				// The window is not active (no window manager here), so the tool dialog's knob takes the turn.
+				// With the tool dialog open, the result window is made active (as a click does; no
+				// window manager activates it here): one detent is one step.
+				Assert.True(ProgramFixture.Field<PointerToolDialog>(program.Graph.Pointers, "toolDialog").Visible);
+				typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(program.Form, new object[] { EventArgs.Empty });
 				FrontPanelKnob.Turn(1);
 				ProgramFixture.WaitUntil(() => p1.Index == 2.0, 2000);
+				ProgramFixture.Pump(200);
 				Assert.Equal(new[] { 2.0, 4.0 }, new[] { p1.Index, p2.Index });
 				Assert.Equal(4, program.Graph.Marker.AbsoluteIndex);
 			}
