@@ -340,8 +340,8 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		/// <summary>
 		/// Keeps a picture of the whole result (title, graph, list and parameters) for printing
 		/// with the Whole range; without a body there is nothing to print. A shown window is taken
-		/// from the screen, as the user sees it (the caller brings it to the front); a hidden one
-		/// is drawn control by control.
+		/// from the screen, as the user sees it, once it is in front; a hidden one is drawn control
+		/// by control.
 		/// </summary>
 		public void PreparePrintImage()
 		{
@@ -360,8 +360,10 @@ namespace Agilent.BELDEREX.Analysis.Operation
 			{
 				if (this.Visible && this.WindowState != FormWindowState.Minimized)
 				{
-					// A dialog just closed over the window leaves its picture on the screen until the
-					// window and its controls have painted again.
+					// The window is brought to the front, so that a display covered by another is
+					// taken as itself; a dialog just closed over the window leaves its picture on
+					// the screen until the window and its controls have painted again.
+					this.BringToFront();
 					this.Refresh();
 					Application.DoEvents();
 					graphics.CopyFromScreen(this.bodyUI.PointToScreen(Point.Empty), Point.Empty, image.Size);

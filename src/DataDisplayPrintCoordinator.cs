@@ -204,6 +204,10 @@ namespace Agilent.BELDEREX.Analysis.Operation
             using (PrintDialog dialog = new PrintDialog())
             {
                 dialog.Document = doc;
+                // The print dialog and the preview leave their print controllers on the shared
+                // document under Mono (a status wrapper, the preview's); each run starts from the
+                // standard one.
+                doc.PrintController = new StandardPrintController();
 
                 try
                 {
@@ -297,6 +301,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
             using (var dialog = new PrintPreviewDialog())
             {
                 dialog.Document = this.document;
+                this.document.PrintController = new StandardPrintController();
                 // The preview window is sized at roughly A-series paper proportions (1.414).
                 // Landscape gives 680 x 480 and portrait gives 480 x 680.
                 if (this.document.DefaultPageSettings.Landscape)

@@ -79,7 +79,10 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 			}
 		}
 
-		/// <summary>R3: with the target "All", every open display is printed, one page each.</summary>
+		/// <summary>
+		/// R3: with the target "All", every open display is printed, one page each, showing that
+		/// display though another covers it.
+		/// </summary>
 		[Fact]
 		public void PrintOfAllDisplaysGivesOnePageEach()
 		{
@@ -89,9 +92,10 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				DataDisplay first = program.Display;
 				ProgramFixture.Field<AnalysisSuiteControl>(program.Host, "suiteControl").DynamicAllocation = true;
 				string second = Path.Combine(program.Folder, "second.csv");
-				File.WriteAllText(second, ProgramFixture.LineAndSquare);
+				File.WriteAllText(second, "X[V],Y[A]\n0,5\n1,4\n2,1\n");
 				program.Measure(second);
 				Assert.NotSame(first, program.Display);
+				Assert.Equal(first.Form.Bounds, program.Display.Form.Bounds);
 
 				int pages = 0;
 				Document(program).Printed += delegate { pages++; };
@@ -107,36 +111,34 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 
 				Assert.Equal(2, pages);
 				Assert.Equal(2, output.WaitForPages(2));
+				Bitmap covered = ProgramFixture.Field<Bitmap>(first.Form, "printImage");
+				Bitmap covering = ProgramFixture.Field<Bitmap>(program.Display.Form, "printImage");
+				Assert.NotEqual(Pixels(covered), Pixels(covering));
 			}
 		}
 
-		/// <summary>R4: the preview shows the page in a window of A-series proportions (landscape by default).</summary>
+		/// <summary>
+		/// R4: the preview shows the page in a window of A-series proportions (landscape by
+		/// default); a print after it reaches the printer, and a preview after that shows the page.
+		/// </summary>
 		[Fact]
 		public void PrintPreviewRendersThePageInItsWindow()
 		{
 			using (ProgramFixture program = ProgramFixture.Start(ProgramFixture.LineAndSquare))
 			{
-				int pages = 0;
-				Document(program).Printed += delegate { pages++; };
-				Size previewSize = Size.Empty;
-				int pagesShown = -1;
+				Assert.Equal(new Size(680, 480), PreviewShowingThePage(program));
 
+				PdfOutput output = new PdfOutput();
 				using (DialogScript script = new DialogScript()
 					.Then(delegate(DataDisplayPrintDialog dialog) { Click(dialog, "nextButton"); })
-					.Then(delegate(PrintPreviewDialog preview)
-					{
-						ProgramFixture.WaitUntil(() => pages > 0, 10000);
-						previewSize = preview.Size;
-						pagesShown = pages;
-						preview.Close();
-					}))
+					.Then(IsStandardDialog, Accept))
 				{
-					program.Choose("File", "Print Preview");
+					program.Choose("File", "Print...");
 					script.AssertDone();
 				}
+				Assert.Equal(1, output.WaitForPages(1));
 
-				Assert.Equal(1, pagesShown);
-				Assert.Equal(new Size(680, 480), previewSize);
+				PreviewShowingThePage(program);
 			}
 		}
 
@@ -319,6 +321,63 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 		private static DataDisplayPrintDocument Document(ProgramFixture program)
 		{
 			return ProgramFixture.Field<DataDisplayPrintDocument>(program.Form.Printing, "document");
+		}
+
+		/// <summary>
+		/// Runs File > Print Preview and sees one page drawn and shown in its window (white on the
+		/// window's grey); gives the window's size.
+		/// </summary>
+		private static Size PreviewShowingThePage(ProgramFixture program)
+		{
+			int pages = 0;
+			PrintPageEventHandler count = delegate { pages++; };
+			Document(program).Printed += count;
+			Size size = Size.Empty;
+			int white = 0;
+			using (DialogScript script = new DialogScript()
+				.Then(delegate(DataDisplayPrintDialog dialog) { Click(dialog, "nextButton"); })
+				.Then(delegate(PrintPreviewDialog preview)
+				{
+					ProgramFixture.WaitUntil(() => pages > 0, 10000);
+					ProgramFixture.Pump(200);
+					size = preview.Size;
+					using (Bitmap shown = Capture(preview.PrintPreviewControl))
+					{
+						white = Pixels(shown).Count(c => c == Color.White.ToArgb());
+					}
+					preview.Close();
+				}))
+			{
+				program.Choose("File", "Print Preview");
+				script.AssertDone();
+			}
+			Document(program).Printed -= count;
+			Assert.Equal(1, pages);
+			Assert.True(white > 1000, white + " white pixels of a page are shown");
+			return size;
+		}
+
+		/// <summary>The control as it is on the screen.</summary>
+		private static Bitmap Capture(Control control)
+		{
+			Bitmap image = new Bitmap(control.Width, control.Height);
+			using (Graphics graphics = Graphics.FromImage(image))
+			{
+				graphics.CopyFromScreen(control.PointToScreen(Point.Empty), Point.Empty, control.Size);
+			}
+			return image;
+		}
+
+		/// <summary>Every fourth pixel of every fourth row, as ARGB.</summary>
+		private static IEnumerable<int> Pixels(Bitmap image)
+		{
+			for (int x = 0; x < image.Width; x += 4)
+			{
+				for (int y = 0; y < image.Height; y += 4)
+				{
+					yield return image.GetPixel(x, y).ToArgb();
+				}
+			}
 		}
 
 		/// <summary>The horizontal scale each printed page is drawn with, once the page is drawn.</summary>
