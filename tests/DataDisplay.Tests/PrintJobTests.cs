@@ -251,15 +251,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				program.Form.PreparePrintImage();
 
 				Bitmap image = ProgramFixture.Field<Bitmap>(program.Form, "printImage");
-				int covered = 0;
-				for (int x = 0; x < image.Width; x += 4)
-				{
-					for (int y = 0; y < image.Height; y += 4)
-					{
-						if (image.GetPixel(x, y).ToArgb() == Color.Magenta.ToArgb()) covered++;
-					}
-				}
-				Assert.Equal(0, covered);
+				Assert.Equal(0, Pixels(image).Count(c => c == Color.Magenta.ToArgb()));
 			}
 		}
 
