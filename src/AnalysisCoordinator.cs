@@ -584,6 +584,13 @@ namespace Agilent.BELDEREX.Analysis.Operation
 
 				scalar.RemoveDataView(currentSet.Scalar, setup.Scalar);
 
+				vector.Graph.Canvas
+					.Renders.Texts.TargetTag
+						= setup.DeviceID;
+				vector.Graph.Canvas
+					.Renders.Texts.SetupNameText
+						= setup.Vector.Graph.Name;
+
 				INamedDataStream ds = setup.Vector.GetStream();
 
 				if (ds.Sealed)

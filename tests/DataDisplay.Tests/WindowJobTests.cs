@@ -177,9 +177,9 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 		}
 
 		/// <summary>
-		/// W6: File > Close takes the shown result away (the last one leaves the window open and
-		/// empty), Close All takes every result after asking, and the host's choice of displays
-		/// closes the checked ones.
+		/// W6: File > Close takes the shown result away, and the one that stays is shown with its
+		/// name (the last one leaves the window open and empty), Close All takes every result after
+		/// asking, and the host's choice of displays closes the checked ones.
 		/// </summary>
 		[Fact]
 		public void CloseCloseAllAndTheChosenDisplays()
@@ -192,6 +192,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				program.Form.Coordinator.UI.GraphCanvas.Select();
 				program.Choose("File", "Close");
 				AssertShown(program, "result2");
+				Assert.Equal("result2", program.Graph.Canvas.Renders.Texts.SetupNameText);
 
 				WhenShown<Form>(box => box.DialogResult = DialogResult.OK, "MessageBoxForm");
 				program.Choose("Window", "Close All");
