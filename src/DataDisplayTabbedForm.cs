@@ -587,6 +587,12 @@ namespace Agilent.BELDEREX.Analysis.Operation {
 					tabControl.SelectedIndex = nextIndex;
 				}
 				pages.Remove (pages[index]);
+				if (index == nextIndex) {
+					// As above: the page that stays is selected afresh, so that the control shows it
+					// when it is shown again.
+					tabControl.SelectedIndex = -1;
+					tabControl.SelectedIndex = nextIndex;
+				}
 				tabControl.Visible = false;
 
 			}

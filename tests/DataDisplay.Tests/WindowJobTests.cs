@@ -194,6 +194,12 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				AssertShown(program, "result2");
 				Assert.Equal("result2", program.Graph.Canvas.Renders.Texts.SetupNameText);
 
+				// The current one of two is closed: the next result's body is shown under its tab.
+				program.Measure(Write(program, "result3", C));
+				program.Choose("File", "Close");
+				program.Measure(Write(program, "result4", D));
+				AssertShown(program, "result4");
+
 				WhenShown<Form>(box => box.DialogResult = DialogResult.OK, "MessageBoxForm");
 				program.Choose("Window", "Close All");
 				Assert.Null(program.Display.AnalysisSuite);
