@@ -196,30 +196,34 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 		[Fact]
 		public void G7_RunTimeAutoScaleFollowsTheDataUntilItIsTurnedOffForAnAxis()
 		{
-			// A long measurement of a line whose X and Y grow with each row; once Y has grown, its
-			// run-time auto-scale is turned off from the menu while the data still arrives.
-			string data = "X[V],Y[A]\n" + string.Join("\n", Enumerable.Range(0, 400).Select(i => i + "," + (2 * i))) + "\n";
-			IGraphAnalysisSetup setup = null;
-			double yWhenTurnedOff = double.NaN;
-			Timer timer = new Timer();
-			timer.Interval = 20;
-			timer.Tick += delegate
+			// A long measurement of a line whose X and Y grow with each row. Its rows are delivered
+			// here, as the instrument delivers them, so that once Y has grown its run-time
+			// auto-scale is turned off from the menu while the data still arrives.
+			using (ProgramFixture program = ProgramFixture.Start())
 			{
-				DataDisplayTabbedForm form = Application.OpenForms.OfType<DataDisplayTabbedForm>().FirstOrDefault(f => f.Visible);
-				setup = (form != null && form.Coordinator != null) ? form.Coordinator.Vector.Graph.AnalysisSetup : null;
-				if (setup == null || setup.YAxes.Count == 0 || Max(setup.YAxes[0]) < 100) return;
-				timer.Stop();
-				MenuItem graph = form.Menu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "&Graph");
+				string file = Path.Combine(program.Folder, "line.csv");
+				File.WriteAllText(file, "X[V],Y[A]\n" + string.Join("\n", Enumerable.Range(0, 400).Select(i => i + "," + (2 * i))) + "\n");
+				Instruments.CsvInstrument instrument = new Instruments.CsvInstrument(file);
+				DataDisplayHost.Measurement measurement = program.Host.Show(instrument);
+				IGraphAnalysisSetup setup = measurement.Suite.Setup.Vector.Graph;
+				IQualifiedDouble[][] rows = instrument.GetCurve(0);
+				int delivered = 0;
+				for (; delivered < 200 && Max(setup.YAxes[0]) < 100; delivered += 5)
+				{
+					measurement.Stream.Append(rows.Skip(delivered).Take(5).ToArray(), false);
+					ProgramFixture.Pump(40);
+				}
+
+				MenuItem graph = program.Form.Menu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "&Graph");
 				typeof(MenuItem).GetMethod("OnPopup", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(graph, new object[] { EventArgs.Empty });
 				MenuItem runTime = graph.MenuItems.Cast<MenuItem>().Single(m => m.Text.Replace("&", "") == "Run-Time Auto Scale");
 				runTime.MenuItems.Cast<MenuItem>().Single(m => m.Text.Replace("&", "") == "Y1 Axis").PerformClick();
-				yWhenTurnedOff = Max(setup.YAxes[0]);
-			};
-			timer.Start();
-			using (ProgramFixture program = ProgramFixture.Start(data))
-			{
-				timer.Dispose();
+				double yWhenTurnedOff = Max(setup.YAxes[0]);
 				Assert.InRange(yWhenTurnedOff, 100, 700);
+
+				measurement.Stream.Append(rows.Skip(delivered).ToArray(), true);
+				measurement.Stream.Seal();
+				Assert.True(ProgramFixture.WaitUntil(() => !program.Display.Busy, 10000));
 				Assert.Equal(yWhenTurnedOff, Max(setup.YAxes[0]));
 				Assert.InRange(Max(setup.XAxis), 399, 420);
 			}

@@ -43,7 +43,10 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 			Pump(50);
 		}
 
-		/// <summary>Starts the program and measures one data file of each of the given contents.</summary>
+		/// <summary>
+		/// Starts the program and measures one data file of each of the given contents (none: the
+		/// program waits for data files).
+		/// </summary>
 		public static ProgramFixture Start(params string[] contents)
 		{
 			ProgramFixture fixture = new ProgramFixture();
@@ -53,7 +56,7 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				files[i] = Path.Combine(fixture.Folder, "result" + (i + 1) + ".csv");
 				File.WriteAllText(files[i], contents[i]);
 			}
-			fixture.Measure(files);
+			if (files.Length > 0) fixture.Measure(files);
 			return fixture;
 		}
 
