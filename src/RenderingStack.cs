@@ -39,6 +39,8 @@ namespace Agilent.BELDEREX.Analysis.Operation {
 
         /// <summary>グラフ内部への描画処理を直列化するためのMutex。</summary>
         private Mutex renderMutex;
+        /// <summary>1 while an update from another thread waits on the canvas's thread.</summary>
+        private int updatePosted;
 
         /// <summary>Var2ラベル表示グループリスト。</summary>
         private List<RenderableTextGroup> var2TextGroups = new List<RenderableTextGroup>();
@@ -894,6 +896,15 @@ namespace Agilent.BELDEREX.Analysis.Operation {
         }
         /// <summary>キャンバスに管理対象の要素を更新する。</summary>
         public void UpdateCanvas() {
+            // An update asked for by the reading thread is drawn on the canvas's thread, where the
+            // window draws its own texts: text drawing (libgdiplus through pango under Mono) is
+            // not thread-safe. One update at a time waits there; it draws the latest state.
+            if (canvas != null && canvas.InvokeRequired) {
+                if (Interlocked.Exchange(ref updatePosted, 1) == 0) {
+                    canvas.BeginInvoke(new MethodInvoker(PostedUpdateCanvas));
+                }
+                return;
+            }
             // Redraws requested inside a mouse handler are deferred. The handler renders once when
             // it finishes.
             if (IsFlipLimited) {
@@ -901,6 +912,13 @@ namespace Agilent.BELDEREX.Analysis.Operation {
             } else {
                 RenderAll();
                 FlipCanvas();
+            }
+        }
+        /// <summary>The update that the reading thread handed to the canvas's thread.</summary>
+        private void PostedUpdateCanvas() {
+            updatePosted = 0;
+            if (canvas != null && !canvas.IsDisposed) {
+                UpdateCanvas();
             }
         }
     }

@@ -333,6 +333,30 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 		}
 
 		[Fact]
+		public void G13_WhileTheDataArrivesTheGraphIsDrawnOnTheWindowsThread()
+		{
+			// The graph's texts go through pango (libgdiplus), which the window's thread uses too
+			// and which is not thread-safe: the reading leaves the drawing to the window's thread.
+			using (ProgramFixture program = ProgramFixture.Start(ProgramFixture.LineAndSquare))
+			{
+				GraphCanvas canvas = program.Display.Coordinator.UI.GraphCanvas;
+				Func<string[,]> notes = canvas.GetParameterNotes;
+				System.Collections.Concurrent.ConcurrentBag<int> drawing = new System.Collections.Concurrent.ConcurrentBag<int>();
+				canvas.GetParameterNotes = delegate
+				{
+					drawing.Add(System.Threading.Thread.CurrentThread.ManagedThreadId);
+					return notes();
+				};
+				string file = Path.Combine(program.Folder, "line.csv");
+				File.WriteAllText(file, "X[V],Y[A]\n" + string.Join("\n", Enumerable.Range(0, 200).Select(i => i + "," + i)) + "\n");
+				program.Measure(file);
+
+				Assert.NotEmpty(drawing);
+				Assert.All(drawing, thread => Assert.Equal(System.Threading.Thread.CurrentThread.ManagedThreadId, thread));
+			}
+		}
+
+		[Fact]
 		public void L1_TheListShowsEveryRowWithItsIndexAndValues()
 		{
 			using (ProgramFixture program = ProgramFixture.Start(IdVg))
