@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Collections;
+using System.ComponentModel;
 using System.Drawing.Drawing2D;
 using Message = Agilent.BELDEREX.Nls.AnalysisOperationMessages;
 using Agilent.BELDEREX.DataModels;
@@ -460,6 +461,16 @@ namespace Agilent.BELDEREX.Analysis.Operation
 			// the next full replot.
 			if(graphicsProvider!=null)
 			{
+				// The reading thread draws nothing into the window, which libgdiplus may not draw
+				// on from two threads at once: the new lines are only taken into the plot, and the
+				// canvas update that AddPlot hands to the window's thread draws them.
+				ISynchronizeInvoke window = graphicsProvider as ISynchronizeInvoke;
+				if( window != null && window.InvokeRequired )
+				{
+					this.AddPlot( data );
+					this.PresetPendingLines();
+					return;
+				}
 				Graphics g=graphicsProvider.CreateGraphics();
 				// Incremental drawing favours speed because it runs for every batch of new data.
 				g.SmoothingMode = SmoothingMode.HighSpeed;

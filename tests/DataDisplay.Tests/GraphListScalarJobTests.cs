@@ -335,25 +335,57 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 		[Fact]
 		public void G13_WhileTheDataArrivesTheGraphIsDrawnOnTheWindowsThread()
 		{
-			// The graph's texts go through pango (libgdiplus), which the window's thread uses too
-			// and which is not thread-safe: the reading leaves the drawing to the window's thread.
-			using (ProgramFixture program = ProgramFixture.Start(ProgramFixture.LineAndSquare))
+			// libgdiplus draws the graph's lines and texts on one thread at a time only, and the
+			// window draws on its own: the reading leaves all drawing to the window's thread.
+			using (ProgramFixture program = ProgramFixture.Start())
 			{
-				GraphCanvas canvas = program.Display.Coordinator.UI.GraphCanvas;
-				Func<string[,]> notes = canvas.GetParameterNotes;
-				System.Collections.Concurrent.ConcurrentBag<int> drawing = new System.Collections.Concurrent.ConcurrentBag<int>();
-				canvas.GetParameterNotes = delegate
-				{
-					drawing.Add(System.Threading.Thread.CurrentThread.ManagedThreadId);
-					return notes();
-				};
 				string file = Path.Combine(program.Folder, "line.csv");
 				File.WriteAllText(file, "X[V],Y[A]\n" + string.Join("\n", Enumerable.Range(0, 200).Select(i => i + "," + i)) + "\n");
-				program.Measure(file);
+				Instruments.CsvInstrument instrument = new Instruments.CsvInstrument(file);
+				DataDisplayHost.Measurement measurement = program.Host.Show(instrument);
+				GraphCanvas canvas = program.Display.Coordinator.UI.GraphCanvas;
+				GraphPlot plot = ProgramFixture.Field<System.Collections.IEnumerable>(program.Graph, "dataViews").Cast<GraphPlot>().Single();
+				DrawingThreads drawing = new DrawingThreads(canvas);
+				Func<string[,]> notes = canvas.GetParameterNotes;
+				canvas.GetParameterNotes = delegate { drawing.Note(); return notes(); };
+				plot.GraphicsProvider = drawing;
 
-				Assert.NotEmpty(drawing);
-				Assert.All(drawing, thread => Assert.Equal(System.Threading.Thread.CurrentThread.ManagedThreadId, thread));
+				measurement.Stream.Append(instrument.GetCurve(0), true);
+				Assert.True(ProgramFixture.WaitUntil(() => ProgramFixture.Field<System.Collections.ArrayList>(plot, "cachedData").Count == 200, 10000));
+				measurement.Stream.Seal();
+				Assert.True(ProgramFixture.WaitUntil(() => !program.Display.Busy, 10000));
+
+				Assert.NotEmpty(drawing.Threads);
+				Assert.All(drawing.Threads, thread => Assert.Equal(System.Threading.Thread.CurrentThread.ManagedThreadId, thread));
 			}
+		}
+
+		/// <summary>The canvas as a plot's graphics provider, noting the thread of each drawing.</summary>
+		private sealed class DrawingThreads : IGraphicsProvider, System.ComponentModel.ISynchronizeInvoke
+		{
+			private readonly GraphCanvas canvas;
+			public readonly System.Collections.Concurrent.ConcurrentBag<int> Threads = new System.Collections.Concurrent.ConcurrentBag<int>();
+
+			public DrawingThreads(GraphCanvas canvas)
+			{
+				this.canvas = canvas;
+			}
+
+			public void Note()
+			{
+				this.Threads.Add(System.Threading.Thread.CurrentThread.ManagedThreadId);
+			}
+
+			public Graphics CreateGraphics()
+			{
+				this.Note();
+				return this.canvas.CreateGraphics();
+			}
+
+			public bool InvokeRequired { get { return this.canvas.InvokeRequired; } }
+			public IAsyncResult BeginInvoke(Delegate method, object[] args) { return this.canvas.BeginInvoke(method, args); }
+			public object EndInvoke(IAsyncResult result) { return this.canvas.EndInvoke(result); }
+			public object Invoke(Delegate method, object[] args) { return this.canvas.Invoke(method, args); }
 		}
 
 		[Fact]
