@@ -444,19 +444,27 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 			{
 				x.Move(screen.X, screen.Y);
 			}
-			Thread closer = new Thread(delegate()
+			using (ManualResetEvent returned = new ManualResetEvent(false))
 			{
-				Thread.Sleep(500);
-				using (XTest x = new XTest())
+				// Clicks beside the menu until the right click has returned: on a busy machine
+				// the menu may come up only after the first of these clicks.
+				Thread closer = new Thread(delegate()
 				{
-					x.Move(1275, 1019);
-					x.Button(true);
-					x.Button(false);
-				}
-			});
-			closer.Start();
-			Click(program, at, MouseButtons.Right);
-			closer.Join();
+					while (!returned.WaitOne(500))
+					{
+						using (XTest x = new XTest())
+						{
+							x.Move(1275, 1019);
+							x.Button(true);
+							x.Button(false);
+						}
+					}
+				});
+				closer.Start();
+				Click(program, at, MouseButtons.Right);
+				returned.Set();
+				closer.Join();
+			}
 			menu.Popup -= popup;
 			return opened;
 		}
