@@ -362,6 +362,8 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				Assert.True(program.Form.TabOperatable);
 
 				Assert.True(ProgramFixture.WaitUntil(() => program.Measurement.Stream.Sealed, 20000));
+				ProgramFixture.Pump(200);
+				Assert.Equal(rowsAtAbort, ListRows(program.Display));
 				program.Display.Start();
 				Assert.True(ProgramFixture.WaitUntil(() => !program.Display.Busy, 10000));
 				Assert.Equal(400, ListRows(program.Display));
@@ -478,30 +480,25 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 
 		/// <summary>
 		/// Measures 400 rows and runs the action on the window thread while the display reads
-		/// them (the test's waits do not return while the reader keeps the thread busy). The
-		/// reading is watched from another thread, since under Mono the list's updates can keep the
-		/// window thread's timers from firing until the reading ends; the action is queued behind them.
+		/// them. The rows are delivered here, as the instrument delivers them, a few at a time until
+		/// the list shows some, so that the action comes while the rest is still awaited; a busy
+		/// window thread could otherwise take the action only once the reading had ended.
 		/// </summary>
 		private static void WhileReading(ProgramFixture program, Action act)
 		{
-			bool done = false;
-			System.Threading.Thread watch = new System.Threading.Thread(delegate ()
-			{
-				for (DateTime end = DateTime.Now.AddSeconds(20); DateTime.Now < end; System.Threading.Thread.Sleep(20))
-				{
-					DataDisplay display = program.Display;
-					if (display != null && display.Busy && ListRows(display) > 20)
-					{
-						program.Host.BeginInvoke(new MethodInvoker(delegate { act(); done = true; }));
-						return;
-					}
-				}
-			});
-			watch.IsBackground = true;
-			watch.Start();
 			string rows = "X[V],Y[A]\n" + string.Concat(Enumerable.Range(0, 400).Select(i => i + "," + (i % 7) + "\n"));
-			program.Host.Measure(new[] { Write(program, "live", rows) });
-			Assert.True(ProgramFixture.WaitUntil(() => done, 20000));
+			Instruments.CsvInstrument instrument = new Instruments.CsvInstrument(Write(program, "live", rows));
+			DataDisplayHost.Measurement measurement = program.Host.Show(instrument);
+			DataModels.IQualifiedDouble[][] curve = instrument.GetCurve(0);
+			int delivered = 0;
+			for (; delivered < 200 && ListRows(program.Display) <= 20; delivered += 5)
+			{
+				measurement.Stream.Append(curve.Skip(delivered).Take(5).ToArray(), false);
+				ProgramFixture.Pump(40);
+			}
+			act();
+			measurement.Stream.Append(curve.Skip(delivered).ToArray(), true);
+			measurement.Stream.Seal();
 		}
 
 		private static int ListRows(DataDisplay display)
