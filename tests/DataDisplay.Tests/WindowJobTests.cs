@@ -306,7 +306,8 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				try
 				{
 					program.Choose("Help", "Contents");
-					Assert.True(ProgramFixture.WaitUntil(() => System.IO.File.Exists(log), 10000));
+					// The help program creates its log before it writes the line: the line is awaited.
+					Assert.True(ProgramFixture.WaitUntil(() => System.IO.File.Exists(log) && System.IO.File.ReadAllText(log).EndsWith("\n"), 10000));
 					Assert.EndsWith(" main", System.IO.File.ReadAllText(log).Trim());
 				}
 				finally
