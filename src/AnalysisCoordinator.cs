@@ -1377,15 +1377,17 @@ namespace Agilent.BELDEREX.Analysis.Operation
 			// mutexes are named, so they are shared between processes, and only one exporter holds
 			// them at a time. They are released in the finally block on this same thread, as Mutex
 			// ownership requires.
-			seekStartedEvent.WaitOne();
-			autoExportFinished.WaitOne();
-			applicationTestFinished.WaitOne();
-			// readerIdling is set only after the seek-finished redraw and sleep, so lastSuite and
-			// lastGraph are set by then.
-			readerIdling.WaitOne();
-
+			bool exportMutexTaken = false;
+			bool testMutexTaken = false;
 			try
 			{
+				seekStartedEvent.WaitOne();
+				exportMutexTaken = autoExportFinished.WaitOne();
+				testMutexTaken = applicationTestFinished.WaitOne();
+				// readerIdling is set only after the seek-finished redraw and sleep, so lastSuite and
+				// lastGraph are set by then.
+				readerIdling.WaitOne();
+
 				if (this.lastGraph != null)
 				{
 					if (this.AutoSaveTestRecordParameters != null)
@@ -1425,11 +1427,16 @@ namespace Agilent.BELDEREX.Analysis.Operation
 			{
 				this.lastGraph = null;
 				exportThread = null;
-				applicationTestFinished.ReleaseMutex();
-				autoExportFinished.ReleaseMutex();
-				// Reset so that the next AutoExport pass waits for a fresh idle state rather than
-				// this one.
-				readerIdling.Reset();
+				if (testMutexTaken)
+				{
+					applicationTestFinished.ReleaseMutex();
+				}
+				if (exportMutexTaken)
+				{
+					autoExportFinished.ReleaseMutex();
+				}
+				// readerIdling is left as it is. Reader_SeekStart resets it before it releases the
+				// next AutoExport pass, so that pass still waits for a fresh idle state.
 			}
 		}
 

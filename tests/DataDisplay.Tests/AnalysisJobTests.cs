@@ -224,11 +224,21 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 			}
 		}
 
-		[Fact]
-		public void A7_TheAutoAnalysisWindowAppliesTheMarkerByDataAndALineByXY()
+		[Theory]
+		[InlineData(false)]
+		[InlineData(true)]
+		public void A7_TheAutoAnalysisWindowAppliesTheMarkerByDataAndALineByXY(bool imageSaved)
 		{
 			using (ProgramFixture program = ProgramFixture.Start(Data))
 			{
+				if (imageSaved)
+				{
+					// The file measured again with its image saved: that export pass ends before the window applies.
+					program.Host.Export.SaveImage = true;
+					program.Host.Export.ImageFolder = program.Folder;
+					program.Measure(System.IO.Path.Combine(program.Folder, "result1.csv"));
+					Assert.True(ProgramFixture.WaitUntil(() => ProgramFixture.Field<System.Threading.Thread>(program.Display.Coordinator, "exportThread") == null && System.IO.Directory.GetFiles(program.Folder, "*.png").Length > 0, 10000), "the image is saved");
+				}
 				program.Choose("Graph", "Auto Analysis Setup...");
 				AnalysisSetupForm form = Application.OpenForms.OfType<AnalysisSetupForm>().Single();
 				Assert.Same(program.Measurement.TestSetup.AutoAnalysis, ProgramFixture.Field<AutoAnalysisSetupEditor>(form, "autoAnalysisEditor").Target);
