@@ -32,6 +32,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		private AutoAnalysisSetupUI autoAnalysisSetupUI;
 		private Button applyButton;
 		private Button closeButton;
+		private readonly object applyLock = new object();
 		#endregion
 
 		#region プロパティ
@@ -103,12 +104,21 @@ namespace Agilent.BELDEREX.Analysis.Operation
 				// The setup's own suite is swapped out only for the duration of ApplyAutoAnalysis
 				// and then restored. The AutoRef keeps the saved suite referenced while it is
 				// detached.
-				IAnalysisSuite analysisSuiteBuffer = testSetup.AnalysisSuite;
-				using (new AutoRef(analysisSuiteBuffer))
+				lock (this.applyLock)
 				{
-					testSetup.AnalysisSuite = this.analysisSuite;
-					testSetup.ApplyAutoAnalysis(true);
-					testSetup.AnalysisSuite = analysisSuiteBuffer;
+					IAnalysisSuite analysisSuiteBuffer = testSetup.AnalysisSuite;
+					using (new AutoRef(analysisSuiteBuffer))
+					{
+						testSetup.AnalysisSuite = this.analysisSuite;
+						try
+						{
+							testSetup.ApplyAutoAnalysis(true);
+						}
+						finally
+						{
+							testSetup.AnalysisSuite = analysisSuiteBuffer;
+						}
+					}
 				}
 			}
 			else
