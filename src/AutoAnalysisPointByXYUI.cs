@@ -172,14 +172,14 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		/// </summary>
 		private void AutoAnalysisPointByXYUI_Leave(object sender, EventArgs e)
 		{
-			if (sender is TextBoxStringField)
+			if (sender is TextBoxStringField && editMenuChangeRequest != null)
 			{
 				TextBoxStringField textBoxStringField = (TextBoxStringField)sender;
 				if (xPointField.Name.Equals(textBoxStringField.Name))
 				{
 					editMenuChangeRequest.Invoke(stateList.MenuEditInitState, xPointField);
 				}
-				if (xPointField.Name.Equals(textBoxStringField.Name))
+				if (yPointField.Name.Equals(textBoxStringField.Name))
 				{
 					editMenuChangeRequest.Invoke(stateList.MenuEditInitState, yPointField);
 				}
@@ -238,7 +238,8 @@ namespace Agilent.BELDEREX.Analysis.Operation
 			Controls.Add(xLabel);
 			Name = "AutoAnalysisPointByXYUI";
 			Size = new Size(648, 28);
-			Leave += AutoAnalysisPointByXYUI_Leave;
+			xPointField.Leave += AutoAnalysisPointByXYUI_Leave;
+			yPointField.Leave += AutoAnalysisPointByXYUI_Leave;
 			Resize += AutoAnalysisPointByXYUI_Resize;
 			ResumeLayout(false);
 		}
