@@ -126,8 +126,8 @@ namespace Agilent.BELDEREX.Analysis.Operation
 
 		/// <summary>
 		/// Counts below 1 are clamped to 1, and fractions are dropped when stored; for example, 0.4
-		/// is stored as 1 and 3.7 as 3. Setting a number clears the setup's script, though the
-		/// cached var2Script keeps its old value.
+		/// is stored as 1 and 3.7 as 3. Setting a number clears the setup's script and the
+		/// cached var2Script.
 		/// </summary>
 		private void SetVar2StepCount(IQualifiedDouble value)
 		{
@@ -139,6 +139,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 			QualifiedDoubleBase count = var2StepCount;
 			count.Value = actualValue;
 			setup.Var2StepCount = (int)actualValue;
+			var2Script = null;
 			setup.Var2StepScript = null;
 		}
 
