@@ -368,11 +368,13 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		{
 			get
 			{
-				return (this.setup.RunTimeAutoScale);
+				return ((this.setup != null) && this.setup.RunTimeAutoScale);
 			}
 			set
 			{
-				this.setup.RunTimeAutoScale = value;
+				if (this.setup != null) {
+					this.setup.RunTimeAutoScale = value;
+				}
 			}
 		}
 		//------------------------------------------------------------
