@@ -324,8 +324,9 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		/// </summary>
 		public void Clear()
 		{
-			// Only the display is cleared; the cached rows stay, so WriteCachedData can restore
-			// them. dataIndex is reset only when a display exists.
+			// The cached rows are dropped together with the display contents.
+			// dataIndex is reset only when a display exists.
+			cachedData.Clear();
 			if (display != null)
 			{
 				display.Clear();
