@@ -234,8 +234,8 @@ namespace Agilent.BELDEREX.Analysis.Operation
             catch
             {
                 // On any failure, a wrapper around no object is returned instead of null, so
-                // callers can chain setters and have them fail silently. Its name setter still
-                // runs against a null object.
+                // callers can chain setters and have them fail silently. Its name setter only
+                // caches the name when no object is wrapped.
                 return new Chart(null, "dummy");
             }
         }
@@ -251,8 +251,8 @@ namespace Agilent.BELDEREX.Analysis.Operation
                 Chart chart = this[index];
                 if (chart != null)
                 {
-                    // Only the application object is deleted here; the cached wrapper and its
-                    // position in the list are left as they are.
+                    // The application object is deleted, then the cached wrapper is removed from
+                    // the list and released.
                     chart.Obj.GetType().InvokeMember(
                         "Delete",
                         BindingFlags.InvokeMethod,
@@ -260,6 +260,8 @@ namespace Agilent.BELDEREX.Analysis.Operation
                         chart.Obj,
                         null,
                         ExcelWrapper.Culture);
+                    charts.Remove(chart);
+                    chart.Dispose();
                 }
             }
             catch
@@ -287,6 +289,10 @@ namespace Agilent.BELDEREX.Analysis.Operation
             set
             {
                 name = value;
+                if (obj == null)
+                {
+                    return;
+                }
                 object[] param = new object[1];
                 param[0] = name;
                 try
@@ -1272,7 +1278,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 
                         line = new LineFormat(tmpObj);
                     }
-                    else
+                    else if (line == null)
                     {
                         line = new LineFormat(null);
                     }
