@@ -244,7 +244,8 @@ namespace Agilent.BELDEREX.Analysis.Operation {
 			// After removal the visible surface is refreshed: the body UI while tabs remain,
 			// otherwise the whole form.
 			if (this.InvokeRequired) {
-				Invoke (new SuiteMethodInvoker (RemoveImpl), new object[]{ suite } );
+				Invoke (new SuiteMethodInvoker (Remove), new object[]{ suite } );
+				return;
 			} else {
 				RemoveImpl (suite);
 			}
@@ -792,6 +793,9 @@ namespace Agilent.BELDEREX.Analysis.Operation {
 		private void TabControl_SelectedIndexChanging(object sender, System.ComponentModel.CancelEventArgs args) {
 			StopDrawing();
 			ce.Invoke (this, args);
+			if (args.Cancel) {
+				StartDrawing (true);
+			}
 		}
 
 		private void TabControl_SelectedIndexChanged(object sender, EventArgs e) {
