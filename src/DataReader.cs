@@ -28,6 +28,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
         private Mutex flushMutex;
         private DataViewSet viewSet;
         private volatile bool aborting;
+        private bool disposed;
         private ManualResetEvent idling;
         private TimeSpan refreshInterval;
 
@@ -91,8 +92,14 @@ namespace Agilent.BELDEREX.Analysis.Operation
             // Set before anything else so that a loop still running in Start leaves at its next
             // check.
             this.aborting = true;
-            if (disposing)
+            // The reader is disposed by its display and again by the coordinator's view list; the
+            // handles are closed only the first time.
+            if (disposing && !this.disposed)
             {
+                this.disposed = true;
+                // Wait until a running Start has left before its handles are closed.
+                this.seekMutex.WaitOne();
+                this.seekMutex.ReleaseMutex();
                 this.viewSet = nullDataViewSet;
                 this.idling.Close();
                 this.seekMutex.Close();
