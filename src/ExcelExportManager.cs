@@ -861,7 +861,7 @@ using System.Windows.Forms;
             // 1e-3. Zero is replaced by the other end first.
             double xdispUnit = 1.0;
             double x0 = ((xMax != 0) ? xMax : xMin);
-            while (Math.Abs(x0) < 1.0)
+            while (x0 != 0 && Math.Abs(x0) < 1.0)
             {
                 x0 *= 1e3;
                 xdispUnit /= 1e3;
@@ -897,7 +897,7 @@ using System.Windows.Forms;
             // three passes (0.2, then 200), giving a unit of 1e-9.
             double ydispUnit = 1.0;
             double y0 = ((yMax != 0) ? yMax : yMin);
-            while (Math.Abs(y0) < 1.0)
+            while (y0 != 0 && Math.Abs(y0) < 1.0)
             {
                 y0 *= 1e3;
                 ydispUnit /= 1e3;
