@@ -122,6 +122,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
                     }
 
                     worksheets = workbook.Workheets;
+                    defaultSheets.Clear();
 
                     // The sheets a new workbook starts with are recorded so HideDefaultSheets can
                     // hide them after export.
