@@ -329,14 +329,22 @@ namespace Agilent.BELDEREX.Analysis.Operation
             stack = newStack;
             if (canvas != null) stack.AssignCanvas(canvas);
 
+            annotations.SetRefreshMethod(new MethodInvoker(stack.Refresh));
+            pointers.SetRefreshMethod(new MethodInvoker(stack.Refresh));
+            foreach (GraphPlot view in dataViews)
+            {
+                view.UpdateCanvas = stack.UpdateCanvas;
+            }
+
             stack.LeftAxisClick += new EventHandler(RenderingStack_LeftAxisClick);
             stack.RightAxisClick += new EventHandler(RenderingStack_RightAxisClick);
             stack.LeftAxisDoubleClick += new EventHandler(RenderingStack_LeftAxisDoubleClick);
             stack.RightAxisDoubleClick += new EventHandler(RenderingStack_RightAxisDoubleClick);
             stack.XAxisDoubleClick += new EventHandler(RenderingStack_XAxisDoubleClick);
-            // Only the marker highlight callback is reassigned here. The cursor and pointer
-            // highlight callbacks are set only on the stack created in the constructor.
+            // The cursor, marker and pointer highlight callbacks are set on the new stack too.
+            stack.SetCursorHighlight = new Func<bool, bool>(SetCursorHighlight);
             stack.SetMarkerHighlight = new Action<float, float>(SetMarkerHighlight);
+            stack.SetPointerHighlight = new Func<float, float, bool>(SetPointerHighlight);
         }
 
         /// <summary>Gets or sets the graph canvas that shows the plot. </summary>
@@ -368,6 +376,14 @@ namespace Agilent.BELDEREX.Analysis.Operation
                     pointers.SetRenderer(null);
                     pointers.SetCanvas(null);
 
+                    if (renderRect != null)
+                    {
+                        renderRect.Click -= new MouseClickPointHandler(Rect_Click);
+                        renderRect.MouseUp -= new MouseClickPointHandler(Rect_MouseUp);
+                        renderRect.Moved -= new MouseMoveOffsetHandler(Rect_MouseMove);
+                        renderRect.RightMouseUp -= new MouseClickPointHandler(Rect_MouseRightUp);
+                    }
+
                     stack.RemoveCanvas();
                 }
                 canvas = value;
@@ -389,6 +405,13 @@ namespace Agilent.BELDEREX.Analysis.Operation
                     lines[1].Renders = canvas.Renders.Line2;
                     legend.Renders = canvas.Renders.Legend;
                     renderRect = canvas.Renders.Rect;
+                    if (analysisSetup != null)
+                    {
+                        renderRect.Click += new MouseClickPointHandler(Rect_Click);
+                        renderRect.MouseUp += new MouseClickPointHandler(Rect_MouseUp);
+                        renderRect.Moved += new MouseMoveOffsetHandler(Rect_MouseMove);
+                        renderRect.RightMouseUp += new MouseClickPointHandler(Rect_MouseRightUp);
+                    }
 
                     annotations.SetCanvas(canvas);
                     annotations.SetRenderer(canvas.Renders.Annotations);
@@ -695,7 +718,8 @@ namespace Agilent.BELDEREX.Analysis.Operation
                 // Lets the plot request a canvas update without knowing the stack.
                 dataView.UpdateCanvas = stack.UpdateCanvas;
 
-                dataViews.Add(dataView);
+                lock (lockObj)
+                    dataViews.Add(dataView);
                 return dataView;
             }
             else return dataView;
@@ -741,7 +765,8 @@ namespace Agilent.BELDEREX.Analysis.Operation
                     }
                 }
 
-                dataViews.Add(dataView);
+                lock (lockObj)
+                    dataViews.Add(dataView);
                 OnAxisCountChanged();
             }
         }
@@ -772,7 +797,8 @@ namespace Agilent.BELDEREX.Analysis.Operation
                     plot.Click -= new MouseClickPointHandler(Plot_Click);
                     plot.MouseUp -= new MouseClickPointHandler(Plot_MouseUp);
                     plot.Move -= new MouseMoveToPointHandler(Plot_Move);
-                    dataViews.Remove(dataView);
+                    lock (lockObj)
+                        dataViews.Remove(dataView);
                 }
             }
         }
@@ -803,7 +829,8 @@ namespace Agilent.BELDEREX.Analysis.Operation
                     view.GraphicsProvider = null;
                 }
             }
-            dataViews.Clear();
+            lock (lockObj)
+                dataViews.Clear();
         }
 
         private GraphPlot FindDataView(IGraphAnalysisSetup setup)
@@ -2819,7 +2846,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
             if (analysisSetup == null) return;
             // Returns while less than the interval has passed. Example: the last scale was 500 ms
             // ago, 800 ms compared with 500 ms gives > 0, so it skips. At 900 ms it proceeds. The
-            // check happens before the lock, so skipped calls never wait on it.
+            // check happens before the lock below; the bands passed in were gathered under lockObj.
             if (runtimeAutoScaleInterval.CompareTo(DateTime.Now - lastScaled) > 0)
                 return;
             lock (lockObj)
@@ -2855,6 +2882,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
         private DataBandSet GetUnitedXBand()
         {
             DataBandSet xbs = DataBandSet.Empty;
+            lock (lockObj)
             foreach (GraphPlot dataView in dataViews)
             {
                 IGraphDataView gdv = dataView;
@@ -2872,6 +2900,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
         private DataBandSet GetUnitedYBand(int yIndex)
         {
             DataBandSet ybs = DataBandSet.Empty;
+            lock (lockObj)
             foreach (GraphPlot dataView in dataViews)
             {
                 IGraphDataView gdv = dataView;
@@ -2893,6 +2922,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
             DataBandSet[] ybs = new DataBandSet[analysisSetup.YAxes.Count];
             for (int i = 0; i < ybs.Length; i++)
                 ybs[i] = DataBandSet.Empty;
+            lock (lockObj)
             foreach (GraphPlot dataView in dataViews)
             {
                 IGraphDataView gdv = dataView;
@@ -3232,18 +3262,25 @@ namespace Agilent.BELDEREX.Analysis.Operation
             {
                 parameters.XScaleType = XlScaleType.xlScaleLinear;
             }
-            if (analysisSetup.YAxes[0].ScaleType.IsLog())
+            parameters.XMinRange = analysisSetup.XAxis.Range.MinValue.Value;
+            parameters.XMaxRange = analysisSetup.XAxis.Range.MaxValue.Value;
+            if (axisCount > 0)
             {
-                parameters.YScaleType = XlScaleType.xlScaleLogarithmic;
+                if (analysisSetup.YAxes[0].ScaleType.IsLog())
+                {
+                    parameters.YScaleType = XlScaleType.xlScaleLogarithmic;
+                }
+                else
+                {
+                    parameters.YScaleType = XlScaleType.xlScaleLinear;
+                }
+                parameters.YMinRange = analysisSetup.YAxes[0].Range.MinValue.Value;
+                parameters.YMaxRange = analysisSetup.YAxes[0].Range.MaxValue.Value;
             }
             else
             {
-                parameters.YScaleType = XlScaleType.xlScaleLinear;
+                parameters.NoGraph = true;
             }
-            parameters.XMinRange = analysisSetup.XAxis.Range.MinValue.Value;
-            parameters.XMaxRange = analysisSetup.XAxis.Range.MaxValue.Value;
-            parameters.YMinRange = analysisSetup.YAxes[0].Range.MinValue.Value;
-            parameters.YMaxRange = analysisSetup.YAxes[0].Range.MaxValue.Value;
             parameters.GridStyle = preferenceSetup.GridStyle;
             parameters.ChartType = XlChartType.xlXYScatterLinesNoMarkers;
             parameters.SetupText = analysisSetup.GetNotes();
