@@ -720,11 +720,15 @@ namespace Agilent.BELDEREX.Analysis.Operation {
 			// The shared colour menu raises one Selected event for both colour actions, so the
 			// handler for this action is attached here and detaches itself once a colour is
 			// picked.
+			SecuredColorMenu.Selected -= new EventHandler(this.ForeColorMenu_Selected);
+			SecuredColorMenu.Selected -= new EventHandler(this.BackColorMenu_Selected);
 			SecuredColorMenu.Selected += new EventHandler(this.ForeColorMenu_Selected);
 			SecuredColorMenu.Show(canvas.FindForm(), canvas.FindForm().PointToClient(Cursor.Position));
 		}
 
 		private void ToolDialog_SetBackColor(object sender, EventArgs e) {
+			SecuredColorMenu.Selected -= new EventHandler(this.ForeColorMenu_Selected);
+			SecuredColorMenu.Selected -= new EventHandler(this.BackColorMenu_Selected);
 			SecuredColorMenu.Selected += new EventHandler(this.BackColorMenu_Selected);
 			SecuredColorMenu.Show(canvas.FindForm(), canvas.FindForm().PointToClient(Cursor.Position));
 		}
@@ -756,8 +760,7 @@ namespace Agilent.BELDEREX.Analysis.Operation {
 
 		private void ForeColorMenu_Selected(object sender, EventArgs e) {
 			// Detaching first means a later back-colour pick does not also change the foreground.
-			// If the menu closes without a pick, the handler stays attached and also runs on the
-			// next pick.
+			// If the menu closes without a pick, the next colour action replaces the handler.
 			SecuredColorMenu.Selected -= new EventHandler(this.ForeColorMenu_Selected);
 			ApplyForeColorChange(SecuredColorMenu.Color);
 		}
