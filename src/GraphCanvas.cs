@@ -338,10 +338,9 @@ namespace Agilent.BELDEREX.Analysis.Operation
             this.BackgroundImage = null;
             if (offScreen != null)
             {
-                // offScreen is still set here, so this CreateGraphics call must be read as drawing
-                // on the window only because the bitmap is being drawn, not targeted; it goes
-                // through Graphics.FromImage(offScreen).
-                this.CreateGraphics().DrawImage(offScreen, new Point(0, 0));
+                // offScreen is still set here, so the base CreateGraphics is used to reach the
+                // window rather than the bitmap.
+                using (Graphics windowGraphics = base.CreateGraphics()) windowGraphics.DrawImage(offScreen, new Point(0, 0));
                 offScreen.Dispose();
                 offScreen = null;
             }
@@ -813,11 +812,11 @@ namespace Agilent.BELDEREX.Analysis.Operation
                                 {
                                     // 14 is the Win32 CF_ENHMETAFILE format, so vector programs
                                     // get the drawing as a metafile.
-                                    SetClipboardData(14, hemf);
+                                    if (SetClipboardData(14, hemf) != IntPtr.Zero) hemf = IntPtr.Zero;
                                 }
                                 finally
                                 {
-                                    DeleteEnhMetaFile(hemf);
+                                    if (hemf != IntPtr.Zero) DeleteEnhMetaFile(hemf);
                                 }
 
                             }
@@ -835,12 +834,12 @@ namespace Agilent.BELDEREX.Analysis.Operation
                             {
                                 // 2 is the Win32 CF_BITMAP format, offered next to the metafile
                                 // for programs that only accept bitmaps.
-                                SetClipboardData(2, hbmp);
+                                if (SetClipboardData(2, hbmp) != IntPtr.Zero) hbmp = IntPtr.Zero;
                             }
                             finally
                             {
 
-                                DeleteObject(hbmp);
+                                if (hbmp != IntPtr.Zero) DeleteObject(hbmp);
                             }
 
                         }
