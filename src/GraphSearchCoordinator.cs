@@ -25,15 +25,16 @@ namespace Agilent.BELDEREX.Analysis.Operation{
       // The flag is set first so a SetUp on another thread returns at once instead of opening a
       // new dialog during disposal.
       disposing=true;
-      if(dialog!=null){
+      GraphSearchDialog shown=dialog;
+      if(shown!=null){
         // Close must run on the dialog's UI thread, so it is marshalled with Invoke when Dispose
         // is called from elsewhere.
-        if(dialog.InvokeRequired){
-          dialog.Invoke(new MethodInvoker(CloseDialog));
+        if(shown.InvokeRequired){
+          shown.Invoke(new MethodInvoker(CloseDialog));
         } else{
           CloseDialog();
         }
-        dialog.Dispose();
+        shown.Dispose();
         dialog=null;
       }
     }
@@ -63,15 +64,16 @@ namespace Agilent.BELDEREX.Analysis.Operation{
       this.cursor=argCursor;
       // The cursor counts as enabled when it differs from GraphCursor.Empty.
       this.proxy=new GraphSearchProxy(argSetup,marker.Enabled,!cursor.Equals(GraphCursor.Empty));
-      this.dialog=new GraphSearchDialog();
-      dialog.SetProxy(proxy);
-      dialog.Applying+=new EventHandler(Search_Applying);
+      GraphSearchDialog shown=new GraphSearchDialog();
+      this.dialog=shown;
+      shown.SetProxy(proxy);
+      shown.Applying+=new EventHandler(Search_Applying);
       // ShowDialog blocks until the dialog closes; searches run through Applying while it is open.
-      dialog.ShowDialog();  // showing modally
+      shown.ShowDialog();  // showing modally
       // Detaching the handler before Dispose keeps the dialog from holding a reference to this
       // coordinator.
-      dialog.Applying-=new EventHandler(Search_Applying);
-      dialog.Dispose();
+      shown.Applying-=new EventHandler(Search_Applying);
+      shown.Dispose();
       this.dialog=null;
     }
 
