@@ -97,10 +97,10 @@ namespace Agilent.BELDEREX.Analysis.Operation
 
             public IDefinition DefineParallel(float d)
             {
-                // Adding d times the length of (a, b) to c shifts the zero line by d along the
-                // normal; for example a=3, b=4 and d=1 add 5 to c.
+                // Subtracting d times the length of (a, b) from c shifts the zero line by d along the
+                // normal; for example a=3, b=4 and d=1 subtract 5 from c.
                 return new BasedOn3Coeffs(this.a, this.b, Convert.ToSingle(
-                    this.c + d * Math.Sqrt(a * a + b * b)));
+                    this.c - d * Math.Sqrt(a * a + b * b)));
             }
 
             #endregion
