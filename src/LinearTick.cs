@@ -62,6 +62,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
                 {
                     this.ticks[i] = minValue + this.division * i;
                 }
+                if (reverse) Array.Reverse(this.ticks);
             }
         }
 
