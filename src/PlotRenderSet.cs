@@ -271,8 +271,13 @@ namespace Agilent.BELDEREX.Analysis.Operation {
 		// Imitate the org object.
 		public void Imitate(PlotRenderSetCollection org) {
 			Throw.ForNull(org);
-			// Old items are dropped without being disposed or announced as removed; only the new
-			// renders are announced as added.
+			// Old items are announced as removed, unhooked and disposed before the new renders are
+			// announced as added.
+			this.OnRendersRemoved (this.OwnRenders);
+			foreach (PlotRenderSet old in items) {
+				old.RenderRequested -= this.renderRequested;
+				old.Dispose();
+			}
 			items.Clear();
 			for (int i = 0; i < org.items.Count; i ++) {
 				PlotRenderSet rset = new PlotRenderSet();
@@ -280,6 +285,7 @@ namespace Agilent.BELDEREX.Analysis.Operation {
 				// set up against this collection's area.
 				rset.DrawArea = this.drawArea;
 				rset.Imitate(org.items[i] as PlotRenderSet);
+				rset.RenderRequested += this.renderRequested;
 				items.Add(rset);
 			}
 			this.OnRendersAdded (this.OwnRenders);
