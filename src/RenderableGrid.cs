@@ -88,6 +88,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
             visible = org.visible;
             gridDraw = org.gridDraw;
             color = org.color;
+            style = org.style;
             thickness = org.thickness;
             // lastBounds is copied as well, so the next ApplyChanges erases the area the source
             // last drew, not this object's own.
