@@ -152,6 +152,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
             this.pen.Width = org.pen.Width;
             this.pen.Color = org.pen.Color;
             this.pen.DashStyle = org.pen.DashStyle;
+            this.style = org.style;
             if (this.pen.DashStyle.Equals(DashStyle.Custom))
             {
                 // A custom dash pattern is copied only for the custom style, and cloned so the two
