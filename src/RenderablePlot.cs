@@ -607,7 +607,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 
 		private void OnMouseUp(PointF point, ref bool handled)
 		{
-			mouseUp(point, ref handled);
+			if (mouseUp != null) { mouseUp(point, ref handled); }
 		}
 
 		/// <summary>
@@ -621,7 +621,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 
 		private void OnMove(PointF point)
 		{
-			move(point);
+			if (move != null) { move(point); }
 		}
 
 		#endregion Event Handler
