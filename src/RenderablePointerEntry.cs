@@ -46,6 +46,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
                 using (PointerShapeTransform.DrawPredicate predicate = new PointerShapeTransform.DrawPredicate(new PointerShapeTransform.DrawPredicate.Method(RenderablePointerEntry.DrawCircle), new PointerShapeTransform.DrawPredicate.Method(RenderablePointerEntry.FillCircle), new PointerShapeTransform.DrawPredicate.Method(RenderablePointerEntry.DrawUpTriangle), new PointerShapeTransform.DrawPredicate.Method(RenderablePointerEntry.FillUpTriangle), new PointerShapeTransform.DrawPredicate.Method(RenderablePointerEntry.DrawDownTriangle), new PointerShapeTransform.DrawPredicate.Method(RenderablePointerEntry.FillDownTriangle), new PointerShapeTransform.DrawPredicate.Method(RenderablePointerEntry.DrawSquare), new PointerShapeTransform.DrawPredicate.Method(RenderablePointerEntry.FillSquare), new PointerShapeTransform.DrawPredicate.Method(RenderablePointerEntry.DrawDiamond), new PointerShapeTransform.DrawPredicate.Method(RenderablePointerEntry.FillDiamond)))
                 {
                     RectangleF boundsOnDevice = this.boundsOnDevice;
+                    float penWidth = pen.Width;
                     if (this.Highlight)
                     {
                         // Both grow amounts come from Height. For the 8x8 marker this gives 2, so
@@ -54,12 +55,12 @@ namespace Agilent.BELDEREX.Analysis.Operation
                         float width = boundsOnDevice.Height * 0.5f / 2f;
                         float height = boundsOnDevice.Height * 0.5f / 2f;
                         boundsOnDevice = new RectangleF(boundsOnDevice.X - width, boundsOnDevice.Y - height, boundsOnDevice.Width + width, boundsOnDevice.Height + height);
-                        // This changes the caller's pen. The doubled width stays after Render
-                        // returns and compounds on every highlighted draw unless the caller resets
-                        // it.
+                        // This changes the caller's pen. The original width is put back once the
+                        // shape has been drawn.
                         pen.Width = pen.Width * 2f;
                     }
                     predicate.Predicate(this.shape, g, pen, brush, boundsOnDevice);
+                    pen.Width = penWidth;
                 }
                 if (this.selected)
                 {
