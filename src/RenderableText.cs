@@ -297,7 +297,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 
 				this.fontFamily.Dispose();
 				this.fontFamily = new FontFamily( value );
-				this.UpdateScaledBounds();
+				this.UpdateFontImpl();
 			}
 		}
 		
