@@ -410,9 +410,12 @@ namespace Agilent.BELDEREX.Analysis.Operation {
                         backBuffer.MakeTransparent(Color.Red);
                     }
 
-                    RenderAll(backBufferGraphics);
+                    using (Graphics itemGraphics = Graphics.FromImage(backBuffer))
+                    {
+                        RenderAll(itemGraphics);
 
-                    canvas.DrawLogoAndSetupSummary(backBufferGraphics);
+                        canvas.DrawLogoAndSetupSummary(itemGraphics);
+                    }
                 }
             }
             catch
@@ -715,9 +718,11 @@ namespace Agilent.BELDEREX.Analysis.Operation {
             if (points[0].Y > check.Top && points[0].Y < check.Bottom) {
                 if (points[0].X > 0 && points[0].X < check.Left) {
                     OnLeftAxisDoubleClick();
+                    EndFlipLimit();
                     return;
                 } else if (points[0].X > check.Right && points[0].X < 1) {
                     OnRightAxisDoubleClick();
+                    EndFlipLimit();
                     return;
                 }
             }
@@ -727,8 +732,19 @@ namespace Agilent.BELDEREX.Analysis.Operation {
             if (points[0].X > check.Left && points[0].X < check.Right) {
                 if (points[0].Y > check.Bottom && points[0].Y < 1) {
                     OnXAxisDoubleClick();
+                    EndFlipLimit();
                     return;
                 }
+            }
+            EndFlipLimit();
+        }
+
+        /// <summary>描画抑止を解除し、要求があれば描画する。</summary>
+        private void EndFlipLimit() {
+            IsFlipLimited = false;
+            if (drawRequest) {
+                RenderAll();
+                FlipCanvas();
             }
         }
         /// <summary>キャンバスのマウスアップクリックイベント。</summary>

@@ -255,6 +255,10 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 				DataDisplay second = program.Display;
 				Assert.NotSame(first, second);
 				program.Choose("Window", "Overlay");
+				// A see-through display drawn again keeps its curves.
+				RenderingStack stack = ProgramFixture.Field<RenderingStack>(new[] { first, second }.Single(d => d.Transparent).Coordinator.Vector.Graph, "stack");
+				stack.UpdateCanvas();
+				Assert.True(Count(ProgramFixture.Field<Bitmap>(stack, "backBuffer"), Y1Color) > 20, "the redrawn display keeps its curves");
 
 				DataDisplayCoordinator layouter = ProgramFixture.Field<DataDisplayCoordinator>(program.Host.Pool, "displayCoord");
 				Form tool = ProgramFixture.Field<Form>(layouter, "overlayTool");
