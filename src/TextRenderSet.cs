@@ -1208,6 +1208,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
             this.plotRenderSet = src.plotRenderSet;
             this.setupInfo = src.setupInfo;
             this.activeYAxisIndex = src.activeYAxisIndex;
+            this.axisSetup = src.axisSetup;
         }
         #endregion
     }
