@@ -84,9 +84,12 @@ namespace Agilent.BELDEREX.Analysis.Operation
 				try
 				{
 					this.scaleX = value;
-					// Scales by both cached values again, so the Y scale is applied a second time
-					// as well.
-					this.matrix.Scale(this.scaleX, this.scaleY);
+					// Replaces the X scale term of the matrix and leaves the other terms as they
+					// are.
+					float[] e = this.matrix.Elements;
+					Matrix old = this.matrix;
+					this.matrix = new Matrix(this.scaleX, e[1], e[2], e[3], e[4], e[5]);
+					old.Dispose();
 				}
 				finally
 				{
@@ -108,7 +111,10 @@ namespace Agilent.BELDEREX.Analysis.Operation
 				try
 				{
 					this.scaleY = value;
-					this.matrix.Scale(this.scaleX, this.scaleY);
+					float[] e = this.matrix.Elements;
+					Matrix old = this.matrix;
+					this.matrix = new Matrix(e[0], e[1], e[2], this.scaleY, e[4], e[5]);
+					old.Dispose();
 				}
 				finally
 				{
@@ -148,9 +154,9 @@ namespace Agilent.BELDEREX.Analysis.Operation
 				try
 				{
 					this.offsetX = value;
-					// Translates again by both cached offsets, not by the difference from the old
-					// value.
-					this.matrix.Translate(offsetX, offsetY);
+					// Translates by the difference from the current matrix offset, so the offset
+					// becomes the new value.
+					this.matrix.Translate(value - this.matrix.OffsetX, 0f, MatrixOrder.Append);
 				}
 				finally
 				{
@@ -172,7 +178,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 				try
 				{
 					this.offsetY = value;
-					this.matrix.Translate(offsetX, offsetY);
+					this.matrix.Translate(0f, value - this.matrix.OffsetY, MatrixOrder.Append);
 				}
 				finally
 				{
