@@ -53,9 +53,9 @@ namespace Agilent.BELDEREX.Analysis.Operation
         /// </summary>
         public void Dispose()
         {
-            this.form = default(DataDisplayForm);
+            this.SetForm(null);
             this.printing = default(DataDisplayPrintCoordinator);
-            this.coordinator = default(AnalysisCoordinator);
+            this.SetAnalysisCoordinator(null);
             this.graph = default(GraphAnalysisCoordinator);
             this.list = default(ListAnalysisCoordinator);
             this.messenger = nullMessenger;
