@@ -148,7 +148,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 			for(int i = 0; i < indices.Length; i++)
 				closingList.Add(displayList[indices[i]] as DataDisplay);
 			for(int i = indices.Length - 1; i >= 0; i--)
-				displayList.Remove(displayList[indices[i]]);
+				displayList.Remove(closingList[closingList.Count - indices.Length + i]);
 
 			return indices;
 		}
@@ -167,7 +167,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 			for(int i = 0; i < indices.Length; i++)
 				closingList.Add(minimizedList[indices[i]] as DataDisplay);
 			for(int i = indices.Length - 1; i >= 0; i--)
-				minimizedList.Remove(minimizedList[indices[i]]);
+				minimizedList.Remove(closingList[closingList.Count - indices.Length + i]);
 
 			return indices;
 		}
