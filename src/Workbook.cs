@@ -317,21 +317,14 @@ namespace Agilent.BELDEREX.Analysis.Operation
             param[10] = Type.Missing;
             param[11] = Type.Missing;
 
-            try
-            {
-                obj.GetType().InvokeMember(
-                    "SaveAs",
-                    BindingFlags.InvokeMethod,
-                    null,
-                    obj,
-                    param,
-                    ExcelWrapper.Culture
-                    );
-            }
-            catch
-            {
-                return;
-            }
+            obj.GetType().InvokeMember(
+                "SaveAs",
+                BindingFlags.InvokeMethod,
+                null,
+                obj,
+                param,
+                ExcelWrapper.Culture
+                );
         }
 
         /// <summary>

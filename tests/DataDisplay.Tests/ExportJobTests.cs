@@ -191,6 +191,27 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 		}
 
 		/// <summary>
+		/// A workbook that cannot be saved (its folder is gone) stays open, and the export reports
+		/// the error.
+		/// </summary>
+		[Fact]
+		public void AWorkbookThatCannotBeSavedStaysOpenAndTheErrorIsReported()
+		{
+			using (ProgramFixture program = ProgramFixture.Start(ProgramFixture.LineAndSquare))
+			{
+				program.Host.Export.AutoListSheet = program.Host.Export.SaveWorkbook = true;
+				program.Host.Export.SaveFolder = Path.Combine(program.Folder, "gone");
+				int running = Spreadsheet.Application.Running.Length;
+				string data = Path.Combine(program.Folder, "falling.csv");
+				File.WriteAllText(data, Falling);
+				program.Measure(data);
+				Assert.True(ProgramFixture.WaitUntil(() => ProgramFixture.Field<Thread>(program.Display.Coordinator, "exportThread") == null && Spreadsheet.Application.Running.Length > running, 10000), "the workbook stays open");
+				Assert.Equal(1, Spreadsheet.Application.Running.Skip(running).Single().Workbooks.Count);
+				Assert.True(ProgramFixture.Field<ExcelExportManager>(program.Display.Coordinator, "exportManager").HasErrorOccurred, "the error is reported");
+			}
+		}
+
+		/// <summary>
 		/// With "same book" and no save, the measurements add their sheets to one workbook,
 		/// numbered by measurement.
 		/// </summary>
