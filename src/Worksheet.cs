@@ -180,12 +180,34 @@ namespace Agilent.BELDEREX.Analysis.Operation
             }
             catch (TargetInvocationException tiex)
             {
+                KeepAddedSheet(objSheet);
                 throw new ExcelInvalidWorksheetNameException(name, tiex);
             }
             catch
             {
+                KeepAddedSheet(objSheet);
                 return new Worksheet(null, name);
             }
+        }
+
+        private void KeepAddedSheet(object objSheet)
+        {
+            string current = null;
+            try
+            {
+                object objName = objSheet.GetType().InvokeMember(
+                    "Name",
+                    BindingFlags.GetProperty,
+                    null,
+                    objSheet,
+                    null,
+                    ExcelWrapper.Culture
+                    );
+                current = objName.ToString();
+                ExcelWrapper.DisposeObject(objName);
+            }
+            catch { }
+            sheets.Add(new Worksheet(objSheet, current));
         }
 
         /// <summary>
@@ -373,7 +395,12 @@ namespace Agilent.BELDEREX.Analysis.Operation
                         null,
                         ExcelWrapper.Culture
                         );
-                    return (bool)visible;
+                    if (visible is bool)
+                    {
+                        return (bool)visible;
+                    }
+                    // The application reports a visibility value where -1 means visible.
+                    return Convert.ToInt32(visible) == -1;
                 }
                 catch
                 {
@@ -415,12 +442,20 @@ namespace Agilent.BELDEREX.Analysis.Operation
 
         protected override void DisposeManagedResource()
         {
-            // Only cells is disposed; cached columns and rows are left to be released another way.
+            // Cached cells, columns and rows are disposed along with the sheet.
             base.DisposeManagedResource();  // will dispose obj
 
             if (cells != null)
             {
                 cells.Dispose();
+            }
+            if (columns != null)
+            {
+                columns.Dispose();
+            }
+            if (rows != null)
+            {
+                rows.Dispose();
             }
         }
 
