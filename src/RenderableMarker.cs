@@ -95,6 +95,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
             this.location = org.location;
             this.radius = org.radius;
             this.color = org.color;
+            this.guideLineVisibility = org.guideLineVisibility;
             this.lastBounds = org.lastBounds;
         }
         #endregion

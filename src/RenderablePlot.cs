@@ -123,6 +123,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 			if (pen.DashStyle.Equals(System.Drawing.Drawing2D.DashStyle.Custom)) {
 				pen.DashPattern = (float[])org.pen.DashPattern.Clone();
 			}
+			plotStyle = org.plotStyle;
 
 			lastPoint = org.lastPoint;
 			lastBounds = org.lastBounds;
