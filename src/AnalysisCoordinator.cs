@@ -64,7 +64,6 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		{
 			ui = new DataDisplayUI();
 			ui.GraphVisibleChanged += new EventHandler(ui_GraphVisibleChanged);
-			//Added for issue 45.
 			ui.ListSizeChanged += new System.EventHandler(ui_ListSizeChanged);
 
 			canvas = new GraphCanvas();
@@ -118,7 +117,6 @@ namespace Agilent.BELDEREX.Analysis.Operation
 			storedImageFileNameChanger = new Dictionary<IAnalysisSuite, Action>();
 		}
 
-		//Added for issue 45.
 		void ui_ListSizeChanged(object sender, EventArgs e)
 		{
 			// The list size is stored for its current dock position. At the bottom, it is stored
@@ -1621,7 +1619,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
 			vector.Graph.ApplyAutoAnalysis();
 			scalar.CollectData();
 			scalar.DisplayData();
-			//Issue#63 得られた測定とシミュレートが見えなくなってしまう
+			//得られた測定とシミュレートが見えなくなってしまう
 			Vector.Graph.SetAnalysisValuesDefaultLocation();
 			Vector.Graph.AutoMove();
 			Vector.Graph.Redraw();
