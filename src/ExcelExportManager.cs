@@ -293,7 +293,7 @@ using System.Windows.Forms;
                         }
                     );
                 }
-                catch (ExcelWrapperException exception1)
+                catch (ExcelWrapperException)
                 {
                     // Exceptions of this type are intentially thrown by this program.
                     // And users of Data Display have already noticed this incident from other error messages.
@@ -420,7 +420,7 @@ using System.Windows.Forms;
                         }
                     );
                 }
-                catch (ExcelWrapperException exception1)
+                catch (ExcelWrapperException)
                 {
                     this.HasErrorOccurred = true;
 
