@@ -359,7 +359,7 @@ using System.Windows.Forms;
                 // The argument is typed object so the method can be passed to thread or task APIs.
                 // Anything that is not ExcelExportParameters throws an invalid cast here, which
                 // happens outside the try block.
-                var parameters2 = (ExcelExportParameters)parameters;
+                var exportParameters = (ExcelExportParameters)parameters;
 
                 // This is set only after a successful save-as. It is the only case in which the
                 // workbook is closed and the COM wrappers are released.
@@ -368,7 +368,7 @@ using System.Windows.Forms;
                 try
                 {
                     ExportExcel_Common(
-                        parameters2
+                        exportParameters
                         , () =>
                         {
                             if (this.LaunchExcel())
