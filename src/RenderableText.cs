@@ -561,10 +561,10 @@ namespace Agilent.BELDEREX.Analysis.Operation
 		}
 
 		/// <summary>
-		/// Builds the longest prefix that fits. For up to the first three characters it also tries
-		/// the prefix with a trailing dot, e.g. "Volts" gives "V." then "Vo." then "Vol.", then
-		/// plain prefixes "Volt"... from the fourth character on. If even one character does not
-		/// fit, the result is empty.
+		/// Builds the longest prefix that fits. Each of the first three characters is followed by a
+		/// dot, then the rest of the text is inserted before those dots, e.g. "Volts" gives "V."
+		/// then "Vo.." then "Vol...", then "Volt...". If even one character does not fit, the
+		/// result is empty.
 		/// </summary>
 		private string GetAdjustedAbbreviation()
 		{
