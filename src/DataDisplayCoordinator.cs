@@ -333,8 +333,8 @@ if(form == null){ // safety guard
 return;
 }
 FormWindowState state = form.WindowState;
-// Minimizing moves a display to minimizedSet and restoring moves it back in front. A Maximized
-// state leaves the lists unchanged.
+// Minimizing moves a display to minimizedSet and restoring, to the Normal or the Maximized state,
+// moves it back in front.
 if(state.Equals(FormWindowState.Minimized)){
 foreach(DataDisplay display in displaySet){
 if(display.Form.Equals(sender)){
@@ -345,7 +345,7 @@ break;
 }
 }
 // If restored, meaning that event started by restoring...
-if(state.Equals(FormWindowState.Normal)){
+else {
 foreach(DataDisplay display in minimizedSet){
 if(display.Form.Equals(sender)){
 minimizedSet.Remove(display);
