@@ -1102,6 +1102,12 @@ namespace Agilent.BELDEREX.Analysis.Operation
 
       double[][] values = data.GetValues();
 
+      // A view without rows yet has nothing to add, as a missing view has not.
+      if ( values.Length == 0 )
+      {
+        return parameters;
+      }
+
       parameters.XValues = new double[values.Length];
 
       for ( int i = 0; i < values.Length; i++ )
@@ -1109,9 +1115,8 @@ namespace Agilent.BELDEREX.Analysis.Operation
         parameters.XValues[i] = ( values[i] )[0];
       }
 
-      // Rows are taken from values[0], so every row must have the same length and at least one row
-      // must exist; an empty result throws here. With 3 rows of 4 values, XValues gets 3 entries
-      // and YValues becomes a 3 by 3 array indexed [column - 1, row].
+      // Rows are taken from values[0], so every row must have the same length. With 3 rows of 4
+      // values, XValues gets 3 entries and YValues becomes a 3 by 3 array indexed [column - 1, row].
       parameters.YValues = new double[values[0].Length - 1, values.Length];
 
       for ( int i = 0; i < values.Length; i++ )
