@@ -1078,8 +1078,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
     public ExcelExportManager.ExcelExportParameters GetListValues( 
       ExcelExportManager.ExcelExportParameters parameters, IListAnalysisSetup setup )
     {
-      // A null setup falls back to the focused setup; if that is also null, the Equals call below
-      // throws.
+      // A null setup falls back to the focused setup; if that is also null, no list matches.
       if ( setup == null )
       {
         setup = analysisSetup;
@@ -1089,7 +1088,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
       // There is no break here, so when several views match, the last matching one is used.
       foreach ( ChainedListDataView obj in dataViews )
       {
-        if ( setup.Equals( obj.DataSetup ) )
+        if ( setup != null && setup.Equals( obj.DataSetup ) )
         {
           data = obj;
         }
@@ -1130,14 +1129,13 @@ namespace Agilent.BELDEREX.Analysis.Operation
       // ここから名称設定処理
       int length = parameters.YValues.GetLength( 0 );
 
-      // Names are always read from the focused analysisSetup, even when a different setup was
-      // passed in, so its SinkDescriptors must line up with the chosen view's columns: index 0
-      // names X and indexes 1 to length name the Y columns.
-      parameters.XName = ( (IDescriptor)analysisSetup.SinkDescriptors[0] ).Name;
+      // Names are read from the setup of the chosen view, whose SinkDescriptors line up with its
+      // columns: index 0 names X and indexes 1 to length name the Y columns.
+      parameters.XName = ( (IDescriptor)setup.SinkDescriptors[0] ).Name;
       parameters.YNames = new string[length];
       for ( int i = 1; i < length + 1; i++ )
       {
-        parameters.YNames[i - 1] = ( (IDescriptor)analysisSetup.SinkDescriptors[i] ).Name;
+        parameters.YNames[i - 1] = ( (IDescriptor)setup.SinkDescriptors[i] ).Name;
       }
 
       return parameters;
