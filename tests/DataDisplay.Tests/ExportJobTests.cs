@@ -156,6 +156,28 @@ namespace Agilent.BELDEREX.Analysis.Operation.Tests
 		}
 
 		/// <summary>
+		/// A result of one column (no Y axis: the list's values are exported) exported before its
+		/// first rows arrive gives a list sheet with its header only.
+		/// </summary>
+		[Fact]
+		public void ExportingAListBeforeItsFirstRowsWritesItsHeader()
+		{
+			using (ProgramFixture program = ProgramFixture.Start())
+			{
+				string file = Path.Combine(program.Folder, "single.csv");
+				File.WriteAllText(file, "X[V]\n0\n1\n");
+				DataDisplayHost.Measurement live = program.Host.Show(new Instruments.CsvInstrument(file));
+				int running = Spreadsheet.Application.Running.Length;
+				program.Choose("File", "Export to Excel");
+				live.Stream.Seal();
+
+				string text = SaveWorkbook(Spreadsheet.Application.Running.Skip(running).Single().Workbooks[1], Path.Combine(program.Folder, "book.xlsx"));
+				Assert.Contains("[Sheet List(1)]\nSetup Name:\tsingle\n", text);
+				Assert.Contains("\nX\n[Sheet Setup(1)]\n", text);
+			}
+		}
+
+		/// <summary>
 		/// E4: with the options set in the calling program, each measurement exports its sheets to a
 		/// workbook saved under the chosen name parts and format, and saves the graph's image.
 		/// </summary>
