@@ -121,9 +121,8 @@ namespace Agilent.BELDEREX.Analysis.Operation
 
         public void CopyValuesTo(ScalePreferenceEditProxy dest)
         {
-            // The lazily built proxy is shared as well, and its delegates remain bound to this
-            // source instance, not to dest.
-            dest.decadeCountToSuppressTickProxy = this.decadeCountToSuppressTickProxy;
+            // The lazily built proxy is not copied: each instance keeps the one bound to its own
+            // fields.
             dest.logTickedDecadeCount = this.logTickedDecadeCount;
             dest.minLogTickedDecadeCount = this.minLogTickedDecadeCount;
             dest.maxLogTickedDecadeCount = this.maxLogTickedDecadeCount;
