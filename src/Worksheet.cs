@@ -536,7 +536,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
     }
 
     /// <summary>
-    /// Column wrappers are cached in a fixed array indexed directly by the one-based column number,
+    /// Column wrappers are cached in an array indexed directly by the one-based column number,
     /// so slot 0 stays empty.
     /// </summary>
     public class Columns : ExcelObjectBase
@@ -554,9 +554,8 @@ namespace Agilent.BELDEREX.Analysis.Operation
         public Columns(object wrapObject)
             : base(wrapObject)
         {
-            // The array holds 50 slots, so column numbers 0..49 are cached. There is no growth
-            // here; column 50 or more throws IndexOutOfRange, which the catch turns into an
-            // uncached empty Column.
+            // The array starts with 50 slots, for column numbers 0..49, and grows by ExtendUnit
+            // when a later column is requested.
             columns = new Column[InitialColumnCount];
         }
 
@@ -580,6 +579,13 @@ namespace Agilent.BELDEREX.Analysis.Operation
             {
                 try
                 {
+                    // Grow before indexing, as Cells does, so any non-negative column is accepted.
+                    if (columns.Length <= col)
+                    {
+                        int shortage = col - columns.Length + 1;
+                        Array.Resize(ref columns, columns.Length + (shortage / ExtendUnit + 1) * ExtendUnit);
+                    }
+
                     if (columns[col] == null)
                     {
                         object[] param = new object[1];
@@ -608,7 +614,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
         }
 
         /// <summary>
-        /// Also used by Cells when it grows its grid.
+        /// Used here and by Cells when they grow.
         /// </summary>
         public static int ExtendUnit = 50;
     }
@@ -685,6 +691,13 @@ namespace Agilent.BELDEREX.Analysis.Operation
             {
                 try
                 {
+                    // Grow before indexing, as Cells does, so any non-negative row is accepted.
+                    if (rows.Length <= row)
+                    {
+                        int shortage = row - rows.Length + 1;
+                        Array.Resize(ref rows, rows.Length + (shortage / ExtendUnit + 1) * ExtendUnit);
+                    }
+
                     if (rows[row] == null)
                     {
                         object[] param = new object[1];
@@ -711,7 +724,7 @@ namespace Agilent.BELDEREX.Analysis.Operation
         }
 
         /// <summary>
-        /// Also used by Cells when it grows its grid.
+        /// Used here and by Cells when they grow.
         /// </summary>
         public static int ExtendUnit = 1000;
     }
